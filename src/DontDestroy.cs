@@ -1,0 +1,8 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class DontDestroy : MonoBehaviour {
+	void Awake(){
+		DontDestroyOnLoad (gameObject);
+	}
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+using UnityEngine.Advertisements;
+
+public class ForestUpgradeScript : MonoBehaviour {
+
+    public ForestScript forestScript;
+
+    /// <summary>
+    /// Set by ForestScript when the popup is created; every button here forwards to it, so it must
+    /// be set first.
+    /// </summary>
+    public void SetForestScript(ForestScript ms) {
+        forestScript = ms;
+    }
+
+    public void ClickActivate(int index) {
+        forestScript.ClickActivate(index);
+    }
+
+    /// <summary>
+    /// Closes the panel through FinishMinePanel, not FinishForestPanel.
+    /// </summary>
+    public void ClickUpgrade() {
+        forestScript.ClickUpgrade();
+        gameObject.transform.GetComponent<DestroyMe>().FinishMinePanel();
+    }
+    public void ClickHelp() {
+        forestScript.ClickHelp();
+    }
+
+    void Start () {	
+	}
+	
+	void Update () {
+	}
+}

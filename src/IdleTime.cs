@@ -1,0 +1,48 @@
+using System;
+using UnityEngine;
+using System.Net;
+
+public class IdleTime
+{
+	private static DateTime dateTime;
+
+	private static DateTime GetNistTime()
+	{
+		try
+		{
+			HttpWebRequest request = (HttpWebRequest) WebRequest.Create("http://www.microsoft.com");
+			WebResponse response = request.GetResponse();
+			var date = response.Headers["date"];
+			response.Close();
+
+			return DateTime.ParseExact(date, "ddd, dd MMM yyyy HH:mm:ss 'GMT'", System.Globalization.CultureInfo.InvariantCulture.DateTimeFormat, System.Globalization.DateTimeStyles.AssumeUniversal);
+		}
+		catch (Exception e)
+		{
+			Debug.Log(e.ToString());
+			return new DateTime(1000, 1, 1);
+		}
+	}
+
+	public static bool SetTime()
+	{
+		for (int i = 0; i < 20; i++)
+		{
+			dateTime = GetNistTime();
+
+			if (dateTime.Year != 1000)
+			{
+				Debug.Log("Got DateTime: " + dateTime.ToString());
+				return true;
+			}
+		}
+		Debug.Log("Unable to retrieve DateTime!");
+
+		return false;
+	}
+
+	public static DateTime GetTime()
+	{
+		return dateTime;
+	}
+}
