@@ -1,0 +1,71 @@
+// Stand-in for Unity's UI components (UnityEngine.UI, UnityEngine.Events, UnityEngine.EventSystems):
+// they hold their values so the host and tests can read them; a Button's onClick runs its listeners.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    public class UnityEvent
+    {
+        private readonly List<UnityAction> listeners = new List<UnityAction>();
+        public void AddListener(UnityAction call) { listeners.Add(call); }
+        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
+        public void RemoveAllListeners() { listeners.Clear(); }
+        public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class BaseEventData { }
+    public class PointerEventData : BaseEventData
+    {
+        public Vector2 position;
+    }
+    public interface IEventSystemHandler { }
+    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
+}
+
+namespace UnityEngine.UI
+{
+    public class Graphic : Behaviour
+    {
+        public Color color = Color.white;
+        public bool raycastTarget = true;
+    }
+
+    public class Text : Graphic
+    {
+        public string text = "";
+        public int fontSize = 14;
+    }
+
+    public class Image : Graphic
+    {
+        public Sprite sprite;
+        public float fillAmount = 1f;
+        public bool preserveAspect;
+    }
+
+    public class Selectable : Behaviour
+    {
+        public bool interactable = true;
+    }
+
+    public class Button : Selectable
+    {
+        public class ButtonClickedEvent : UnityEngine.Events.UnityEvent { }
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+    }
+
+    public class ScrollRect : Behaviour
+    {
+        public RectTransform content;
+        public bool horizontal = true;
+        public bool vertical = true;
+        public float horizontalNormalizedPosition;
+        public float verticalNormalizedPosition;
+    }
+}
