@@ -30,8 +30,37 @@ public static class Scenes
         StartButton(canvas, "IntroButton");
     }
 
+    /// <summary>The main game: the HUD canvas, the town I and town II backgrounds and the arena, each building's script on its image.</summary>
     private static void BuildMainGame()
     {
+        GameObject canvas = new GameObject("MainGameCanvas");
+        Child(canvas, "Chest").AddComponent<ChestScript>();
+        Child(canvas, "quickItemButton").AddComponent<quickItemScript>();
+        GameObject sound = new GameObject("SoundEffects");
+        sound.AddComponent<AudioSource>();
+        sound.AddComponent<SoundEffects>();
+
+        GameObject town = new GameObject("Town");
+        GameObject sky = Child(town, "SkyBackground");
+        town.AddComponent<ScrollRect>().content = (RectTransform)sky.transform;
+        GameObject sky2 = Child(new GameObject("tempSkyPanel2"), "SkyBackground2");
+        Child(new GameObject("tempSkyPanel"), "ArenaBackground").AddComponent<ArenaScript>();
+
+        Child(sky, "tavernImage").AddComponent<TavernScript>().TavernNumber = 1;
+        Child(sky2, "tavernImage2").AddComponent<TavernScript>().TavernNumber = 2;
+        Child(sky, "marketplaceImage").AddComponent<MarketScript>();
+        Child(sky, "blacksmithImage").AddComponent<BlacksmithScript>();
+        Child(sky, "mineImage").AddComponent<MineScript>();
+        Child(sky, "forestImage").AddComponent<ForestScript>();
+        Child(sky, "templeImage").AddComponent<TempleScript>();
+        Child(sky, "trainingGrounds").AddComponent<DojoScript>();
+        Child(sky, "statueImage1").AddComponent<StatueScript>();
+        Child(sky2, "statueImage2").AddComponent<StatueScript>();
+        Child(sky, "apothecaryImage").AddComponent<ApothecaryScript>();
+        Child(sky2, "apothecaryImage2").AddComponent<ApothecaryScript>();
+
+        // PlayerData last, so that every building's script is on its object when its Awake runs.
+        canvas.AddComponent<PlayerData>();
     }
 
     /// <summary>A button whose On Click is LoadOnClick.LoadScene, with its loading image (hidden until clicked).</summary>

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -14,9 +15,40 @@ public abstract class Game : IDisposable
     {
         Engine.Reset();
         Application.persistentDataPath = saveFolder;
-        LoadOnClick.introShown = false;
+        // A new process: every script's statics back to their initial values.
+        foreach (Type type in typeof(PlayerData).Assembly.GetTypes())
+        {
+            foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+            if (type.TypeInitializer != null) RunStaticInitializer(type.TypeInitializer);
+        }
         Scenes.Register();
         Engine.LoadScene(Scenes.StartScreen);
+    }
+
+    /// <summary>Runs a type's static initializer again (reflection's Invoke would not).</summary>
+    private static void RunStaticInitializer(ConstructorInfo cctor)
+    {
+        var method = new System.Reflection.Emit.DynamicMethod("cctor", null, Type.EmptyTypes, cctor.DeclaringType.Module, true);
+        System.Reflection.Emit.ILGenerator il = method.GetILGenerator();
+        il.Emit(System.Reflection.Emit.OpCodes.Call, cctor);
+        il.Emit(System.Reflection.Emit.OpCodes.Ret);
+        method.Invoke(null, null);
+    }
+
+    protected string SavePath(string file) { return Path.Combine(saveFolder, "Saves", file); }
+
+    /// <summary>The start button, and the intro's button when the intro shows; then the main game's first frames (the load).</summary>
+    protected static void StartGame()
+    {
+        Click("StartButton", "LoadOnClick.LoadScene", 1);
+        Wait(0.1f);
+        if (Engine.LoadedScene == Scenes.Intro)
+        {
+            Click("IntroButton", "LoadOnClick.LoadScene", 1);
+            Wait(0.1f);
+        }
+        Wait(0.2f);
     }
 
     protected static void Click(string path, string method, object arg = null) { Program.Click(path, method, arg?.ToString()); }

@@ -171,6 +171,7 @@ namespace UnityEngine
         public static Color cyan { get { return new Color(0, 1, 1); } }
         public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f); } }
         public static Color clear { get { return new Color(0, 0, 0, 0); } }
+        public static Color operator *(Color c, float f) { return new Color(c.r * f, c.g * f, c.b * f, c.a * f); }
     }
 
     public struct Rect

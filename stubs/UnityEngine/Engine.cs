@@ -77,9 +77,9 @@ namespace UnityEngine
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
             Time.timeSinceLevelLoad += deltaTime;
-            foreach (GameObject go in objects.ToArray())
-                foreach (Component c in go.components.ToArray())
-                    if (c is MonoBehaviour mb && go.inScene && !go.destroyed) Guard(mb.Tick);
+            MonoBehaviour[] scripts = objects.SelectMany(go => go.components).OfType<MonoBehaviour>().ToArray();
+            foreach (MonoBehaviour mb in scripts) Guard(mb.TickStart);
+            foreach (MonoBehaviour mb in scripts) Guard(mb.Tick);
             pressed = KeyCode.None;
             foreach (KeyValuePair<Object, float> due in toDestroy.FindAll(d => d.Value <= Time.time))
             {
@@ -132,6 +132,8 @@ namespace UnityEngine
 
         internal static IEnumerable<GameObject> AllObjects() { return SceneObjects().Concat(Resources.Assets()); }
 
+        private static bool InClone(Transform t) { return t != null && (t.name.EndsWith("(Clone)") || InClone(t.parent)); }
+
         private static void Kill(Object obj)
         {
             if (obj.destroyed) return;
@@ -139,9 +141,13 @@ namespace UnityEngine
             {
                 foreach (Transform child in go.transform.children.ToArray()) Kill(child.gameObject);
                 foreach (Component c in go.components.ToArray()) Kill(c);
+                if (go.inScene)
+                {
+                    go.transform.parent?.destroyedChildren.Add(go.name);
+                    if (!InClone(go.transform)) destroyedNames.Add(go.name);
+                }
                 go.transform.SetParent(null, false);
                 go.destroyed = true;
-                if (go.inScene) destroyedNames.Add(go.name);
             }
             else if (obj is Component c)
             {

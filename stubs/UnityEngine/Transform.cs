@@ -8,6 +8,7 @@ namespace UnityEngine
     public class Transform : Component, IEnumerable
     {
         internal readonly List<Transform> children = new List<Transform>();
+        internal readonly HashSet<string> destroyedChildren = new HashSet<string>();
         private Transform _parent;
 
         public Vector3 localPosition;
@@ -65,7 +66,7 @@ namespace UnityEngine
                 return t;
             }
             foreach (Transform child in children) if (child.name == n) return child;
-            if (n.EndsWith("(Clone)") || Engine.WasDestroyed(n)) return null;
+            if (n.EndsWith("(Clone)") || destroyedChildren.Contains(n)) return null;
             GameObject adopted = (gameObject.inScene ? Engine.MadeOnDemand(n) : null) ?? new GameObject(n, gameObject.inScene);
             adopted.transform.SetParent(this, false);
             return adopted.transform;

@@ -3,6 +3,11 @@
 using System;
 using System.Collections.Generic;
 
+namespace UnityEngine
+{
+    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+}
+
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
@@ -40,6 +45,7 @@ namespace UnityEngine.UI
     {
         public string text = "";
         public int fontSize = 14;
+        public TextAnchor alignment;
     }
 
     public class Image : Graphic
