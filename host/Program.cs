@@ -68,6 +68,7 @@ public static class Program
         Type type = typeof(GameStartScript).Assembly.GetType(parts[0]) ?? typeof(GameObject).Assembly.GetTypes().FirstOrDefault(t => t.Name == parts[0])
             ?? throw new ArgumentException("no component type " + parts[0]);
         Component component = target.GetComponent(type);
+        if (component is Button button && parts[1] == "onClick") { Engine.Guard(() => button.onClick.Invoke()); return; }
         MethodInfo method = type.GetMethods().FirstOrDefault(m => m.Name == parts[1] && m.GetParameters().Length == (arg == null ? 0 : 1))
             ?? throw new MissingMethodException(parts[0], parts[1]);
         object[] args = arg == null ? null : new[] { Convert.ChangeType(arg, method.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) };

@@ -36,6 +36,9 @@ public static class Scenes
         GameObject canvas = new GameObject("MainGameCanvas");
         Child(canvas, "Chest").AddComponent<ChestScript>();
         Child(canvas, "quickItemButton").AddComponent<quickItemScript>();
+        // The active quest lists, found by name (the arena panel has a QuestList/Grid of its own).
+        Child(Child(canvas, "QuestList"), "Grid");
+        Child(Child(canvas, "QuestList2"), "Grid");
         GameObject sound = new GameObject("SoundEffects");
         sound.AddComponent<AudioSource>();
         sound.AddComponent<SoundEffects>();
@@ -58,6 +61,20 @@ public static class Scenes
         Child(sky2, "statueImage2").AddComponent<StatueScript>();
         Child(sky, "apothecaryImage").AddComponent<ApothecaryScript>();
         Child(sky2, "apothecaryImage2").AddComponent<ApothecaryScript>();
+
+        ((GameObject)Resources.Load("HeroPrefab")).GetComponent<HeroObject>().textAnimationPrefab = (GameObject)Resources.Load("TextAnimationPrefab");
+
+        // The gem store carries its IAPScript, whose Start sets up the billing before the first click (GetComponent adds it once).
+        ((GameObject)Resources.Load("GemStorePrefab")).GetComponent<IAPScript>();
+
+        // The town's width and where the buildings the tutorial scrolls to stand on it.
+        ((RectTransform)sky.transform).sizeDelta = new Vector2(3000, 800);
+        foreach (var (building, x) in new[] { ("tavernImage", 300f), ("guildHallImage", 900f), ("buildersImage", 1500f) })
+        {
+            var rt = (RectTransform)sky.transform.Find(building);
+            rt.offsetMin = new Vector2(x, 0);
+            rt.sizeDelta = new Vector2(400, 400);
+        }
 
         // PlayerData last, so that every building's script is on its object when its Awake runs.
         canvas.AddComponent<PlayerData>();

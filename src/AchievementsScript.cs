@@ -504,15 +504,11 @@ public class AchievementsScript : MonoBehaviour {
             }
             newItem.transform.FindChild("achivementImage").transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Prestige");
             bool hasAlert = false;
-            // The button depends only on prestigeRewardReady. If questsTaken is empty, the loop
-            // never runs and the button stays hidden.
-            for (int i = 0; i < PlayerData.questsTaken.Count; i++) {
-                if (PlayerData.prestigeRewardReady) {
-                    newItem.transform.FindChild("rewardButton").transform.GetComponent<Button>().enabled = true;
-                    newItem.transform.FindChild("rewardButton").transform.GetComponent<Image>().color = new Color(1, 1, 1, .75f);
-                    newItem.transform.FindChild("rewardButton").FindChild("Text").transform.GetComponent<Text>().text = "Claim Reward!";
-                    hasAlert = true;
-                }
+            if (PlayerData.prestigeRewardReady) {
+                newItem.transform.FindChild("rewardButton").transform.GetComponent<Button>().enabled = true;
+                newItem.transform.FindChild("rewardButton").transform.GetComponent<Image>().color = new Color(1, 1, 1, .75f);
+                newItem.transform.FindChild("rewardButton").FindChild("Text").transform.GetComponent<Text>().text = "Claim Reward!";
+                hasAlert = true;
             }
             if (!hasAlert) {
                 newItem.transform.FindChild("rewardButton").transform.GetComponent<Button>().enabled = false;

@@ -152,6 +152,7 @@ public class BlacksmithScript : MonoBehaviour {
                     item.transform.FindChild("itemName").transform.GetComponent<Text>().text = s;
                     item.transform.FindChild("textGoldCost").transform.GetComponent<Text>().text = "Cost: " + upgradeGoldCost(EquipmentObject.BonusLevel(s) + 1).StringVersionC() + " Gold";
                     item.transform.FindChild("textTimeCost").transform.GetComponent<Text>().text = "Time: " + QuestScript.FormatTime(upgradeTimeCost(EquipmentObject.BonusLevel(s) + 1));
+                    item.transform.GetComponent<Button>().onClick.AddListener(() => SetItem(s));
                 }
             }
             PopupOpen = true;
@@ -179,9 +180,7 @@ public class BlacksmithScript : MonoBehaviour {
     public static bool ClickUpgradeButton() {
         if(!UnderConstruction && Level > 0) {
             if(PlayerData.GoldPieces.IsGreaterThanOrEqualTo(goldCost(Level))) {
-                // The time passed is for Level + 1, but LevelButtonClick shows buildTime(Level),
-                // so the popup and the confirm can show different times.
-                YesNoScript.GetConstructionYesNo("blacksmith", "Blacksmith", goldCost(Level), buildTime(Level + 1));
+                YesNoScript.GetConstructionYesNo("blacksmith", "Blacksmith", goldCost(Level), buildTime(Level));
                 PopupOpen = false;
                 return true;
             }

@@ -265,12 +265,12 @@ public class EquipmentObject{
 	public static List<string> PossibleEquipment(int totalLevel, bool includeTown2){
 		List<string> retList = new List<string> {"Copper Broadsword", "Leather Armour", "Iron Sword and Shield", "Simple Wand", "Small Staff", "Sage's Staff", "Mage's Cloak", "Iron Longsword", "Hand Axe", "Dagger", "Cloth Tunic", "Chainmail Armour", "Ancient Chainmail", "Dwarven Battle Axe", "Stiletto" , "Warhammer"};
 		if (totalLevel > 10) {
-			if (PlayerData.Rand.Next () < .2) {
+			if (PlayerData.Rand.NextDouble () < .2) {
 				retList.Add ("Recharge Staff");
 			}
 		}
 		if (totalLevel > 15) {
-			if (PlayerData.Rand.Next () < .1) {
+			if (PlayerData.Rand.NextDouble () < .1) {
 				retList.Add ("Quicksilver Cloak");
 				retList.Add ("Cloak of Regeneration");
 			}

@@ -19,12 +19,9 @@ public class ForestUpgradeScript : MonoBehaviour {
         forestScript.ClickActivate(index);
     }
 
-    /// <summary>
-    /// Closes the panel through FinishMinePanel, not FinishForestPanel.
-    /// </summary>
     public void ClickUpgrade() {
         forestScript.ClickUpgrade();
-        gameObject.transform.GetComponent<DestroyMe>().FinishMinePanel();
+        gameObject.transform.GetComponent<DestroyMe>().FinishForestPanel();
     }
     public void ClickHelp() {
         forestScript.ClickHelp();

@@ -10,7 +10,7 @@ public class IdleTime
 	{
 		try
 		{
-			HttpWebRequest request = (HttpWebRequest) WebRequest.Create("http://www.microsoft.com");
+			HttpWebRequest request = (HttpWebRequest) WebRequest.Create(Environment.GetEnvironmentVariable("IDLETIME_URL") ?? "http://www.microsoft.com");
 			WebResponse response = request.GetResponse();
 			var date = response.Headers["date"];
 			response.Close();

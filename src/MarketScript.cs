@@ -247,7 +247,8 @@ public class MarketScript : MonoBehaviour
             // exclusive upper bound. Level 3 gives 9/2+2 = 6, so +0 to +5.
             int testEquipLevel = MarketLevel * MarketLevel / 2 + 2;
             testEquipLevel = PlayerData.Rand.Next(testEquipLevel);
-            testName = EquipmentObject.PossibleEquipment(testEquipLevel, false)[PlayerData.Rand.Next(EquipmentObject.PossibleEquipment(testEquipLevel, false).Count)];
+            var possible = EquipmentObject.PossibleEquipment(testEquipLevel, false);
+            testName = possible[PlayerData.Rand.Next(possible.Count)];
             // Level 0 equipment keeps its bare name; higher levels get a "+N " prefix that later
             // lookups receive as part of the item name.
             if (testEquipLevel > 0)
@@ -267,7 +268,8 @@ public class MarketScript : MonoBehaviour
             // gives 4/2 = 2, then Next(4) yields 0 to 3.
             int testEquipLevel = MarketLevel * MarketLevel / 2;
             testEquipLevel = PlayerData.Rand.Next(testEquipLevel + 2);
-            testName2 = EquipmentObject.PossibleEquipment(testEquipLevel, false)[PlayerData.Rand.Next(EquipmentObject.PossibleEquipment(testEquipLevel, false).Count)];
+            var possible = EquipmentObject.PossibleEquipment(testEquipLevel, false);
+            testName2 = possible[PlayerData.Rand.Next(possible.Count)];
             if (testEquipLevel > 0)
             {
                 testName2 = "+" + testEquipLevel + " " + testName2;
@@ -283,7 +285,8 @@ public class MarketScript : MonoBehaviour
         {
             int testEquipLevel = MarketLevel * MarketLevel / 2;
             testEquipLevel = PlayerData.Rand.Next(testEquipLevel + 2);
-            testName3 = EquipmentObject.PossibleEquipment(testEquipLevel, false)[PlayerData.Rand.Next(EquipmentObject.PossibleEquipment(testEquipLevel, false).Count)];
+            var possible = EquipmentObject.PossibleEquipment(testEquipLevel, false);
+            testName3 = possible[PlayerData.Rand.Next(possible.Count)];
             if (testEquipLevel > 0)
             {
                 testName3 = "+" + testEquipLevel + " " + testName3;
@@ -397,7 +400,7 @@ public class MarketScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Build time in seconds for reaching a level; levels 0 to 5 are fixed steps, and above that it
+    /// Build time in seconds to build up from a level; levels 0 to 5 are fixed steps, and above that it
     /// is two hours per level, so level 6 is 43200 seconds.
     /// </summary>
     private float buildTime(int level)
@@ -450,13 +453,12 @@ public class MarketScript : MonoBehaviour
 
     public void ClickUpgradeButton()
     {
-        // Upgrading is blocked while a build is running; the cost is based on the current level
-        // and the time on the next level.
+        // Upgrading is blocked while a build is running.
         if (!UnderConstruction && MarketLevel > 0)
         {
             if (PlayerData.GoldPieces.IsGreaterThanOrEqualTo(goldCost(MarketLevel)))
             {
-                YesNoScript.GetConstructionYesNo("marketplace", "Marketplace", goldCost(MarketLevel), buildTime(MarketLevel + 1));
+                YesNoScript.GetConstructionYesNo("marketplace", "Marketplace", goldCost(MarketLevel), buildTime(MarketLevel));
                 // This script sits on the upgrade popup, so confirming closes the popup and clears
                 // the open flag.
                 Destroy(gameObject);

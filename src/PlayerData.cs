@@ -3008,6 +3008,10 @@ public class PlayerData : MonoBehaviour
 					constructionPrefabs.RemoveAt (i);
 					Destroy (iconToDestroy);
 				}
+				for (int j = i; j < constructionPrefabs.Count; j++)
+				{
+					constructionPrefabs [j].transform.GetComponent <GemScript>().constructionIndex = j;
+				}
 				
 				i--;
 			}

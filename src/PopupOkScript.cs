@@ -37,6 +37,7 @@ public class PopupOkScript : MonoBehaviour {
 			Destroy(pointerArrow);
 			pointerArrow = null;
 		}
+		PopupOpen = false;
 
 		// Tutorial popups are 0 to lastTutorialID - 1; id stays -1 unless set, so an unset popup
 		// only closes.
@@ -72,9 +73,6 @@ public class PopupOkScript : MonoBehaviour {
 		{
 			PlayerData.Gems.AddNumber(5);
 		}
-		// Cleared even when a new popup was opened above, so PopupOpen can read false while a
-		// tutorial popup is showing.
-		PopupOpen = false;
 		Destroy(this.gameObject);
 	}
 

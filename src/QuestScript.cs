@@ -3410,9 +3410,8 @@ public class QuestScript : MonoBehaviour
 
 			if(travelRemoved)
 			{
-				// Fleeing after travel costs one level, but SetLevel is not called here, so
-				// segment stats keep the old level.
 				questLevel--;
+				SetLevel(questLevel);
 
 				qSegmentIndex = 1;
 				currentSegment = qSegments[qSegmentIndex];

@@ -368,10 +368,7 @@ public class SkillGameObjectScript : MonoBehaviour, IPointerEnterHandler
                                     {
                                         var reward = new IdleNumber(questScript.EndGoldReward);
                                         reward.AddNumber(PlayerData.GoldBonus());
-                                        // The gold multiplier is cast to int after scaling by
-                                        // 0.25, so a GoldMod below 4 makes the multiplier 0 and
-                                        // the payout 0.
-                                        reward.MultiplyBy(new IdleNumber((int) (questScript.heroObject.GoldMod()*0.25f)));
+                                        reward.MultiplyBy(questScript.heroObject.GoldMod()*0.25f);
                                         PlayerData.AddGold(reward);
                                         if(questScript.EndGoldReward.IsGreaterThanOrEqualTo(new IdleNumber(1)))
                                         {
@@ -417,7 +414,7 @@ public class SkillGameObjectScript : MonoBehaviour, IPointerEnterHandler
 
                                             var reward = new IdleNumber(questScript.EndGoldReward);
                                             reward.AddNumber(PlayerData.GoldBonus());
-                                            reward.MultiplyBy(new IdleNumber((int) (questScript.heroObject.GoldMod()*0.25f)));
+                                            reward.MultiplyBy(questScript.heroObject.GoldMod()*0.25f);
                                             PlayerData.AddGold(reward);
                                             if(questScript.EndGoldReward.IsGreaterThanOrEqualTo(new IdleNumber(1)))
                                             {

@@ -92,7 +92,7 @@ public class TavernScript : MonoBehaviour
         }
         else if (tavernIndex == 2)
         {
-            if (!TavernUpgradeScript.Tavern2UnderConstruction)
+            if (!Tavern2UnderConstruction)
             {
                 GameObject popup;
                 popup = (GameObject)Instantiate(Resources.Load("TavernUpgradePopupPrefab2"));

@@ -422,9 +422,7 @@ public class TavernUpgradeScript : MonoBehaviour {
                     }
                 }
                 else {
-                    // The prestige check passes the boss count shifted up by five with tavern
-                    // number 2, so bumpBy inside is the count plus 10.
-                    if (!PlayerData.Prestige.IsGreaterThanOrEqualTo(prestigeCost(TavernScript.BossLevelBeaten2+5, 2))) {
+                    if (!PlayerData.Prestige.IsGreaterThanOrEqualTo(prestigeCost(TavernScript.BossLevelBeaten2, 2))) {
                         gameObject.transform.FindChild("PrestigeImage").transform.GetComponent<Image>().color = new Color(1, 1, 1, 1);
                         gameObject.transform.FindChild("textPrestigeDescription").transform.GetComponent<Text>().color = new Color(1, 1, 1, 1);
                         gameObject.transform.FindChild("textPrestigeCost").transform.GetComponent<Text>().color = new Color(1, 1, 1, 1);

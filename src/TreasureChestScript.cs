@@ -81,7 +81,8 @@ public class TreasureChestScript : MonoBehaviour
             }
         }
         else if(PlayerData.Rand.NextDouble()<equipmentChance){
-            lootItem = EquipmentObject.PossibleEquipment(maxLevel, includeTown2)[PlayerData.Rand.Next(EquipmentObject.PossibleEquipment(maxLevel, includeTown2).Count)];
+            var possible = EquipmentObject.PossibleEquipment(maxLevel, includeTown2);
+            lootItem = possible[PlayerData.Rand.Next(possible.Count)];
 
             // The item level is inclusive of both ends, in minLevel..maxLevel. A level of 0 adds
             // no "+N" prefix.

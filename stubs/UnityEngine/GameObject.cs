@@ -119,7 +119,7 @@ namespace UnityEngine
                 exists = true;
             }
             if (exists || Engine.WasDestroyed(name)) return null;
-            return new GameObject(name);
+            return Engine.MakeOnDemand(name);
         }
 
         public static GameObject[] FindGameObjectsWithTag(string tag)
