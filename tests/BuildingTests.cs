@@ -32,11 +32,6 @@ public class BuildingTests : Game
         Wait(5f);
     }
 
-    internal static string LastMessage()
-    {
-        return GameObject.Find("MainGameCanvas").transform.Cast<Transform>().Last(t => t.name == "PopupMessage(Clone)").GetComponentInChildren<Text>().text;
-    }
-
     static int Count(string item)
     {
         return ChestScript.ConsumableItems.Concat(ChestScript.Equipment).Concat(ChestScript.Trophies).Count(i => i == item);

@@ -1,7 +1,9 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -49,6 +51,12 @@ public abstract class Game : IDisposable
             Wait(0.1f);
         }
         Wait(0.2f);
+    }
+
+    /// <summary>The text of the newest short message (MessageScript.ShowMessage) on the canvas.</summary>
+    protected static string LastMessage()
+    {
+        return GameObject.Find("MainGameCanvas").transform.Cast<Transform>().Last(t => t.name == "PopupMessage(Clone)").GetComponentInChildren<Text>().text;
     }
 
     protected static void Click(string path, string method, object arg = null) { Program.Click(path, method, arg?.ToString()); }

@@ -27,12 +27,6 @@ public class HeroTests : Game
         Wait(0.1f);
     }
 
-    /// <summary>The text of the newest message on the canvas.</summary>
-    internal static string LastMessage()
-    {
-        return GameObject.Find("MainGameCanvas").transform.Cast<Transform>().Last(t => t.name == "PopupMessage(Clone)").GetComponentInChildren<Text>().text;
-    }
-
     [Fact]
     public void AGuildHallRoomIsBuiltAndKeptAcrossASave()
     {

@@ -52,7 +52,7 @@ public class InventoryTests : Game
         Wait(0.1f);
         Click("MainGameCanvas/Chest", "ChestScript.ChestClick");
         Click(Inventory + "/EquipmentPanel/Grid/ItemPrefab(Clone)", "ItemScript.Click");
-        Assert.Equal("None of your heroes can use this item.", HeroTests.LastMessage());
+        Assert.Equal("None of your heroes can use this item.", LastMessage());
         Assert.Null(Program.Find(EquipPopup));
         Assert.Equal(new[] { "Iron Sword and Shield" }, ChestScript.Equipment);
         Assert.Empty(Engine.Errors);

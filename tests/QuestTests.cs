@@ -53,14 +53,6 @@ public class QuestTests : Game
 
     private static QuestScript TheQuest() { return Program.Find(Quest).GetComponent<QuestScript>(); }
 
-    private static string Message()
-    {
-        string text = null;
-        foreach (Transform t in GameObject.Find("MainGameCanvas").transform)
-            if (t.name == "PopupMessage(Clone)") text = t.GetComponentInChildren<Text>().text;
-        return text;
-    }
-
     [Fact]
     public void AHeroOnAQuestEarnsGoldPrestigeAndXpAndTheQuestLevelRises()
     {
@@ -217,7 +209,7 @@ public class QuestTests : Game
         PlayerData.Prestige = new IdleNumber(ArenaScript.prestigeRequirement(1).toDouble() - 1);
         Click("ArenaBackground", "ArenaScript._clickPanel");
         Click("MainGameCanvas/ArenaPrefab(Clone)/QuestList/Grid/ArenaQuestPrefab(Clone)", "ArenaQuestScript.ClickChallenge");
-        Assert.Equal("Your Guild must acquire more Prestige!", Message());
+        Assert.Equal("Your Guild must acquire more Prestige!", LastMessage());
         Assert.Empty(QuestScript.QuestList());
 
         PlayerData.Prestige = ArenaScript.prestigeRequirement(1);
@@ -225,7 +217,7 @@ public class QuestTests : Game
         Wait(0.1f);
         Click("ArenaBackground", "ArenaScript._clickPanel");
         Click("MainGameCanvas/ArenaPrefab(Clone)/QuestList/Grid/ArenaQuestPrefab(Clone)", "ArenaQuestScript.ClickChallenge");
-        Assert.Equal("You've already undertaken an arena challenge!", Message());
+        Assert.Equal("You've already undertaken an arena challenge!", LastMessage());
         Assert.Single(QuestScript.QuestList());
 
         SendHero();

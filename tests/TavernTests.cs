@@ -18,15 +18,6 @@ public class TavernTests : Game
         Wait(seconds);
     }
 
-    /// <summary>The text of the newest short message on the canvas.</summary>
-    private static string Message()
-    {
-        string text = null;
-        foreach (Transform t in GameObject.Find("MainGameCanvas").transform)
-            if (t.name == "PopupMessage(Clone)") text = t.GetComponentInChildren<Text>().text;
-        return text;
-    }
-
     private static void HireFrom(string panel)
     {
         Click(panel + "/HeroPrefab(Clone)", "HeroObject.Click");
@@ -49,7 +40,7 @@ public class TavernTests : Game
         Assert.Null(Program.Find("heroPanel1/HeroPrefab(Clone)"));
         Assert.Equal(name, GuildHallScript.bedroom1Hero.Name);
         Assert.NotNull(Program.Find("guildHallImage/bedroomPanel1/HeroPrefab(Clone)"));
-        Assert.Contains(name + " has been hired", Message());
+        Assert.Contains(name + " has been hired", LastMessage());
         Assert.Null(Program.Find(HeroPopup));
         Assert.Empty(Engine.Errors);
     }
@@ -64,12 +55,12 @@ public class TavernTests : Game
         PlayerData.Prestige = new IdleNumber(0);
         Click("heroPanel2/HeroPrefab(Clone)", "HeroObject.Click");
         Click(HeroPopup, "HeroPopupScript.Hire");
-        Assert.Equal("Your Guild does not have enough Prestige to hire this hero.", Message());
+        Assert.Equal("Your Guild does not have enough Prestige to hire this hero.", LastMessage());
 
         PlayerData.Prestige = new IdleNumber(1000);
         PlayerData.GoldPieces = new IdleNumber(0);
         Click(HeroPopup, "HeroPopupScript.Hire");
-        Assert.Equal("You cannot yet afford to hire this adventurer!", Message());
+        Assert.Equal("You cannot yet afford to hire this adventurer!", LastMessage());
         Assert.NotNull(Program.Find("heroPanel2/HeroPrefab(Clone)"));
         Assert.Equal(1, GuildHallScript.HeroCount());
 
@@ -79,7 +70,7 @@ public class TavernTests : Game
         double gold = PlayerData.GoldPieces.toDouble();
         HireFrom("heroPanel3");
 
-        Assert.Equal("Your Guild Hall has no available beds.  Expand the Guild Hall to recruit more adventurers.", Message());
+        Assert.Equal("Your Guild Hall has no available beds.  Expand the Guild Hall to recruit more adventurers.", LastMessage());
         Assert.Equal(gold, PlayerData.GoldPieces.toDouble());
         Assert.NotNull(Program.Find("heroPanel3/HeroPrefab(Clone)"));
         Assert.Equal(2, GuildHallScript.HeroCount());
@@ -117,7 +108,7 @@ public class TavernTests : Game
         Click(QuestPopup, "QuestPopupScript.ClickButton");
         Wait(0.1f);
 
-        Assert.Equal("No quest slots are available.", Message());
+        Assert.Equal("No quest slots are available.", LastMessage());
         Assert.NotNull(Program.Find(QuestPopup));
         Assert.NotNull(Program.Find("questPanel1/TavernQuestPrefab(Clone)"));
         Assert.Equal(0, GameObject.Find("QuestList").transform.Find("Grid").childCount);
@@ -191,7 +182,7 @@ public class TavernTests : Game
         Assert.True(Program.Find(UpgradePopup + "/acceptQuestButton").GetComponent<Button>().enabled);
         Click(UpgradePopup, "TavernUpgradeScript.acceptQuestClick");
         Wait(0.1f);
-        Assert.StartsWith("You have no available quests slots.", Message());
+        Assert.StartsWith("You have no available quests slots.", LastMessage());
         Assert.Empty(QuestScript.QuestList());
 
         TavernScript.BossLevelBeaten = 1;
@@ -201,7 +192,7 @@ public class TavernTests : Game
         Click("tavernImage", "TavernScript.tavernLevelButtonClick", 1);
         Wait(0.1f);
         Click(UpgradePopup, "TavernUpgradeScript.UpgradeClick");
-        Assert.Equal("You need to earn some more gold, first!", Message());
+        Assert.Equal("You need to earn some more gold, first!", LastMessage());
         Assert.Equal(1, PlayerData.TavernLevel);
         Assert.Empty(Engine.Errors);
     }
@@ -261,7 +252,7 @@ public class TavernTests : Game
         NewGame(1f);
         PlayerData.TESTING = true;
         Click("tavernImage2", "TavernScript.ClickBuild", 2);
-        Assert.Equal("You do not have enough gold!", Message());
+        Assert.Equal("You do not have enough gold!", LastMessage());
         Assert.Null(Program.Find("MainGameCanvas/YesNoDialog(Clone)"));
 
         PlayerData.GoldPieces = new IdleNumber(1000000);
@@ -290,7 +281,7 @@ public class TavernTests : Game
         PlayerData.Gems = new IdleNumber(49);
 
         Click("tavernImage", "TavernScript.ClickQuestSlotButton");
-        Assert.Equal("You do not have enough gems!", Message());
+        Assert.Equal("You do not have enough gems!", LastMessage());
         Click("tavernImage", "TavernScript.ClickHeroSlotButton");
         Wait(600f);
 
