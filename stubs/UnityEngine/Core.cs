@@ -15,7 +15,8 @@ namespace UnityEngine
         public static float timeSinceLevelLoad { get; internal set; }
     }
 
-    public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32 }
+
+    public enum KeyCode { None = 0, Escape = 27 }
 
     public static class Input
     {
@@ -54,7 +55,6 @@ namespace UnityEngine
         public static Action<string> Output = Console.WriteLine;
         public static void Log(object message) { Output(message?.ToString()); }
         public static void LogError(object message) { Output("Error: " + message); }
-        public static void LogWarning(object message) { Output("Warning: " + message); }
     }
 
     public static class Resources
@@ -92,34 +92,12 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public const float PI = (float)Math.PI;
         public static float Max(float a, float b) { return Math.Max(a, b); }
         public static int Max(int a, int b) { return Math.Max(a, b); }
         public static float Min(float a, float b) { return Math.Min(a, b); }
         public static int Min(int a, int b) { return Math.Min(a, b); }
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
-        public static float Abs(float f) { return Math.Abs(f); }
-        public static int Abs(int f) { return Math.Abs(f); }
-        public static float Floor(float f) { return (float)Math.Floor(f); }
-        public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-        public static float Ceil(float f) { return (float)Math.Ceiling(f); }
-        public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
-        public static float Round(float f) { return (float)Math.Round(f); }
-        public static int RoundToInt(float f) { return (int)Math.Round(f); }
-        public static float Clamp(float v, float min, float max) { return Math.Clamp(v, min, max); }
-        public static int Clamp(int v, int min, int max) { return Math.Clamp(v, min, max); }
-        public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp(t, 0f, 1f); }
-    }
-
-    public static class Random
-    {
-        private static readonly System.Random rand = new System.Random();
-        /// <summary>A float from min to max, both included.</summary>
-        public static float Range(float min, float max) { return min + (float)rand.NextDouble() * (max - min); }
-        /// <summary>An int from min up to, not including, max.</summary>
-        public static int Range(int min, int max) { return max <= min ? min : rand.Next(min, max); }
-        public static float value { get { return (float)rand.NextDouble(); } }
     }
 
     [Serializable]
@@ -127,8 +105,6 @@ namespace UnityEngine
     {
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
-        public static Vector2 zero { get { return new Vector2(0, 0); } }
-        public static Vector2 one { get { return new Vector2(1, 1); } }
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
         public static Vector2 operator *(Vector2 a, float f) { return new Vector2(a.x * f, a.y * f); }
@@ -143,7 +119,6 @@ namespace UnityEngine
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
         public Vector3(float x, float y) : this(x, y, 0) { }
-        public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
         public static Vector3 one { get { return new Vector3(1, 1, 1); } }
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
@@ -152,25 +127,15 @@ namespace UnityEngine
     }
 
     [Serializable]
-    public struct Quaternion
-    {
-        public float x, y, z, w;
-        public static Quaternion identity { get { return new Quaternion { w = 1 }; } }
-    }
-
-    [Serializable]
     public struct Color
     {
         public float r, g, b, a;
         public Color(float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
         public static Color white { get { return new Color(1, 1, 1); } }
-        public static Color black { get { return new Color(0, 0, 0); } }
         public static Color red { get { return new Color(1, 0, 0); } }
         public static Color green { get { return new Color(0, 1, 0); } }
         public static Color yellow { get { return new Color(1, 0.92f, 0.016f); } }
         public static Color cyan { get { return new Color(0, 1, 1); } }
-        public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f); } }
-        public static Color clear { get { return new Color(0, 0, 0, 0); } }
         public static Color operator *(Color c, float f) { return new Color(c.r * f, c.g * f, c.b * f, c.a * f); }
     }
 
@@ -185,13 +150,8 @@ namespace UnityEngine
     {
         public string state;
         public readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        public void Play(string stateName) { state = stateName; }
-        public void Play(string stateName, int layer) { state = stateName; }
         public void Play(string stateName, int layer, float normalizedTime) { state = stateName; }
         public void SetTrigger(string n) { parameters[n] = true; }
-        public void SetBool(string n, bool v) { parameters[n] = v; }
-        public void SetInteger(string n, int v) { parameters[n] = v; }
-        public void SetFloat(string n, float v) { parameters[n] = v; }
         public void Stop() { state = null; }
     }
 
@@ -200,13 +160,7 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool mute;
-        public bool loop;
-        public float volume = 1f;
-        public bool isPlaying { get; private set; }
         public AudioClip lastOneShot;
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
         public void PlayOneShot(AudioClip c) { lastOneShot = c; }
         public void PlayOneShot(AudioClip c, float volumeScale) { lastOneShot = c; }
     }

@@ -105,8 +105,6 @@ namespace UnityEngine
             foreach (Transform child in transform.children) child.gameObject.Collect(list, includeInactive);
         }
 
-        public bool CompareTag(string t) { return tag == t; }
-
         /// <summary>The active scene object of that name; a missing scene object is made on demand (DESIGN.md rule 1).</summary>
         public static GameObject Find(string name)
         {

@@ -42,41 +42,24 @@ namespace UnityEngine
             if (go != null) go.transform.root.gameObject.keepOnLoad = true;
         }
 
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (GameObject go in Engine.SceneObjects())
-                if (go.activeInHierarchy)
-                    foreach (Component c in go.components)
-                        if (c is T t) return t;
-            return null;
-        }
-
-        public static Object Instantiate(Object original) { return Instantiate(original, null); }
-        public static Object Instantiate(Object original, Transform parent)
+        public static Object Instantiate(Object original)
         {
             GameObject source = original as GameObject ?? ((Component)original).gameObject;
-            GameObject copy = Clone(source, parent);
+            GameObject copy = Clone(source);
             copy.name = source.name + "(Clone)";
             copy.Activate();
             if (original is Component comp) return copy.components[source.components.IndexOf(comp)];
             return copy;
         }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            Object obj = Instantiate(original);
-            (obj as GameObject ?? ((Component)obj).gameObject).transform.position = position;
-            return obj;
-        }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 
-        private static GameObject Clone(GameObject source, Transform parent)
+        private static GameObject Clone(GameObject source)
         {
             var map = new Dictionary<Object, Object>();
             GameObject copy = CopyTree(source, map);
             foreach (KeyValuePair<Object, Object> pair in map)
                 if (pair.Key is Component from && !(from is Transform)) CopyFields(from, (Component)pair.Value, map);
-            copy.transform.SetParent(parent, false);
-            if (!copy.inScene) copy.MoveInScene(true);
+            copy.MoveInScene(true);
             return copy;
         }
 

@@ -13,15 +13,12 @@ namespace UnityEngine
 
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
-        public Quaternion localRotation = Quaternion.identity;
 
         public Vector3 position
         {
             get { return _parent == null ? localPosition : _parent.position + localPosition; }
             set { localPosition = _parent == null ? value : value - _parent.position; }
         }
-
-        public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
 
         public Transform parent { get { return _parent; } set { SetParent(value); } }
         public Transform root { get { return _parent == null ? this : _parent.root; } }
@@ -43,18 +40,6 @@ namespace UnityEngine
             gameObject.Activate();
         }
 
-        public void SetAsFirstSibling() { Move(0); }
-        public void SetAsLastSibling() { Move(_parent == null ? 0 : _parent.children.Count - 1); }
-        public void SetSiblingIndex(int index) { Move(index); }
-        public int GetSiblingIndex() { return _parent == null ? 0 : _parent.children.IndexOf(this); }
-
-        private void Move(int index)
-        {
-            if (_parent == null) return;
-            _parent.children.Remove(this);
-            _parent.children.Insert(System.Math.Min(index, _parent.children.Count), this);
-        }
-
         /// <summary>The direct child of that name, active or not as in Unity; a missing one is made on demand, and a root object
         /// of that name made on demand is adopted (DESIGN.md rule 2).</summary>
         public Transform Find(string n)
@@ -74,19 +59,12 @@ namespace UnityEngine
 
         public Transform FindChild(string n) { return Find(n); }
 
-        public bool IsChildOf(Transform p) { return this == p || (_parent != null && _parent.IsChildOf(p)); }
-
-        public void Translate(Vector3 v) { localPosition += v; }
-        public void Rotate(Vector3 eulers) { }
-        public void Rotate(float x, float y, float z) { }
-
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         internal void CopyValues(Transform from)
         {
             localPosition = from.localPosition;
             localScale = from.localScale;
-            localRotation = from.localRotation;
             if (this is RectTransform to && from is RectTransform r)
             {
                 to.sizeDelta = r.sizeDelta;
@@ -94,8 +72,6 @@ namespace UnityEngine
                 to.anchorMin = r.anchorMin;
                 to.anchorMax = r.anchorMax;
                 to.offsetMin = r.offsetMin;
-                to.offsetMax = r.offsetMax;
-                to.pivot = r.pivot;
             }
         }
     }
@@ -107,8 +83,6 @@ namespace UnityEngine
         public Vector2 anchorMin;
         public Vector2 anchorMax;
         public Vector2 offsetMin;
-        public Vector2 offsetMax;
-        public Vector2 pivot = new Vector2(0.5f, 0.5f);
 
         public Rect rect { get { return new Rect(0, 0, sizeDelta.x, sizeDelta.y); } }
     }

@@ -16,8 +16,6 @@ namespace UnityEngine.Events
     {
         private readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
     }
 }
@@ -51,16 +49,9 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1f;
-        public bool preserveAspect;
     }
 
-    public class Selectable : Behaviour
-    {
-        public bool interactable = true;
-    }
-
-    public class Button : Selectable
+    public class Button : Behaviour
     {
         public class ButtonClickedEvent : UnityEngine.Events.UnityEvent { }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
@@ -69,8 +60,6 @@ namespace UnityEngine.UI
     public class ScrollRect : Behaviour
     {
         public RectTransform content;
-        public bool horizontal = true;
-        public bool vertical = true;
         public float horizontalNormalizedPosition;
         public float verticalNormalizedPosition;
     }
