@@ -59,6 +59,14 @@ public abstract class Game : IDisposable
         return GameObject.Find("MainGameCanvas").transform.Cast<Transform>().Last(t => t.name == "PopupMessage(Clone)").GetComponentInChildren<Text>().text;
     }
 
+    /// <summary>Taps the hero in that tavern panel and hires it.</summary>
+    protected static void HireFrom(string heroPanel)
+    {
+        Click(heroPanel + "/HeroPrefab(Clone)", "HeroObject.Click");
+        Click("MainGameCanvas/HeroPopupPrefab(Clone)", "HeroPopupScript.Hire");
+        Wait(0.1f);
+    }
+
     protected static void Click(string path, string method, object arg = null) { Program.Click(path, method, arg?.ToString()); }
     protected static void Wait(float seconds) { Program.Wait(seconds); }
     protected static string Show(string path) { return Program.Show(path); }

@@ -17,14 +17,7 @@ public class HeroTests : Game
         TavernScript.secondsToHeroUpdate = 0.1f;
         TavernScript.secondsToQuestUpdate = 0.1f;
         Wait(0.2f);
-        for (int i = 1; i <= count; i++) Hire(i);
-    }
-
-    internal static void Hire(int tavernPanel)
-    {
-        Click("heroPanel" + tavernPanel + "/HeroPrefab(Clone)", "HeroObject.Click");
-        Click(Popup, "HeroPopupScript.Hire");
-        Wait(0.1f);
+        for (int i = 1; i <= count; i++) HireFrom("heroPanel" + i);
     }
 
     [Fact]
@@ -56,7 +49,7 @@ public class HeroTests : Game
         Click("guildHallBedroom3/buttonAddRoom", "GuildHallRoomScript.AddRoom", 3);
         Assert.Equal("First, you should hire a hero!\nCheck out the local tavern.", LastMessage());
 
-        Hire(1);
+        HireFrom("heroPanel1");
         Click("guildHallBedroom4/buttonAddRoom", "GuildHallRoomScript.AddRoom", 4);
         Assert.Null(Program.Find(YesNo));
         PlayerData.GoldPieces = new IdleNumber(199);
@@ -146,7 +139,7 @@ public class HeroTests : Game
         Click(Popup, "DestroyMe.FinishPopupPanel");
         Wait(0.1f);
 
-        Hire(2);
+        HireFrom("heroPanel2");
         Click("guildHallImage", "GuildHallScript.ClickAwayHero", 1);
         Click(Popup, "HeroPopupScript.Hire");
         Click(YesNo, "YesNoScript.ClickNo");
@@ -226,7 +219,7 @@ public class HeroTests : Game
         TavernScript.secondsToHeroUpdate = TavernScript.secondsToQuestUpdate = 0.1f;
         Wait(0.2f);
         Program.Find("heroPanel1/HeroPrefab(Clone)").GetComponent<HeroObject>().Class = "Ninja";
-        Hire(1);
+        HireFrom("heroPanel1");
         Click("questPanel1/TavernQuestPrefab(Clone)", "TavernQuestScript.QuestClick");
         Click("MainGameCanvas/QuestPopupPrefab(Clone)", "QuestPopupScript.ClickButton");
         Wait(0.1f);

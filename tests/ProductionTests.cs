@@ -14,9 +14,7 @@ public class ProductionTests : Game
         Wait(0.3f);
         PlayerData.Prestige = new IdleNumber(1000);
         PlayerData.GoldPieces.AddNumber(1000);
-        Click("heroPanel1/HeroPrefab(Clone)", "HeroObject.Click");
-        Click("MainGameCanvas/HeroPopupPrefab(Clone)", "HeroPopupScript.Hire");
-        Wait(0.1f);
+        HireFrom("heroPanel1");
     }
 
     static void SendHero(string image, string script)

@@ -15,8 +15,7 @@ public class QuestTests : Game
         StartGame();
         PlayerData.tutorialID = 10;
         Wait(21f);
-        Click("heroPanel1/HeroPrefab(Clone)", "HeroObject.Click");
-        Click("MainGameCanvas/HeroPopupPrefab(Clone)", "HeroPopupScript.Hire");
+        HireFrom("heroPanel1");
         HeroObject hero = GuildHallScript.bedroom1Hero;
         if (strong)
         {

@@ -18,13 +18,6 @@ public class TavernTests : Game
         Wait(seconds);
     }
 
-    private static void HireFrom(string panel)
-    {
-        Click(panel + "/HeroPrefab(Clone)", "HeroObject.Click");
-        Click(HeroPopup, "HeroPopupScript.Hire");
-        Wait(0.1f);
-    }
-
     [Fact]
     public void HiringAHeroPaysItsGoldAndMovesItIntoAGuildHallRoom()
     {
