@@ -1,5 +1,5 @@
 // The host: loads the start screen and plays the player's part from typed commands, one a line
-// (click OBJECT COMPONENT.METHOD [ARG], wait SECONDS, key KEYCODE, show OBJECT).
+// (click OBJECT COMPONENT.METHOD [ARG], wait SECONDS, key KEYCODE, show OBJECT, focus true|false).
 using System;
 using System.IO;
 using System.Linq;
@@ -47,7 +47,10 @@ public static class Program
                 Engine.Frame(FrameSeconds, Enum.Parse<KeyCode>(words[1]));
                 break;
             case "show":
-                output.WriteLine(Show(words[1]));
+                output.WriteLine(Show(line.Trim().Substring(4).Trim()));
+                break;
+            case "focus":
+                Engine.Focus(bool.Parse(words[1]));
                 break;
             default:
                 throw new ArgumentException("unknown command " + words[0]);
@@ -83,7 +86,7 @@ public static class Program
         return text == null ? "(no text at " + objectPath + ")" : text.text;
     }
 
-    /// <summary>A name (GameObject.Find) or a path NAME/CHILD/... (then Transform.Find).</summary>
+    /// <summary>A name (GameObject.Find) or a path NAME/CHILD/... (then Transform.Find); a step NAME#N takes the N-th child of that name.</summary>
     public static GameObject Find(string path)
     {
         string[] names = path.Split('/');
@@ -91,7 +94,9 @@ public static class Program
         foreach (string name in names.Skip(1))
         {
             if (found == null) return null;
-            Transform child = found.transform.Find(name);
+            string[] nth = name.Split('#');
+            Transform child = nth.Length == 1 ? found.transform.Find(name)
+                : found.transform.Cast<Transform>().Where(t => t.name == nth[0]).ElementAtOrDefault(int.Parse(nth[1]) - 1);
             found = child == null ? null : child.gameObject;
         }
         return found;

@@ -61,11 +61,17 @@ public static class Scenes
         Child(sky2, "statueImage2").AddComponent<StatueScript>();
         Child(sky, "apothecaryImage").AddComponent<ApothecaryScript>();
         Child(sky2, "apothecaryImage2").AddComponent<ApothecaryScript>();
+        // The guild hall's first two bedrooms, looked up under it; a hero on its way home waits beside them.
+        GameObject guildHall = Child(sky, "guildHallImage");
+        Child(guildHall, "bedroomPanel1");
+        Child(guildHall, "bedroomPanel2");
 
         ((GameObject)Resources.Load("HeroPrefab")).GetComponent<HeroObject>().textAnimationPrefab = (GameObject)Resources.Load("TextAnimationPrefab");
 
         // The gem store carries its IAPScript, whose Start sets up the billing before the first click (GetComponent adds it once).
         ((GameObject)Resources.Load("GemStorePrefab")).GetComponent<IAPScript>();
+        // The gem a bird drops falls and is added after its time by its own GemButtonScript, untapped too.
+        ((GameObject)Resources.Load("GemPrefab")).GetComponent<GemButtonScript>();
 
         // The town's width and where the buildings the tutorial scrolls to stand on it.
         ((RectTransform)sky.transform).sizeDelta = new Vector2(3000, 800);

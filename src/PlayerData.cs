@@ -717,7 +717,7 @@ public class PlayerData : MonoBehaviour
 			if (File.Exists(filePath + ext))
 			{
 				BinaryFormatter bf = new BinaryFormatter();
-				FileStream file = File.Open(filePath + ext, FileMode.Open);
+				using FileStream file = File.Open(filePath + ext, FileMode.Open);
 				localSaveData = (IAGSaveData)bf.Deserialize(file);
 				file.Close();
 

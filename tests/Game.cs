@@ -1,7 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -67,6 +70,39 @@ public abstract class Game : IDisposable
         Wait(0.1f);
     }
 
+    protected static int FreePort()
+    {
+        var l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        int port = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        return port;
+    }
+
+    /// <summary>A date server on this machine, at IDLETIME_URL, whose Date header is what <paramref name="date"/> gives; it stops when disposed.</summary>
+    protected static HttpListener ServeDate(Func<DateTime> date)
+    {
+        int port = FreePort();
+        var listener = new HttpListener();
+        listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+        listener.Start();
+        Task.Run(() =>
+        {
+            while (listener.IsListening)
+            {
+                try
+                {
+                    HttpListenerContext c = listener.GetContext();
+                    c.Response.Headers["Date"] = date().ToString("r");
+                    c.Response.Close();
+                }
+                catch (Exception) { return; }
+            }
+        });
+        Environment.SetEnvironmentVariable("IDLETIME_URL", "http://127.0.0.1:" + port + "/");
+        return listener;
+    }
+
     protected static void Click(string path, string method, object arg = null) { Program.Click(path, method, arg?.ToString()); }
     protected static void Wait(float seconds) { Program.Wait(seconds); }
     protected static string Show(string path) { return Program.Show(path); }
@@ -74,6 +110,7 @@ public abstract class Game : IDisposable
     public void Dispose()
     {
         Engine.Reset();
+        Environment.SetEnvironmentVariable("IDLETIME_URL", null);
         if (Directory.Exists(saveFolder)) Directory.Delete(saveFolder, true);
     }
 }

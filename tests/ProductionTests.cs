@@ -52,7 +52,7 @@ public class ProductionTests : Game
         string popup = "MainGameCanvas/" + site + "UpgradePrefab(Clone)";
         Click(image, site + "Script.ClickLevelPanel");
         Assert.Equal("Current Production: 1/s", Show(popup + "/textProductionRate"));
-        MineScript.Copper = new IdleNumber(500); MineScript.Iron = new IdleNumber(100); MineScript.Silver = new IdleNumber(10);
+        MineScript.Copper = new IdleNumber(500); MineScript.Iron = new IdleNumber(100); MineScript.Silver = new IdleNumber(10); MineScript.Gold = new IdleNumber(0);
         ForestScript.Food = new IdleNumber(500); TempleScript.Piety = new IdleNumber(120);
         double before = stat();
         Click(popup, site + "UpgradeScript.ClickActivate", statAbility);

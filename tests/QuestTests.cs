@@ -90,6 +90,12 @@ public class QuestTests : Game
         Click("MainGameCanvas/HeroPopupPrefab(Clone)", "HeroPopupScript.Hire");
         Assert.Equal("Location: Travelling home...", hero.location);
         Assert.Null(Program.Find(Quest + "/HeroPrefab(Clone)"));
+        // Left at once, the save holds the hero on its way home; the next start loads it, not a backup.
+        PlayerData.GoldPieces = new IdleNumber(777);
+        Engine.Frame(0.1f, KeyCode.Escape);
+        StartGame();
+        Assert.Equal(777, PlayerData.GoldPieces.toDouble());
+        hero = GuildHallScript.bedroom1Hero;
         Wait(1f);
         Assert.Equal("Location: Guildhall", hero.location);
         Assert.NotNull(Program.Find("guildHallImage/bedroomPanel1/HeroPrefab(Clone)"));

@@ -1,4 +1,7 @@
+using System;
 using System.IO;
+using System.Net;
+using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
 
@@ -46,5 +49,30 @@ public class SaveTests : Game
         StartGame();
 
         Assert.Equal(555, PlayerData.GoldPieces.toDouble());
+        Wait(10f);
+        using (FileStream f = File.OpenRead(SavePath("save.binary"))) Assert.IsType<IAGSaveData>(new BinaryFormatter().Deserialize(f));
+        Engine.Frame(0.1f, KeyCode.Escape);
+        Assert.Equal(Scenes.StartScreen, Engine.LoadedScene);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void RegainingFocusMoreThanTwoMinutesAfterTheLastSaveReturnsToTheStartScreen()
+    {
+        DateTime served = DateTime.UtcNow;
+        using HttpListener server = ServeDate(() => served);
+        StartGame();
+        Wait(10f);
+
+        Program.Run("focus false", TextWriter.Null);
+        Program.Run("focus true", TextWriter.Null);
+        Wait(0.1f);
+        Assert.Equal(Scenes.MainGame, Engine.LoadedScene);
+
+        served = served.AddMinutes(3);
+        Program.Run("focus true", TextWriter.Null);
+        Wait(0.1f);
+        Assert.Equal(Scenes.StartScreen, Engine.LoadedScene);
+        Assert.Empty(Engine.Errors);
     }
 }

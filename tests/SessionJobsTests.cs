@@ -1,9 +1,7 @@
 using System;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Runtime.Serialization.Formatters.Binary;
-using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
@@ -24,80 +22,40 @@ public class SessionJobsTests : Game
         using (FileStream f = File.Create(SavePath("save.binary"))) bf.Serialize(f, data);
     }
 
-    private static int FreePort()
-    {
-        var l = new TcpListener(IPAddress.Loopback, 0);
-        l.Start();
-        int port = ((IPEndPoint)l.LocalEndpoint).Port;
-        l.Stop();
-        return port;
-    }
-
     [Fact]
     public void ResumingAfterAnHourShowsTheIdleGoldAndTimeFromTheServedDateAndCollectsIt()
     {
         var served = new DateTime(2024, 1, 2, 12, 0, 0, DateTimeKind.Utc);
-        int port = FreePort();
-        using var listener = new HttpListener();
-        listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-        listener.Start();
-        Task.Run(() =>
-        {
-            while (listener.IsListening)
-            {
-                try
-                {
-                    HttpListenerContext c = listener.GetContext();
-                    c.Response.Headers["Date"] = served.ToString("r");
-                    c.Response.Close();
-                }
-                catch (Exception) { return; }
-            }
-        });
-        Environment.SetEnvironmentVariable("IDLETIME_URL", "http://127.0.0.1:" + port + "/");
-        try
-        {
-            StartGame();
-            PlayerData.statueScript1.level = 1;
-            PlayerData.statueScript1.type = StatueScript.TYPE_GOLD;
-            LeaveAndSetSaveTime(served.ToLocalTime().AddHours(-1));
+        using HttpListener server = ServeDate(() => served);
+        StartGame();
+        PlayerData.statueScript1.level = 1;
+        PlayerData.statueScript1.type = StatueScript.TYPE_GOLD;
+        LeaveAndSetSaveTime(served.ToLocalTime().AddHours(-1));
 
-            StartGame();
-            double gold = PlayerData.GoldPieces.toDouble();
+        StartGame();
+        double gold = PlayerData.GoldPieces.toDouble();
 
-            Assert.Equal("Idle Time: 60m 0.0s\nIdle Rate: 25%", Show("MainGameCanvas/IdlePrefab(Clone)/textIdleTime"));
-            Assert.Equal("Gained: 1.800k", Show("MainGameCanvas/IdlePrefab(Clone)/textGoldGained"));
-            Click("MainGameCanvas/IdlePrefab(Clone)", "DestroyMe.FinishIdlePopup");
-            Assert.Equal(gold + 1800, PlayerData.GoldPieces.toDouble());
-            Assert.False(PlayerData.IdlePopupOpen);
-            Assert.Empty(Engine.Errors);
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("IDLETIME_URL", null);
-        }
+        Assert.Equal("Idle Time: 60m 0.0s\nIdle Rate: 25%", Show("MainGameCanvas/IdlePrefab(Clone)/textIdleTime"));
+        Assert.Equal("Gained: 1.800k", Show("MainGameCanvas/IdlePrefab(Clone)/textGoldGained"));
+        Click("MainGameCanvas/IdlePrefab(Clone)", "DestroyMe.FinishIdlePopup");
+        Assert.Equal(gold + 1800, PlayerData.GoldPieces.toDouble());
+        Assert.False(PlayerData.IdlePopupOpen);
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
     public void WithTheDateServerUnreachableTheTimeAwayComesFromTheClock()
     {
         Environment.SetEnvironmentVariable("IDLETIME_URL", "http://127.0.0.1:" + FreePort() + "/");
-        try
-        {
-            StartGame();
-            PlayerData.statueScript1.level = 1;
-            PlayerData.statueScript1.type = StatueScript.TYPE_GOLD;
-            LeaveAndSetSaveTime(DateTime.Now.AddHours(-1));
+        StartGame();
+        PlayerData.statueScript1.level = 1;
+        PlayerData.statueScript1.type = StatueScript.TYPE_GOLD;
+        LeaveAndSetSaveTime(DateTime.Now.AddHours(-1));
 
-            StartGame();
+        StartGame();
 
-            Assert.Equal("There is some difficulty connecting to the server...", Show("MainGameCanvas/PopupMessage(Clone)"));
-            Assert.StartsWith("Idle Time: 1h ", Show("MainGameCanvas/IdlePrefab(Clone)/textIdleTime"));
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("IDLETIME_URL", null);
-        }
+        Assert.Equal("There is some difficulty connecting to the server...", Show("MainGameCanvas/PopupMessage(Clone)"));
+        Assert.StartsWith("Idle Time: 1h ", Show("MainGameCanvas/IdlePrefab(Clone)/textIdleTime"));
     }
 
     [Fact]
@@ -300,11 +258,15 @@ public class SessionJobsTests : Game
         Assert.Equal("201", Show("GoldPanel/textGold"));
 
         PlayerData.TavernLevel = 2;
-        Wait(1f);
-        Click("BirdPanel/GemBirdPrefab(Clone)", "BirdScript.ClickBird");
+        Wait(2f);
+        Click("BirdPanel/GemBirdPrefab(Clone)#1", "BirdScript.ClickBird");
+        Click("BirdPanel/GemBirdPrefab(Clone)#2", "BirdScript.ClickBird");
         Click("BirdPanel/GemPrefab(Clone)", "GemButtonScript.ClickGemButton");
         Wait(0.1f);
         Assert.Equal("11", Show("GemsPanel/textGems"));
+        // The other gem, untapped, is added after its 30 s.
+        Wait(30f);
+        Assert.Equal("12", Show("GemsPanel/textGems"));
         Assert.Empty(Engine.Errors);
     }
 
@@ -338,7 +300,9 @@ public class SessionJobsTests : Game
         const string options = "MainGameCanvas/OptionsPrefab(Clone)";
         Click(options, "OptionsScript.ToggleMusic");
         Click(options, "OptionsScript.ToggleSoundEffects");
-        Assert.Equal("Music: Off", Show(options + "/Text (4)"));
+        var screen = new StringWriter();
+        Program.Run("show " + options + "/Text (4)", screen);
+        Assert.Equal("Music: Off", screen.ToString().Trim());
         Assert.Equal("Sound Effects: Off", Show(options + "/Text (5)"));
         Click(options, "OptionsScript.ClickClose");
         Engine.Frame(0.1f, KeyCode.Escape);

@@ -95,6 +95,13 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>The app loses or regains focus: OnApplicationFocus goes to every running script, as Unity sends it.</summary>
+        public static void Focus(bool hasFocus)
+        {
+            foreach (MonoBehaviour mb in objects.SelectMany(go => go.components).OfType<MonoBehaviour>().ToArray())
+                if (mb.Running) Guard(() => mb.Call("OnApplicationFocus", hasFocus));
+        }
+
         /// <summary>Runs a script's call as Unity does: an exception is logged and the frame goes on.</summary>
         public static void Guard(Action action)
         {
