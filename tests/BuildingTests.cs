@@ -23,10 +23,10 @@ public class BuildingTests : Game
         Wait(0.1f);
     }
 
-    /// <summary>The gem rush on the construction icon under parent, then the 4.5 s it leaves.</summary>
-    internal static void Rush(string parent)
+    /// <summary>The gem rush on the construction icon under parent, by a player with those gems, then the 4.5 s it leaves.</summary>
+    internal static void Rush(string parent, int gems = 100)
     {
-        PlayerData.Gems = new IdleNumber(100);
+        PlayerData.Gems = new IdleNumber(gems);
         Click(parent + "/ConstructionPrefab(Clone)", "GemScript.ClickObjectButton", "Construction");
         Click("MainGameCanvas/GemUsePrefab(Clone)", "GemScript.ClickUseGems");
         Wait(5f);

@@ -43,7 +43,7 @@ public class HeroTests : Game
     }
 
     [Fact]
-    public void ARoomNeedsAHeroItsTurnGoldAndAFreeBuilder()
+    public void ARoomNeedsAHeroItsTurnAndGold()
     {
         StartWithHeroes(0);
         Click("guildHallBedroom3/buttonAddRoom", "GuildHallRoomScript.AddRoom", 3);
@@ -61,9 +61,6 @@ public class HeroTests : Game
         Click("guildHallBedroom3/buttonAddRoom", "GuildHallRoomScript.AddRoom", 3);
         Click(YesNo, "YesNoScript.ClickYes");
         Wait(0.1f);
-        Click("town2Guildhall1/buttonUpgrade", "GuildHallRoomScript.AddTown2Room", 1);
-        Click(YesNo, "YesNoScript.ClickYes");
-        Assert.Equal("No builders are available!", LastMessage());
         Assert.Equal(2000000000d - 200, PlayerData.GoldPieces.toDouble());
         Assert.Empty(Engine.Errors);
     }

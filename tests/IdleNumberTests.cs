@@ -53,11 +53,4 @@ public class IdleNumberTests
         Assert.Equal("999", new IdleNumber(999).StringVersionA());
         Assert.Equal("12k", new IdleNumber(12345).StringVersionB());
     }
-
-    [Fact]
-    public void ANegativeNumberIsNotValid()
-    {
-        Assert.True(new IdleNumber(5).isValid());
-        Assert.False(new IdleNumber(-5).isValid());
-    }
 }

@@ -31,9 +31,11 @@ public class InventoryTests : Game
 
         fighter.currentBaseHealth = new IdleNumber(1);
         Assert.Equal("x3", Show("quickItemButton/textQuantity"));
-        Click("quickItemButton/nextButton", "quickItemScript.clickNextButton");
+        Click("quickItemButton", "quickItemScript.clickNextButton");
+        Wait(0.1f);
         Assert.Equal("Health Potion", quickItemScript.quickItemName);
         Click("quickItemButton", "quickItemScript.clickButton");
+        Wait(0.1f);
         Assert.Equal("x2", Show("quickItemButton/textQuantity"));
         Assert.Equal(1 + (int)(fighter.MaxHealth().toDouble() / 4), fighter.CurrentHealth().toDouble());
         Assert.Empty(Engine.Errors);

@@ -166,13 +166,15 @@ public class QuestTests : Game
             Click(Quest, "QuestScript.ClickTreasure");
         }
         double gold = PlayerData.GoldPieces.toDouble();
-        double price = new EquipmentObject(Show(Chest + "/textItemName")).goldValue();
-        Assert.True(price >= 1);
+        // The price: 100 gold and 200 per cubed bonus level, five times that for a katana or recharge staff, eight for the two cloaks.
+        string name = Show(Chest + "/textItemName");
+        int level = EquipmentObject.BonusLevel(name);
+        int rarity = name.Contains("Quicksilver Cloak") || name.Contains("Cloak of Regeneration") ? 8 : name.Contains("Recharge Staff") || name.Contains("Katana") ? 5 : 1;
         items = ChestScript.Equipment.Count;
         Click(Chest, "TreasureChestScript.ClickSell");
         Wait(0.1f);
 
-        Assert.Equal(gold + (int)price, PlayerData.GoldPieces.toDouble());
+        Assert.Equal(gold + (100 + 200 * level * level * level) * rarity, PlayerData.GoldPieces.toDouble());
         Assert.Equal(items, ChestScript.Equipment.Count);
         Assert.Null(Program.Find(Chest));
         Assert.Empty(Engine.Errors);

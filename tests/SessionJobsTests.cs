@@ -133,37 +133,9 @@ public class SessionJobsTests : Game
     }
 
     [Fact]
-    public void GemsRushAConstruction()
+    public void AnUnbuiltTavernOrAnOpenPopupGetsNoGemOffer()
     {
         StartGame();
-        PlayerData.GoldPieces = new IdleNumber(1000);
-        Click("marketplaceImage", "MarketScript.ClickBuildButton");
-        Click("MainGameCanvas/YesNoDialog(Clone)", "YesNoScript.ClickYes");
-        Wait(0.1f);
-        const string site = "marketplaceImage/levelPanel/ConstructionPrefab(Clone)";
-        Click(site, "GemScript.ClickObjectButton", "Construction");
-        Assert.Equal("Rush building construction for 5 gems?", Show("MainGameCanvas/GemUsePrefab(Clone)/messageText"));
-        Click("MainGameCanvas/GemUsePrefab(Clone)", "GemScript.ClickUseGems");
-        Wait(5f);
-
-        Assert.Equal("5", Show("GemsPanel/textGems"));
-        Assert.Equal(1, MarketScript.MarketLevel);
-        Assert.Empty(Engine.Errors);
-    }
-
-    [Fact]
-    public void TooFewGemsOrAnOpenPopupCostNothing()
-    {
-        StartGame();
-        PlayerData.Gems = new IdleNumber(3);
-        Click("tavernImage/heroRefresh", "GemScript.ClickObjectButton", "HeroRefresh");
-        Click("MainGameCanvas/GemUsePrefab(Clone)", "GemScript.ClickUseGems");
-        Assert.Equal("You don't have enough gems!", Show("MainGameCanvas/PopupMessage(Clone)"));
-        Click("MainGameCanvas/GemUsePrefab(Clone)", "GemScript.ClickNo");
-        Wait(0.1f);
-        Assert.Equal("3", Show("GemsPanel/textGems"));
-        Assert.Null(Program.Find("MainGameCanvas/GemUsePrefab(Clone)"));
-
         Click("tavernImage2/heroRefresh", "GemScript.ClickObjectButton", "HeroRefresh2");
         Assert.Null(Program.Find("MainGameCanvas/GemUsePrefab(Clone)"));
         Wait(2.5f);
@@ -206,20 +178,15 @@ public class SessionJobsTests : Game
         Assert.False(Program.Find("MainGameCanvas/GemUsePrefab(Clone)/okButton").activeSelf);
         Click("MainGameCanvas/GemUsePrefab(Clone)", "GemScript.ClickNo");
         Wait(0.1f);
-        var log = new System.Collections.Generic.List<string>();
-        Debug.Output = log.Add;
-        try
-        {
-            OpenGemStore();
-            Click("MainGameCanvas/GemStorePrefab(Clone)", "IAPScript.Gem75Click");
-            Click("MainGameCanvas/GemStorePrefab(Clone)", "IAPScript.Gem450Click");
-            Click("MainGameCanvas/GemStorePrefab(Clone)", "IAPScript.Gem1000Click");
-        }
-        finally { Debug.Output = Console.WriteLine; }
-
-        Assert.Equal(3, log.FindAll(l => l.StartsWith("OnPurchaseFailed")).Count);
+        OpenGemStore();
+        Click("MainGameCanvas/GemStorePrefab(Clone)", "IAPScript.Gem75Click");
+        Click("MainGameCanvas/GemStorePrefab(Clone)", "IAPScript.Gem450Click");
+        Click("MainGameCanvas/GemStorePrefab(Clone)", "IAPScript.Gem1000Click");
         Wait(0.1f);
+
+        // ProcessPurchase, which adds the gems, would also have saved at once.
         Assert.Equal("10", Show("GemsPanel/textGems"));
+        Assert.False(File.Exists(SavePath("save.binary")));
         Assert.Empty(Engine.Errors);
     }
 

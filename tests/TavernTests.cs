@@ -2,6 +2,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static BuildingTests;
 
 public class TavernTests : Game
 {
@@ -119,12 +120,13 @@ public class TavernTests : Game
         hero.baseIntelligence = new IdleNumber(1000);
         PlayerData.Prestige = new IdleNumber(350);
         PlayerData.GoldPieces = new IdleNumber(1000);
-        PlayerData.TESTING = true;
 
         Click("tavernImage", "TavernScript.tavernLevelButtonClick", 1);
         Wait(0.1f);
         Assert.Equal("350", Show(UpgradePopup + "/textPrestigeCost"));
         Click(UpgradePopup, "TavernUpgradeScript.acceptQuestClick");
+        Assert.StartsWith("You've undertaken a Boss Quest!", Show("MainGameCanvas/PopupOkMessage(Clone)"));
+        Click("MainGameCanvas/PopupOkMessage(Clone)", "PopupOkScript.OkClick");
         Click("QuestList/Grid/QuestPrefab(Clone)", "QuestScript.emptyQuestButtonClick");
         Click("MainGameCanvas/QuestHeroSelectorPrefab(Clone)/HeroList/HeroGrid/HeroSelectorPrefab(Clone)", "HeroSelectorScript.Click");
         Assert.Equal("Boss: Ursa Major", Show("QuestList/Grid/QuestPrefab(Clone)/questName"));
@@ -149,7 +151,9 @@ public class TavernTests : Game
         Click(UpgradePopup, "TavernUpgradeScript.UpgradeClick");
         Assert.Equal("Start Tavern construction for 200 Gold?", Show("MainGameCanvas/YesNoDialog(Clone)/messageText"));
         Click("MainGameCanvas/YesNoDialog(Clone)", "YesNoScript.ClickYes");
-        Wait(61f);
+        Wait(0.1f);
+        Assert.Equal(600f, (float)System.Math.Ceiling(PlayerData.builderTimes.Single()));
+        Rush("tavernLevelPanel");
 
         Assert.Equal(2, PlayerData.TavernLevel);
         Assert.Equal("2", Show("tavernLevelButton/Text"));
@@ -216,13 +220,15 @@ public class TavernTests : Game
     public void BuildingTavernTwoBringsItsHeroesAndQuests()
     {
         NewGame(1f);
-        PlayerData.TESTING = true;
         PlayerData.GoldPieces = new IdleNumber(1500000);
 
         Click("tavernImage2", "TavernScript.ClickBuild", 2);
         Assert.Equal("Start Tavern construction for 1.0m Gold?", Show("MainGameCanvas/YesNoDialog(Clone)/messageText"));
         Click("MainGameCanvas/YesNoDialog(Clone)", "YesNoScript.ClickYes");
-        Wait(31f);
+        Wait(0.1f);
+        Assert.Equal(86400f, (float)System.Math.Ceiling(PlayerData.builderTimes.Single()));
+        // A day's build: 5 gems and 4 an hour.
+        Rush("tavernLevelPanel2", 101);
 
         Assert.Equal(500000, PlayerData.GoldPieces.toDouble());
         Assert.Equal(1, PlayerData.tavern2Level);
@@ -243,7 +249,6 @@ public class TavernTests : Game
     public void TavernTwoNeedsGoldItsPopupStaysShutWhileBuildingAndItsBossOpensAtTheShownPrestige()
     {
         NewGame(1f);
-        PlayerData.TESTING = true;
         Click("tavernImage2", "TavernScript.ClickBuild", 2);
         Assert.Equal("You do not have enough gold!", LastMessage());
         Assert.Null(Program.Find("MainGameCanvas/YesNoDialog(Clone)"));
@@ -253,7 +258,7 @@ public class TavernTests : Game
         Click("MainGameCanvas/YesNoDialog(Clone)", "YesNoScript.ClickYes");
         Click("tavernImage2", "TavernScript.tavernLevelButtonClick", 2);
         Assert.Null(Program.Find(UpgradePopup2));
-        Wait(31f);
+        Rush("tavernLevelPanel2", 101);
 
         PlayerData.Prestige = TavernUpgradeScript.prestigeCost(0, 2);
         Click("tavernImage2", "TavernScript.tavernLevelButtonClick", 2);

@@ -30,7 +30,7 @@ namespace UnityEngine
         /// <summary>The folder for saves; settable here (tests use a temporary one).</summary>
         public static string persistentDataPath
         {
-            get { return dataPath ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Assembly-CSharp"); }
+            get { return dataPath ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "Assembly-CSharp"); }
             set { dataPath = value; }
         }
 
@@ -51,10 +51,8 @@ namespace UnityEngine
 
     public static class Debug
     {
-        /// <summary>Where Debug.Log writes; the console unless the host or a test points it elsewhere.</summary>
-        public static Action<string> Output = Console.WriteLine;
-        public static void Log(object message) { Output(message?.ToString()); }
-        public static void LogError(object message) { Output("Error: " + message); }
+        public static void Log(object message) { Console.WriteLine(message?.ToString()); }
+        public static void LogError(object message) { Console.WriteLine("Error: " + message); }
     }
 
     public static class Resources
@@ -95,7 +93,6 @@ namespace UnityEngine
         public static float Max(float a, float b) { return Math.Max(a, b); }
         public static int Max(int a, int b) { return Math.Max(a, b); }
         public static float Min(float a, float b) { return Math.Min(a, b); }
-        public static int Min(int a, int b) { return Math.Min(a, b); }
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
     }
@@ -105,11 +102,7 @@ namespace UnityEngine
     {
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
-        public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-        public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-        public static Vector2 operator *(Vector2 a, float f) { return new Vector2(a.x * f, a.y * f); }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
-        public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
         public override string ToString() { return "(" + x + ", " + y + ")"; }
     }
 
@@ -118,7 +111,6 @@ namespace UnityEngine
     {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) : this(x, y, 0) { }
         public static Vector3 one { get { return new Vector3(1, 1, 1); } }
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
@@ -141,28 +133,22 @@ namespace UnityEngine
 
     public struct Rect
     {
-        public float x, y, width, height;
-        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+        public float width;
     }
 
     /// <summary>Holds what it is given; nothing is animated.</summary>
     public class Animator : Behaviour
     {
-        public string state;
-        public readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        public void Play(string stateName, int layer, float normalizedTime) { state = stateName; }
-        public void SetTrigger(string n) { parameters[n] = true; }
-        public void Stop() { state = null; }
+        public void Play(string stateName, int layer, float normalizedTime) { }
+        public void SetTrigger(string n) { }
+        public void Stop() { }
     }
 
     /// <summary>Holds what it is given; nothing is heard.</summary>
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public bool mute;
-        public AudioClip lastOneShot;
-        public void PlayOneShot(AudioClip c) { lastOneShot = c; }
-        public void PlayOneShot(AudioClip c, float volumeScale) { lastOneShot = c; }
+        public void PlayOneShot(AudioClip c) { }
     }
 }
 

@@ -16,7 +16,6 @@ namespace UnityEngine
 
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
 
         internal GameObject(string name, bool inScene)
@@ -83,10 +82,9 @@ namespace UnityEngine
             return AddComponent(type);
         }
 
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-        public T GetComponentInChildren<T>(bool includeInactive)
+        public T GetComponentInChildren<T>()
         {
-            foreach (T t in GetComponentsInChildren<T>(includeInactive)) return t;
+            foreach (T t in GetComponentsInChildren<T>(false)) return t;
             return GetComponent<T>();
         }
 

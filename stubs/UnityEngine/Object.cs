@@ -13,8 +13,6 @@ namespace UnityEngine
 
         public virtual string name { get { return _name; } set { _name = value; } }
 
-        public static implicit operator bool(Object obj) { return !IsNull(obj); }
-
         public static bool operator ==(Object a, Object b)
         {
             bool an = IsNull(a), bn = IsNull(b);

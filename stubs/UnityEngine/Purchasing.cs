@@ -23,7 +23,6 @@ namespace UnityEngine.Purchasing
     {
         public string id;
         public string storeSpecificId;
-        public ProductType type;
     }
 
     public class Product
@@ -45,7 +44,7 @@ namespace UnityEngine.Purchasing
 
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            products.all.Add(new Product { definition = new ProductDefinition { id = id, storeSpecificId = id, type = type } });
+            products.all.Add(new Product { definition = new ProductDefinition { id = id, storeSpecificId = id } });
             return this;
         }
     }

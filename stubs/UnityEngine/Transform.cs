@@ -84,6 +84,6 @@ namespace UnityEngine
         public Vector2 anchorMax;
         public Vector2 offsetMin;
 
-        public Rect rect { get { return new Rect(0, 0, sizeDelta.x, sizeDelta.y); } }
+        public Rect rect { get { return new Rect { width = sizeDelta.x }; } }
     }
 }

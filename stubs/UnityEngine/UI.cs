@@ -23,10 +23,7 @@ namespace UnityEngine.Events
 namespace UnityEngine.EventSystems
 {
     public class BaseEventData { }
-    public class PointerEventData : BaseEventData
-    {
-        public Vector2 position;
-    }
+    public class PointerEventData : BaseEventData { }
     public interface IEventSystemHandler { }
     public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
 }
