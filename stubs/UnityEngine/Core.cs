@@ -1,5 +1,5 @@
 // Stand-in for Unity's core services that the scripts call: Time, Input, Application, Debug,
-// Resources (blank assets by name), Mathf, Random, and the value types. Nothing is rendered.
+// Resources (blank assets by name), Mathf and the value types. Nothing is rendered.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -136,7 +136,7 @@ namespace UnityEngine
         public float width;
     }
 
-    /// <summary>Holds what it is given; nothing is animated.</summary>
+    /// <summary>Nothing is animated: the calls do nothing.</summary>
     public class Animator : Behaviour
     {
         public void Play(string stateName, int layer, float normalizedTime) { }
