@@ -309,8 +309,9 @@ public class AchievementsScript : MonoBehaviour {
             bool hasAlert = false;
             for (int i = 0; i < PlayerData.questsTaken.Count; i++) {
                 // The Count check guards against rewardReady being shorter than questsTaken. In
-                // that case the button simply stays hidden.
-                if ((questName == PlayerData.questsTaken[i]) && (PlayerData.rewardReady.Count > i && PlayerData.rewardReady[i])) {
+                // that case the button simply stays hidden. The shared flag is shown here only at
+                // 199 or more, where the first-stage row no longer shows it.
+                if ((questName == PlayerData.questsTaken[i]) && (PlayerData.rewardReady.Count > i && PlayerData.rewardReady[i]) && (level>=199)) {
                     newItem.transform.FindChild("rewardButton").transform.GetComponent<Button>().enabled = true;
                     newItem.transform.FindChild("rewardButton").transform.GetComponent<Image>().color = new Color(1, 1, 1, .75f);
                     newItem.transform.FindChild("rewardButton").FindChild("Text").transform.GetComponent<Text>().text = "Claim Reward!";

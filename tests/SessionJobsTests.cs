@@ -260,6 +260,28 @@ public class SessionJobsTests : Game
     }
 
     [Fact]
+    public void AQuestsRewardIsOfferedOnTheFirstStageRowBelowLevel199AndOnTheSecondFromThere()
+    {
+        StartGame();
+        PlayerData.questsTaken.Add("Paw Patrol");
+        PlayerData.highestQuestLevels.Add(101);
+        PlayerData.rewardReady.Add(true);
+        const string rows = "MainGameCanvas/AchievementsPrefab(Clone)/GridPanel/Grid/AchievementItemPrefab(Clone)";
+
+        foreach (int highest in new[] { 101, 200 })
+        {
+            PlayerData.highestQuestLevels[0] = highest;
+            Click("trophyButton", "AchievementsScript.clickTrophyButton");
+            Assert.Equal("Paw Patrol II", Show(rows + "#4/textName"));
+            Assert.Equal(highest < 200 ? "Claim Reward!" : "", Show(rows + "#3/rewardButton"));
+            Assert.Equal(highest < 200 ? "" : "Claim Reward!", Show(rows + "#4/rewardButton"));
+            Click("MainGameCanvas/AchievementsPrefab(Clone)", "AchievementsScript.Close");
+            Wait(0.1f);
+        }
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void TheMusicAndSoundTogglesChangeTheirTextsAndAreKeptInTheSave()
     {
         StartGame();
