@@ -155,10 +155,10 @@ public class AchievementsScript : MonoBehaviour {
                     TreasureChestScript.POPUP_OPEN = true;
                     GameObject popup = (GameObject)Instantiate(Resources.Load("TreasureChestPopupPrefab"));
                     // Integer division turns the highest level into a tier. For example, 100 / 20
-                    // = 5, 85 / 20 = 4, and 39 / 20 = 1. Anything below 40 falls into the final
-                    // else branch.
+                    // = 5, 85 / 20 = 4, and 39 / 20 = 1. Tier 5 and above take the top reward;
+                    // anything below 40 falls into the final else branch.
                     int level = (QuestScript.highestLevel(name) / 20);
-                    if (level == 5) {
+                    if (level >= 5) {
                         // This branch gives a Golden Artifact about a third of the time. Otherwise
                         // it gives random loot from the 14–17 range.
                         if (PlayerData.Rand.NextDouble()<.33) {
@@ -204,9 +204,10 @@ public class AchievementsScript : MonoBehaviour {
                     TreasureChestScript.POPUP_OPEN = true;
                     GameObject popup = (GameObject)Instantiate(Resources.Load("TreasureChestPopupPrefab"));
                     // Second-stage tiers are 200 levels wide. For example, 1000 / 200 = 5 and 650
-                    // / 200 = 3. Both stages clear the same rewardReady[i] flag.
+                    // / 200 = 3; tier 5 and above take the top reward. Both stages clear the same
+                    // rewardReady[i] flag.
                     int level = (QuestScript.highestLevel(name.Substring(0, name.Length - 3)) / 200);
-                    if (level == 5) {
+                    if (level >= 5) {
                         popup.transform.GetComponent<TreasureChestScript>().SetLoot(80, 100, 1.0f, string.Empty, false);
                     } else if (level == 4) {
                         popup.transform.GetComponent<TreasureChestScript>().SetLoot(50, 60, 1.0f, string.Empty, false);

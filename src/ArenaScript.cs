@@ -148,25 +148,25 @@ public class ArenaScript : MonoBehaviour {
 		// Portraits cycle every 10 ranks, and ranks 10, 20 and so on fall to the default.
 		switch (rnk % 10) {
 		case 1:
-			return Resources.Load <Sprite>("HeroImages\\ChunkPortrait");
+			return Resources.Load <Sprite>("HeroImages/ChunkPortrait");
 		case 2:
-			return Resources.Load<Sprite>("HeroImages\\MagePortrait");
+			return Resources.Load<Sprite>("HeroImages/MagePortrait");
 		case 3:
-			return Resources.Load<Sprite>("HeroImages\\KittiaraPortrait");
+			return Resources.Load<Sprite>("HeroImages/KittiaraPortrait");
 		case 4:
-			return Resources.Load<Sprite>("HeroImages\\DwarfPortrait");
+			return Resources.Load<Sprite>("HeroImages/DwarfPortrait");
 		case 5:
-			return Resources.Load<Sprite>("HeroImages\\FemaleElfPortrat");
+			return Resources.Load<Sprite>("HeroImages/FemaleElfPortrat");
 		case 6:
-			return Resources.Load<Sprite>("HeroImages\\FemaleRoguePortrait");
+			return Resources.Load<Sprite>("HeroImages/FemaleRoguePortrait");
 		case 7:
-			return Resources.Load<Sprite>("HeroImages\\KnightPortrait");
+			return Resources.Load<Sprite>("HeroImages/KnightPortrait");
 		case 8:	
-			return Resources.Load<Sprite>("BossQuestImages\\BossBandit");
+			return Resources.Load<Sprite>("BossQuestImages/BossBandit");
 		case 9:
-			return Resources.Load<Sprite>("BossQuestImages\\LichBoss");
+			return Resources.Load<Sprite>("BossQuestImages/LichBoss");
 		default:
-			return Resources.Load<Sprite>("BossQuestImages\\DemonBoss");
+			return Resources.Load<Sprite>("BossQuestImages/DemonBoss");
 		}
 	}
 

@@ -354,7 +354,7 @@ public class ForestScript : MonoBehaviour {
 
         // The food sprite is loaded once and cached in a static field.
         if (foodSprite == null) {
-            foodSprite = Resources.Load<Sprite>("Sprites\\Food");
+            foodSprite = Resources.Load<Sprite>("Sprites/Food");
         }
         go.transform.FindChild("IngotImage").transform.GetComponent<Image>().sprite = foodSprite;
 

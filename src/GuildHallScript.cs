@@ -325,7 +325,7 @@ public class GuildHallScript : MonoBehaviour
             setRoomCount();
             return true;
         }
-        else if (bedroom9Hero == null)
+        else if (T2GH1Built && bedroom9Hero == null)
         {
             hero.bedroomPanel = GameObject.Find("town2Guildhall1").transform.FindChild("bedroomPanel").gameObject;
             hero.transform.SetParent(hero.bedroomPanel.transform, false);
@@ -338,7 +338,7 @@ public class GuildHallScript : MonoBehaviour
             setRoomCount();
             return true;
         }
-        else if (bedroom10Hero == null)
+        else if (T2GH2Built && bedroom10Hero == null)
         {
             hero.bedroomPanel = GameObject.Find("town2Guildhall2").transform.FindChild("bedroomPanel").gameObject;
             hero.transform.SetParent(hero.bedroomPanel.transform, false);

@@ -234,7 +234,7 @@ public class HeroObject : MonoBehaviour {
             SkillScript skill = skillButton.transform.GetComponent<SkillScript>();
             skill.skillButton = skillButton;
             skill.SetSkill(3, this);
-            skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills\\ShieldSkill");
+            skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills/ShieldSkill");
             // Passing false to SetParent keeps the prefab's local layout instead of its world
             // position inside the skill panel.
             skill.skillButton.transform.SetParent(GameObject.Find("SkillPanel").transform.FindChild("Panel").transform, false);
@@ -245,7 +245,7 @@ public class HeroObject : MonoBehaviour {
             SkillScript skill = skillButton.transform.GetComponent<SkillScript>();
             skill.skillButton = skillButton;
             skill.SetSkill(1, this);
-            skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills\\RageSkill"); ;
+            skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills/RageSkill"); ;
             skill.skillButton.transform.SetParent(GameObject.Find("SkillPanel").transform.FindChild("Panel").transform, false);
             this.skill = skill;
         }
@@ -254,7 +254,7 @@ public class HeroObject : MonoBehaviour {
             SkillScript skill = skillButton.transform.GetComponent<SkillScript>();
             skill.skillButton = skillButton;
             skill.SetSkill(2, this);
-            skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills\\RegenSkill");
+            skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills/RegenSkill");
             skill.skillButton.transform.SetParent(GameObject.Find("SkillPanel").transform.FindChild("Panel").transform, false);
             this.skill = skill;
         }
@@ -263,7 +263,7 @@ public class HeroObject : MonoBehaviour {
             SkillScript skill = skillButton.transform.GetComponent<SkillScript>();
             skill.skillButton = skillButton;
             skill.SetSkill(4, this);
-            skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills\\TreasureSkill"); ;
+            skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills/TreasureSkill"); ;
             skill.skillButton.transform.SetParent(GameObject.Find("SkillPanel").transform.FindChild("Panel").transform, false);
             this.skill = skill;
         }
@@ -272,7 +272,7 @@ public class HeroObject : MonoBehaviour {
             SkillScript skill = skillButton.transform.GetComponent<SkillScript>();
             skill.skillButton = skillButton;
             skill.SetSkill(5, this);
-            skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills\\LightningSkill"); ;
+            skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills/LightningSkill"); ;
             skill.skillButton.transform.SetParent(GameObject.Find("SkillPanel").transform.FindChild("Panel").transform, false);
             this.skill = skill;
         } else if (Class.Contains("Hefty")) {
@@ -280,7 +280,7 @@ public class HeroObject : MonoBehaviour {
             SkillScript skill = skillButton.transform.GetComponent<SkillScript>();
             skill.skillButton = skillButton;
             skill.SetSkill(1, this);
-            skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills\\RageSkill"); ;
+            skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills/RageSkill"); ;
             skill.skillButton.transform.SetParent(GameObject.Find("SkillPanel").transform.FindChild("Panel").transform, false);
             this.skill = skill;
         } else if (Class.Contains("Feline")) {
@@ -288,7 +288,7 @@ public class HeroObject : MonoBehaviour {
             SkillScript skill = skillButton.transform.GetComponent<SkillScript>();
             skill.skillButton = skillButton;
             skill.SetSkill(6, this);
-            skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills\\CatSkill"); ;
+            skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills/CatSkill"); ;
             skill.skillButton.transform.SetParent(GameObject.Find("SkillPanel").transform.FindChild("Panel").transform, false);
             this.skill = skill;
         } else if (Class.Contains("Ninja")) {
@@ -296,7 +296,7 @@ public class HeroObject : MonoBehaviour {
             SkillScript skill = skillButton.transform.GetComponent<SkillScript>();
             skill.skillButton = skillButton;
             skill.SetSkill(7, this);
-            skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills\\SmokeSkill"); ;
+            skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills/SmokeSkill"); ;
             skill.skillButton.transform.SetParent(GameObject.Find("SkillPanel").transform.FindChild("Panel").transform, false);
             this.skill = skill;
         } else if (Class.Contains("Warlock")) {
@@ -304,7 +304,7 @@ public class HeroObject : MonoBehaviour {
             SkillScript skill = skillButton.transform.GetComponent<SkillScript>();
             skill.skillButton = skillButton;
             skill.SetSkill(8, this);
-            skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills\\DrainSkill"); ;
+            skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills/DrainSkill"); ;
             skill.skillButton.transform.SetParent(GameObject.Find("SkillPanel").transform.FindChild("Panel").transform, false);
             this.skill = skill;
         }
@@ -524,7 +524,7 @@ public class HeroObject : MonoBehaviour {
         HireMinimumPrestige = new IdleNumber(25);
 
         SpriteName = "KnightPortrait";
-        heroImage = Resources.Load<Sprite>("HeroImages\\KnightPortrait");
+        heroImage = Resources.Load<Sprite>("HeroImages/KnightPortrait");
     }
 
     /// <summary>
@@ -548,15 +548,15 @@ public class HeroObject : MonoBehaviour {
         }
 
         if (maxID == 1) {
-            gameObject.transform.FindChild("effectImage").transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills\\RageSkill");
+            gameObject.transform.FindChild("effectImage").transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills/RageSkill");
             gameObject.transform.FindChild("effectImage").transform.GetComponent<Image>().color = new Color(1, 1, 1, 0.7f);
         }
         else if (maxID == 3) {
-            gameObject.transform.FindChild("effectImage").transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills\\ShieldSkill");
+            gameObject.transform.FindChild("effectImage").transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills/ShieldSkill");
             gameObject.transform.FindChild("effectImage").transform.GetComponent<Image>().color = new Color(1, 1, 1, 0.7f);
         }
         else if (maxID == 2) {
-            gameObject.transform.FindChild("effectImage").transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills\\RegenSkill");
+            gameObject.transform.FindChild("effectImage").transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills/RegenSkill");
             gameObject.transform.FindChild("effectImage").transform.GetComponent<Image>().color = new Color(1, 1, 1, 0.7f);
         }
 

@@ -236,64 +236,64 @@ public class HeroPopupScript : MonoBehaviour {
 		// panels already had.
 		if (heroObject.Class.Contains ("Knight")) 
 		{
-			// The path is relative to a Resources folder and written with a backslash separator.
-			this.gameObject.transform.FindChild ("skillPanel1").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills\\ShieldSkill");
-			this.gameObject.transform.FindChild ("skillPanel2").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills\\ShieldSkill");
-			this.gameObject.transform.FindChild ("skillPanel3").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills\\ShieldSkill");
+			// The path is relative to a Resources folder and written with a forward slash separator.
+			this.gameObject.transform.FindChild ("skillPanel1").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills/ShieldSkill");
+			this.gameObject.transform.FindChild ("skillPanel2").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills/ShieldSkill");
+			this.gameObject.transform.FindChild ("skillPanel3").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills/ShieldSkill");
 		} 
 		else if (heroObject.Class.Contains ("Mage")) 
 		{
-			this.gameObject.transform.FindChild ("skillPanel1").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills\\LightningSkill");
-			this.gameObject.transform.FindChild ("skillPanel2").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills\\LightningSkill");
-			this.gameObject.transform.FindChild ("skillPanel3").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills\\LightningSkill");
+			this.gameObject.transform.FindChild ("skillPanel1").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills/LightningSkill");
+			this.gameObject.transform.FindChild ("skillPanel2").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills/LightningSkill");
+			this.gameObject.transform.FindChild ("skillPanel3").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills/LightningSkill");
 		} 
 		else if (heroObject.Class.Contains ("Dwarven Fighter")) 
 		{
-			this.gameObject.transform.FindChild ("skillPanel1").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills\\RageSkill");
-			this.gameObject.transform.FindChild ("skillPanel2").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills\\RageSkill");
-			this.gameObject.transform.FindChild ("skillPanel3").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills\\RageSkill");
+			this.gameObject.transform.FindChild ("skillPanel1").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills/RageSkill");
+			this.gameObject.transform.FindChild ("skillPanel2").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills/RageSkill");
+			this.gameObject.transform.FindChild ("skillPanel3").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills/RageSkill");
 		} 
 		else if (heroObject.Class.Contains ("Rogue")) 
 		{
-			this.gameObject.transform.FindChild ("skillPanel1").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills\\TreasureSkill");
-			this.gameObject.transform.FindChild ("skillPanel2").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills\\TreasureSkill");
-			this.gameObject.transform.FindChild ("skillPanel3").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills\\TreasureSkill");
+			this.gameObject.transform.FindChild ("skillPanel1").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills/TreasureSkill");
+			this.gameObject.transform.FindChild ("skillPanel2").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills/TreasureSkill");
+			this.gameObject.transform.FindChild ("skillPanel3").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills/TreasureSkill");
 		} 
 		else if (heroObject.Class.Contains ("Elven Shaman")) 
 		{
-			this.gameObject.transform.FindChild ("skillPanel1").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills\\RegenSkill");
-			this.gameObject.transform.FindChild ("skillPanel2").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills\\RegenSkill");
-			this.gameObject.transform.FindChild ("skillPanel3").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills\\RegenSkill");
+			this.gameObject.transform.FindChild ("skillPanel1").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills/RegenSkill");
+			this.gameObject.transform.FindChild ("skillPanel2").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills/RegenSkill");
+			this.gameObject.transform.FindChild ("skillPanel3").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills/RegenSkill");
 		} 
 		else if (heroObject.Class.Contains ("Monk")) 
 		{
-			this.gameObject.transform.FindChild ("skillPanel1").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills\\MonkSkill");
-			this.gameObject.transform.FindChild ("skillPanel2").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills\\MonkSkill");
-			this.gameObject.transform.FindChild ("skillPanel3").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills\\MonkSkill");
+			this.gameObject.transform.FindChild ("skillPanel1").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills/MonkSkill");
+			this.gameObject.transform.FindChild ("skillPanel2").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills/MonkSkill");
+			this.gameObject.transform.FindChild ("skillPanel3").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills/MonkSkill");
 		} 
 		else if (heroObject.Class.Contains ("Hefty")) 
 		{
-			this.gameObject.transform.FindChild ("skillPanel1").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills\\RageSkill");
-			this.gameObject.transform.FindChild ("skillPanel2").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills\\RageSkill");
-			this.gameObject.transform.FindChild ("skillPanel3").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills\\RageSkill");
+			this.gameObject.transform.FindChild ("skillPanel1").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills/RageSkill");
+			this.gameObject.transform.FindChild ("skillPanel2").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills/RageSkill");
+			this.gameObject.transform.FindChild ("skillPanel3").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills/RageSkill");
 		} 
 		else if (heroObject.Class.Contains ("Feline")) 
 		{
-			this.gameObject.transform.FindChild ("skillPanel1").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills\\CatSkill");
-			this.gameObject.transform.FindChild ("skillPanel2").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills\\TreasureSkill");
-			this.gameObject.transform.FindChild ("skillPanel3").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills\\CatSkill");
+			this.gameObject.transform.FindChild ("skillPanel1").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills/CatSkill");
+			this.gameObject.transform.FindChild ("skillPanel2").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills/TreasureSkill");
+			this.gameObject.transform.FindChild ("skillPanel3").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills/CatSkill");
 		} 
 		else if (heroObject.Class.Contains ("Ninja")) 
 		{
-			this.gameObject.transform.FindChild ("skillPanel1").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills\\SmokeSkill");
-			this.gameObject.transform.FindChild ("skillPanel2").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills\\LightningSkill");
-			this.gameObject.transform.FindChild ("skillPanel3").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills\\LightningSkill");
+			this.gameObject.transform.FindChild ("skillPanel1").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills/SmokeSkill");
+			this.gameObject.transform.FindChild ("skillPanel2").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills/LightningSkill");
+			this.gameObject.transform.FindChild ("skillPanel3").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills/LightningSkill");
 		} 
 		else if (heroObject.Class.Contains ("Warlock")) 
 		{
-			this.gameObject.transform.FindChild ("skillPanel1").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills\\DrainSkill");
-			this.gameObject.transform.FindChild ("skillPanel2").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills\\DrainSkill");
-			this.gameObject.transform.FindChild ("skillPanel3").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills\\DrainSkill");
+			this.gameObject.transform.FindChild ("skillPanel1").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills/DrainSkill");
+			this.gameObject.transform.FindChild ("skillPanel2").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills/DrainSkill");
+			this.gameObject.transform.FindChild ("skillPanel3").transform.GetComponent<Image> ().sprite = Resources.Load<Sprite>("Skills/DrainSkill");
 		}
 
 		// Skill 2 unlocks at level 10 and is greyed out below it. Nothing here restores the full

@@ -74,7 +74,7 @@ public class IdleNumber
 		if (threeDigitValues.Count == 1)
 			s = threeDigitValues[0].ToString();
 		else
-			s = threeDigitValues[threeDigitValues.Count - 1].ToString() + "." + string.Format("{0:#,0.0}", threeDigitValues[threeDigitValues.Count - 2] / 1000.0f).Substring(2) + threeDigitDesignator(threeDigitValues.Count - 1);
+			s = (threeDigitValues[threeDigitValues.Count - 1] + Math.Round(threeDigitValues[threeDigitValues.Count - 2] / 1000.0f, 1, MidpointRounding.AwayFromZero)).ToString("0.0", System.Globalization.CultureInfo.InvariantCulture) + threeDigitDesignator(threeDigitValues.Count - 1);
 
 		return s;
 	}
@@ -194,8 +194,8 @@ public class IdleNumber
 			int index = 1;
 			while (d > 0)
 			{
-				double temp = d % Mathf.Pow(1000, index);
-				threeDigitValues.Add((int)(temp / Mathf.Pow(1000, index - 1)));
+				double temp = d % Math.Pow(1000, index);
+				threeDigitValues.Add((int)(temp / Math.Pow(1000, index - 1)));
 				d -= temp;
 				index++;
 			}
@@ -207,7 +207,7 @@ public class IdleNumber
 		double d = 0;
 		for (int i = 0; i < threeDigitValues.Count; i++)
 		{
-			d += threeDigitValues[i] * Mathf.Pow(1000, i);
+			d += threeDigitValues[i] * Math.Pow(1000, i);
 		}
 		return d;
 	}

@@ -11,6 +11,7 @@ public class IdleTime
 		try
 		{
 			HttpWebRequest request = (HttpWebRequest) WebRequest.Create(Environment.GetEnvironmentVariable("IDLETIME_URL") ?? "http://www.microsoft.com");
+			request.Timeout = 2000;
 			WebResponse response = request.GetResponse();
 			var date = response.Headers["date"];
 			response.Close();
@@ -26,7 +27,9 @@ public class IdleTime
 
 	public static bool SetTime()
 	{
-		for (int i = 0; i < 20; i++)
+		// The tries stop after 4 seconds, so an unanswering host holds the caller only briefly.
+		DateTime giveUp = DateTime.UtcNow.AddSeconds(4);
+		for (int i = 0; i < 20 && DateTime.UtcNow < giveUp; i++)
 		{
 			dateTime = GetNistTime();
 

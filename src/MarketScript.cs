@@ -479,9 +479,9 @@ public class MarketScript : MonoBehaviour
             GameObject upgradePanel = (GameObject)Instantiate(Resources.Load("MarketUpgradePrefab"));
             upgradePanel.transform.SetParent(GameObject.Find("MainGameCanvas").transform,false);
 
-            // The shown maximum matches the exclusive bound used for the first slot when
-            // restocking, so the highest level that can roll is one less.
-            upgradePanel.transform.FindChild("textEquipmentBonus").GetComponent<Text>().text = "Maximum Equipment Level: +" + ((MarketLevel * MarketLevel / 2) + 2);
+            // The shown maximum is the highest level that can roll, one less than the exclusive
+            // bound used when restocking.
+            upgradePanel.transform.FindChild("textEquipmentBonus").GetComponent<Text>().text = "Maximum Equipment Level: +" + ((MarketLevel * MarketLevel / 2) + 1);
 
             upgradePanel.transform.FindChild("textMarketLevel").GetComponent<Text>().text = "Market, Level " + MarketLevel;
 
@@ -503,8 +503,9 @@ public class MarketScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Stays off until setBuilding finds a built market, so no restock happens before that.
-        if (timerEnabled)
+        // Stays off until setBuilding finds a built market, so no restock happens before that. Only
+        // the building counts down, not the upgrade popup that also carries this script.
+        if (timerEnabled && name == "marketplaceImage")
         {
             secondsToNewItems -= Time.deltaTime;
             if (timerText != null)

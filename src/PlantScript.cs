@@ -8,6 +8,7 @@ public class PlantScript : MonoBehaviour {
     public static int TYPE_4 = 4;
 
     public int plantType = TYPE_1;
+    bool collected;
 
 	void Start () {
 	
@@ -30,14 +31,17 @@ public class PlantScript : MonoBehaviour {
 	
 	public Sprite image() {
 		// The path must match a Sprites resource named plant plus the number, for example plant3.
-		return Resources.Load<Sprite>("Sprites\\plant"+plantType);
+		return Resources.Load<Sprite>("Sprites/plant"+plantType);
 	}
 	
 	public static Sprite plantimage(int type) {
-		return Resources.Load<Sprite>("Sprites\\plant"+type);
+		return Resources.Load<Sprite>("Sprites/plant"+type);
 	}
 
 	public void Click() {
+		// The plant stays for its one second animation; a second tap in that time collects nothing.
+		if (collected) return;
+		collected = true;
         SoundEffects.PlayGetItem();
 		ApothecaryScript.CollectPlant(plantType);
 		this.gameObject.transform.GetComponent<Animator>().SetTrigger("GetPlant");

@@ -560,9 +560,8 @@ public class PlayerData : MonoBehaviour
  		}
 		
 		BinaryFormatter bf = new BinaryFormatter();
-		FileStream file = File.Create(filePath + "/Saves/save.binary"); // you can call it anything you want
-		bf.Serialize(file, localSaveData);
- 		file.Close();
+		using (FileStream file = File.Create(filePath + "/Saves/save.binary")) // you can call it anything you want
+			bf.Serialize(file, localSaveData);
 		
 		if (LastSaveIndex < 19)
 		{
@@ -573,9 +572,8 @@ public class PlayerData : MonoBehaviour
 			LastSaveIndex = 0;
 		}
 		bf = new BinaryFormatter();
-		file = File.Create(filePath + "/Saves/backup_save_" + LastSaveIndex + ".binary"); // you can call it anything you want
-		bf.Serialize(file, localSaveData);
- 		file.Close();
+		using (FileStream file = File.Create(filePath + "/Saves/backup_save_" + LastSaveIndex + ".binary")) // you can call it anything you want
+			bf.Serialize(file, localSaveData);
 	}
 	
 	private static string randomPastTenseDefeatWord()
@@ -1090,7 +1088,7 @@ public class PlayerData : MonoBehaviour
 					heroPanelScript.timeTravelledHome = Math.Max (0.0f, localSaveData.heroTimesTravelledHome [i] + secondsAway);
 					heroPanelScript.timeToTravel = localSaveData.heroTimeToTravel [i];
 					
-					heroPanelScript.heroImage = Resources.Load <Sprite>("HeroImages\\" + heroPanelScript.SpriteName);
+					heroPanelScript.heroImage = Resources.Load <Sprite>("HeroImages/" + heroPanelScript.SpriteName);
 					heroPanel.gameObject.transform.GetComponent <Image>().sprite = heroPanelScript.heroImage;
 					heroPanel.transform.Find ("textHeroLevel").transform.GetComponent <Text>().text = heroPanelScript.heroLevel.StringVersionA ();
 					
@@ -2287,12 +2285,12 @@ public class PlayerData : MonoBehaviour
 		{
 			UnityEngine.Debug.Log (e.ToString());
 			
-			if (tryNumber < 20)
+			if (tryNumber < 21)
 			{
 				UnityEngine.Debug.Log ("Loaded backup save " + tryNumber);
-				LoadData (tryNumber + 1);
+				return LoadData (tryNumber + 1);
 			}
-			return true;
+			return false;
 		}
 		return false;
 	}

@@ -97,11 +97,11 @@ public class QuestPopupScript : MonoBehaviour {
 		Text txt = this.gameObject.transform.FindChild ("textQuestName").transform.GetComponent<Text>();
 		QuestScript qs = qObject.transform.GetComponent<QuestScript> ();
 		txt.text = qs.QuestName;
-		// Boss quests have bossLevel of 1 or more. The middle branch catches every non-ongoing
-		// case with bossLevel 0 or more, including arena quests with bossLevel 0.
+		// Boss quests have bossLevel of 1 or more; arena quests, with a bossLevel below 1, take the
+		// last branch.
 		if(qs.bossLevel < 1 && !qs.arenaQuest)
 			this.gameObject.transform.FindChild ("textQuestTypeAndLevel").transform.GetComponent<Text> ().text = "~ Tier " + qs.Tier + ", Ongoing Quest ~";
-		else if (qs.bossLevel >= 0)
+		else if (qs.bossLevel >= 1)
 			this.gameObject.transform.FindChild ("textQuestTypeAndLevel").transform.GetComponent<Text> ().text = "~ Tier " + qs.questLevel + ", Boss Quest ~";
 		else
 			this.gameObject.transform.FindChild ("textQuestTypeAndLevel").transform.GetComponent<Text> ().text = "~ Arena Battle ~";

@@ -64,7 +64,7 @@ public class QuestScript : MonoBehaviour
     private Text heroTimerText = null;
 
     public static float maxSecondsPerCamp = 30f;
-    public static float maxTimeToRevive = 45f;
+    public float maxTimeToRevive = 45f;
 
     public GameObject AnimatedText = null;
 
@@ -1964,7 +1964,7 @@ public class QuestScript : MonoBehaviour
                         xpAdd = 7500f;
                         goldAdd = 700000f;
                         prestigeAdd = 560000f;
-                        recSpdAdd = 8.4f;
+                        recWitAdd = 8.4f;
                         segOnePrimaryStat = "Wits";
 
                         possibleTreasures.Add("Large Health Potion");
@@ -2744,12 +2744,9 @@ public class QuestScript : MonoBehaviour
 
     public void UpdateLevelText()
     {
-        // The wave counter subtracts the travel and search segments. It is clamped to at least 1.
-        int lvlCount = qSegmentIndex - 2;
-        if (travelRemoved == true)
-        {
-            lvlCount += 1;
-        }
+        // The wave counter subtracts the travel and search segments, which stay in the list after
+        // travel is removed, and counts from 1. It is clamped to at least 1.
+        int lvlCount = qSegmentIndex - 1;
 
         if(lvlCount < 1)
         {
@@ -3012,13 +3009,11 @@ public class QuestScript : MonoBehaviour
                         {
                             this.gameObject.transform.FindChild("enemyImage").transform.GetComponent<Image>().color = new Color(1, 1, 1, 0);
 
-                            if (bossLevel < 1)
+                            if (bossLevel < 1 && !arenaQuest)
                             {
                                 IdleNumber tmpGold = new IdleNumber(EndGoldReward);
                                 tmpGold.AddNumber(PlayerData.GoldBonus());
-                                // The gold multiplier is truncated to an int before multiplying. A
-                                // mod of 1.9 counts as 1.
-                                tmpGold.MultiplyBy(new IdleNumber((int)heroObject.GoldMod()));
+                                tmpGold.MultiplyBy(heroObject.GoldMod());
 
                                 PlayerData.AddGold(tmpGold);
 
@@ -3410,7 +3405,7 @@ public class QuestScript : MonoBehaviour
 
 			if(travelRemoved)
 			{
-				questLevel--;
+				questLevel = Mathf.Max(1, questLevel - 1);
 				SetLevel(questLevel);
 
 				qSegmentIndex = 1;
@@ -3459,8 +3454,7 @@ public class QuestScript : MonoBehaviour
     {
         heroObject = this.gameObject.transform.Find("HeroPrefab(Clone)").transform.GetComponent<HeroObject>();
         heroObject.currentQuestID = QuestID;
-        // Revive time grows 20s per hero level past 2. It is a static field, so the last hero
-        // assigned sets it for every quest.
+        // Revive time grows 20s per hero level past 2, for the hero on this quest.
         maxTimeToRevive = 35f + (float)(heroObject.heroLevel.toDouble() - 2d) * 20f;
 
         if (leaveTimeAlone == false)
@@ -3699,6 +3693,25 @@ public class QuestScript : MonoBehaviour
             // restart at segment 1. For example, 600 idle seconds against a 70s total with a 10s
             // travel leg gives 10 cycles.
             int times = (int)(myseconds / (totalTimeToComplete - qSegments[0].modifiedTimeToComplete));
+            // The hero is still travelling. The leftover travel time is paid first. If travel does
+            // not finish, no cycles are awarded, failed or rolled for treasure.
+            if (qSegmentIndex == 0){
+                if ((myseconds + timeSinceStart) >= qSegments[0].modifiedTimeToComplete)
+                {
+                    qSegmentIndex = 1;
+                    currentSegment = qSegments[qSegmentIndex];
+                    timeSinceStart = qSegments[0].modifiedTimeToComplete;
+                    timeSinceSegmentChange = 0;
+                    travelRemoved = true;
+                }
+                else
+                {
+                    timeSinceStart += myseconds;
+                    timeSinceSegmentChange = timeSinceStart;
+                    times = 0;
+                }
+            }
+
             // Failures scale with the share of max health that expected damage would take, then a
             // random factor in [0,1). The result is capped at the cycle count.
             idleTimesFailed = failureChance() * (float)(PlayerData.Rand.NextDouble()) * (float)times;
@@ -3725,25 +3738,6 @@ public class QuestScript : MonoBehaviour
             {
                 hasTreasure = true;
                 this.gameObject.transform.FindChild("treasureButton").transform.GetComponent<Image>().color = new Color(1, 1, 1, 1);
-            }
-
-            // The hero is still travelling. The leftover travel time is paid first. If travel does
-            // not finish, no cycles are awarded.
-            if (qSegmentIndex == 0){
-                if ((myseconds + timeSinceStart) >= qSegments[0].modifiedTimeToComplete)
-                {
-                    qSegmentIndex = 1;
-                    currentSegment = qSegments[qSegmentIndex];
-                    timeSinceStart = qSegments[0].modifiedTimeToComplete;
-                    timeSinceSegmentChange = 0;
-                    travelRemoved = true;
-                }
-                else
-                {
-                    timeSinceStart += myseconds;
-                    timeSinceSegmentChange = timeSinceStart;
-                    times = 0;
-                }
             }
 
             IdleNumber totalGold = new IdleNumber(EndGoldReward);
@@ -3926,8 +3920,8 @@ public class QuestScript : MonoBehaviour
                 }
 
                 Image img = this.gameObject.transform.Find("HeroPrefab(Clone)").transform.FindChild("deathImage").GetComponent<Image>();
-                img.color = new Color(25, 25, 25, 0.5f);
-                this.gameObject.transform.Find("HeroPrefab(Clone)").transform.GetComponent<Image>().color = new Color(100, 100, 100, 0.5f);
+                img.color = new Color(25f/255f, 25f/255f, 25f/255f, 0.5f);
+                this.gameObject.transform.Find("HeroPrefab(Clone)").transform.GetComponent<Image>().color = new Color(100f/255f, 100f/255f, 100f/255f, 0.5f);
                 heroTimerText = this.gameObject.transform.Find("HeroPrefab(Clone)").transform.FindChild("timerText").GetComponent<Text>();
 
                 UpdateDescription();

@@ -78,7 +78,7 @@ public class SkillGameObjectScript : MonoBehaviour, IPointerEnterHandler
         {
             if (boostSprite == null)
             {
-                boostSprite = Resources.Load<Sprite>("Skills\\LightningSkill");
+                boostSprite = Resources.Load<Sprite>("Skills/LightningSkill");
             }
             gameObject.transform.GetComponent<Image>().sprite = boostSprite;
         }
@@ -86,7 +86,7 @@ public class SkillGameObjectScript : MonoBehaviour, IPointerEnterHandler
         {
             if (rageSprite == null)
             {
-                rageSprite = Resources.Load<Sprite>("Skills\\RageSkill");
+                rageSprite = Resources.Load<Sprite>("Skills/RageSkill");
             }
             gameObject.transform.GetComponent<Image>().sprite = rageSprite;
         }
@@ -94,7 +94,7 @@ public class SkillGameObjectScript : MonoBehaviour, IPointerEnterHandler
         {
             if (regenSprite == null)
             {
-                regenSprite = Resources.Load<Sprite>("Skills\\RegenSkill");
+                regenSprite = Resources.Load<Sprite>("Skills/RegenSkill");
             }
             gameObject.transform.GetComponent<Image>().sprite = regenSprite;
         }
@@ -102,7 +102,7 @@ public class SkillGameObjectScript : MonoBehaviour, IPointerEnterHandler
         {
             if (shieldSprite == null)
             {
-                shieldSprite = Resources.Load<Sprite>("Skills\\ShieldSkill");
+                shieldSprite = Resources.Load<Sprite>("Skills/ShieldSkill");
             }
             gameObject.transform.GetComponent<Image>().sprite = shieldSprite;
         }
@@ -110,7 +110,7 @@ public class SkillGameObjectScript : MonoBehaviour, IPointerEnterHandler
         {
             if (treasureSprite == null)
             {
-                treasureSprite = Resources.Load<Sprite>("Skills\\TreasureSkill");
+                treasureSprite = Resources.Load<Sprite>("Skills/TreasureSkill");
             }
             gameObject.transform.GetComponent<Image>().sprite = treasureSprite;
         }
@@ -118,7 +118,7 @@ public class SkillGameObjectScript : MonoBehaviour, IPointerEnterHandler
         {
             if (catSprite == null)
             {
-                catSprite = Resources.Load<Sprite>("Skills\\CatSkill");
+                catSprite = Resources.Load<Sprite>("Skills/CatSkill");
             }
             gameObject.transform.GetComponent<Image>().sprite = catSprite;
         }
@@ -126,7 +126,7 @@ public class SkillGameObjectScript : MonoBehaviour, IPointerEnterHandler
         {
             if (smokeSprite == null)
             {
-                smokeSprite = Resources.Load<Sprite>("Skills\\SmokeSkill");
+                smokeSprite = Resources.Load<Sprite>("Skills/SmokeSkill");
             }
             gameObject.transform.GetComponent<Image>().sprite = smokeSprite;
         }

@@ -77,37 +77,37 @@ public class SkillScript : MonoBehaviour
 	{
 		if (id == SKILL_RAGE)
 		{
-			return Resources.Load<Sprite>("Skills\\RageSkill");
+			return Resources.Load<Sprite>("Skills/RageSkill");
 		}
 		if (id == SKILL_REGEN)
 		{
-			return Resources.Load<Sprite>("Skills\\RegenSkill");
+			return Resources.Load<Sprite>("Skills/RegenSkill");
 		}
 		if (id == SKILL_SHIELDS)
 		{
-			return Resources.Load<Sprite>("Skills\\ShieldSkill");
+			return Resources.Load<Sprite>("Skills/ShieldSkill");
 		}
 		if (id == SKILL_BOOST)
 		{
-			return Resources.Load<Sprite>("Skills\\LightningSkill");
+			return Resources.Load<Sprite>("Skills/LightningSkill");
 		}
 		if (id == SKILL_TREASURE)
 		{
-			return Resources.Load<Sprite>("Skills\\TreasureSkill");
+			return Resources.Load<Sprite>("Skills/TreasureSkill");
 		}
 		if (id == SKILL_CAT)
 		{
-			return Resources.Load<Sprite>("Skills\\CatSkill");
+			return Resources.Load<Sprite>("Skills/CatSkill");
 		}
 		if (id == SKILL_SMOKE)
 		{
-			return Resources.Load<Sprite>("Skills\\SmokeSkill");
+			return Resources.Load<Sprite>("Skills/SmokeSkill");
 		}
 		if (id == SKILL_DRAIN)
 		{
-			return Resources.Load<Sprite>("Skills\\DrainSkill");
+			return Resources.Load<Sprite>("Skills/DrainSkill");
 		}
-		return Resources.Load<Sprite>("Skills\\ShieldSkill");
+		return Resources.Load<Sprite>("Skills/ShieldSkill");
 	}
 
 	/// <summary>

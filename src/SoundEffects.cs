@@ -25,15 +25,15 @@ public class SoundEffects : MonoBehaviour
 	void Start()
 	{
 		audio = gameObject.transform.GetComponent<AudioSource>();
-		openThing = Resources.Load<AudioClip>("SoundEffects\\Click");
-		levelUp = Resources.Load<AudioClip>("SoundEffects\\LevelUp");
-		notification = Resources.Load<AudioClip>("SoundEffects\\Notification");
-		getItem = Resources.Load<AudioClip>("SoundEffects\\GetItem");
-		newTreasure = Resources.Load<AudioClip>("SoundEffects\\NewTreasure");
-        buzz = Resources.Load<AudioClip>("SoundEffects\\Buzz");
-        chime = Resources.Load<AudioClip>("SoundEffects\\Chime");
-        saw = Resources.Load<AudioClip>("SoundEffects\\Saw");
-        jingle = Resources.Load<AudioClip>("SoundEffects\\Jingle");
+		openThing = Resources.Load<AudioClip>("SoundEffects/Click");
+		levelUp = Resources.Load<AudioClip>("SoundEffects/LevelUp");
+		notification = Resources.Load<AudioClip>("SoundEffects/Notification");
+		getItem = Resources.Load<AudioClip>("SoundEffects/GetItem");
+		newTreasure = Resources.Load<AudioClip>("SoundEffects/NewTreasure");
+        buzz = Resources.Load<AudioClip>("SoundEffects/Buzz");
+        chime = Resources.Load<AudioClip>("SoundEffects/Chime");
+        saw = Resources.Load<AudioClip>("SoundEffects/Saw");
+        jingle = Resources.Load<AudioClip>("SoundEffects/Jingle");
     }
 
 	// Update is called once per frame

@@ -73,14 +73,14 @@ public class TavernQuestScript : MonoBehaviour {
 	}
 
 	public static Sprite enemyImage(string groupName) {
-		return Resources.Load<Sprite> ("EnemyImages\\" + groupName);
+		return Resources.Load<Sprite> ("EnemyImages/" + groupName);
 	}
 
 	public static Sprite enemyImageByQuest(string questName) {
-		return Resources.Load<Sprite> ("QuestImages\\" + questName);
+		return Resources.Load<Sprite> ("QuestImages/" + questName);
 	}
 
 	public static Sprite bossImage(int bossLevel, int tavernIndex = 1) {
-		return Resources.Load<Sprite> ("BossQuestImages\\Boss" + tavernIndex + "_" + bossLevel);
+		return Resources.Load<Sprite> ("BossQuestImages/Boss" + tavernIndex + "_" + bossLevel);
 	}
 }

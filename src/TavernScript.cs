@@ -268,22 +268,22 @@ public class TavernScript : MonoBehaviour
             }
 
             //check to see if it's already in an inn
-            if (tRoll2 == 5 && (tavern1Hero != null && tavern1Hero.Name.Contains("Chunk") || tavern2Hero != null && tavern2Hero.Name.Contains("Chunk") || tavern3Hero != null && tavern3Hero.Name.Contains("Chunk")))
+            if (tRoll2 == 5 && (tavern1Hero != null && tavern1Hero.Name.Contains("Chunk") || tavern2Hero != null && tavern2Hero.Name.Contains("Chunk") || tavern3Hero != null && tavern3Hero.Name.Contains("Chunk") || tavern4Hero != null && tavern4Hero.Name.Contains("Chunk") || tavern2_1Hero != null && tavern2_1Hero.Name.Contains("Chunk") || tavern2_2Hero != null && tavern2_2Hero.Name.Contains("Chunk")))
             {
                 alreadyExists = true;
             }
 
-            if (tRoll2 == 6 && (tavern1Hero != null && tavern1Hero.Name.Contains("Kittiara") || tavern2Hero != null && tavern2Hero.Name.Contains("Kittiara") || tavern3Hero != null && tavern3Hero.Name.Contains("Kittiara")))
+            if (tRoll2 == 6 && (tavern1Hero != null && tavern1Hero.Name.Contains("Kittiara") || tavern2Hero != null && tavern2Hero.Name.Contains("Kittiara") || tavern3Hero != null && tavern3Hero.Name.Contains("Kittiara") || tavern4Hero != null && tavern4Hero.Name.Contains("Kittiara") || tavern2_1Hero != null && tavern2_1Hero.Name.Contains("Kittiara") || tavern2_2Hero != null && tavern2_2Hero.Name.Contains("Kittiara")))
             {
                 alreadyExists = true;
             }
 
-            if (tRoll2 == 7 && (tavern1Hero != null && tavern1Hero.Name.Contains("Hanzo") || tavern2Hero != null && tavern2Hero.Name.Contains("Hanzo") || tavern3Hero != null && tavern3Hero.Name.Contains("Hanzo")))
+            if (tRoll2 == 7 && (tavern1Hero != null && tavern1Hero.Name.Contains("Hanzo") || tavern2Hero != null && tavern2Hero.Name.Contains("Hanzo") || tavern3Hero != null && tavern3Hero.Name.Contains("Hanzo") || tavern4Hero != null && tavern4Hero.Name.Contains("Hanzo") || tavern2_1Hero != null && tavern2_1Hero.Name.Contains("Hanzo") || tavern2_2Hero != null && tavern2_2Hero.Name.Contains("Hanzo")))
             {
                 alreadyExists = true;
             }
 
-            if (tRoll2 == 8 && (tavern1Hero != null && tavern1Hero.Name.Contains("Renewer") || tavern2Hero != null && tavern2Hero.Name.Contains("Renewer") || tavern3Hero != null && tavern3Hero.Name.Contains("Renewer")))
+            if (tRoll2 == 8 && (tavern1Hero != null && tavern1Hero.Name.Contains("Renewer") || tavern2Hero != null && tavern2Hero.Name.Contains("Renewer") || tavern3Hero != null && tavern3Hero.Name.Contains("Renewer") || tavern4Hero != null && tavern4Hero.Name.Contains("Renewer") || tavern2_1Hero != null && tavern2_1Hero.Name.Contains("Renewer") || tavern2_2Hero != null && tavern2_2Hero.Name.Contains("Renewer")))
             {
                 alreadyExists = true;
             }
@@ -430,7 +430,7 @@ public class TavernScript : MonoBehaviour
                 heroScript.quote = "\"I have little need for gold.  I need only to slay the enemies of the realm.\"";
             }
 
-            heroScript.heroImage = Resources.Load<Sprite>("HeroImages\\KnightPortrait");
+            heroScript.heroImage = Resources.Load<Sprite>("HeroImages/KnightPortrait");
             heroScript.SpriteName = "KnightPortrait";
         }
         else if (heroRoll == 1)
@@ -560,7 +560,7 @@ public class TavernScript : MonoBehaviour
                 heroScript.quote = "\"Coin for an axe - that is my family's way.\"";
             }
 
-            heroScript.heroImage = Resources.Load<Sprite>("HeroImages\\DwarfPortrait");
+            heroScript.heroImage = Resources.Load<Sprite>("HeroImages/DwarfPortrait");
             heroScript.SpriteName = "DwarfPortrait";
         }
         else if (heroRoll == 2)
@@ -690,7 +690,7 @@ public class TavernScript : MonoBehaviour
                 heroScript.quote = "\"How foul a stench the dwarves here create...\"";
             }
 
-            heroScript.heroImage = Resources.Load<Sprite>("HeroImages\\FemaleElfPortrat");
+            heroScript.heroImage = Resources.Load<Sprite>("HeroImages/FemaleElfPortrat");
             heroScript.SpriteName = "FemaleElfPortrat";
         }
         else if (heroRoll == 3)
@@ -819,7 +819,7 @@ public class TavernScript : MonoBehaviour
                 heroScript.quote = "\"Must we venture out during the day?  The night does loosen the coinpurse so...\"";
             }
 
-            heroScript.heroImage = Resources.Load<Sprite>("HeroImages\\FemaleRoguePortrait");
+            heroScript.heroImage = Resources.Load<Sprite>("HeroImages/FemaleRoguePortrait");
             heroScript.SpriteName = "FemaleRoguePortrait";
         }
         else if (heroRoll == 4)
@@ -905,7 +905,7 @@ public class TavernScript : MonoBehaviour
                 heroScript.quote = "\"I am old, but there is great power in these bones.\"";
             }
 
-            heroScript.heroImage = Resources.Load<Sprite>("HeroImages\\MagePortrait");
+            heroScript.heroImage = Resources.Load<Sprite>("HeroImages/MagePortrait");
             heroScript.SpriteName = "MagePortrait";
         }
         else if (heroRoll == 100)
@@ -1035,7 +1035,7 @@ public class TavernScript : MonoBehaviour
                 heroScript.quote = "\"That which is benevolent is invincible.\"";
             }
             
-            heroScript.heroImage = Resources.Load<Sprite>("HeroImages\\MonkHero");
+            heroScript.heroImage = Resources.Load<Sprite>("HeroImages/MonkHero");
             heroScript.SpriteName = "MonkHero";
         }
         else if (heroRoll == 5)
@@ -1064,7 +1064,7 @@ public class TavernScript : MonoBehaviour
             //get flavour quote
             heroScript.quote = "\"I slay mine enemies...  and then I eat them.\"";
 
-            heroScript.heroImage = Resources.Load<Sprite>("HeroImages\\ChunkPortrait");
+            heroScript.heroImage = Resources.Load<Sprite>("HeroImages/ChunkPortrait");
             heroScript.SpriteName = "ChunkPortrait";
         }
         else if (heroRoll == 6)
@@ -1092,7 +1092,7 @@ public class TavernScript : MonoBehaviour
             //get flavour quote
             heroScript.quote = "\"*prrrrr*  I'm sleepy...\"";
 
-            heroScript.heroImage = Resources.Load<Sprite>("HeroImages\\KittiaraPortrait");
+            heroScript.heroImage = Resources.Load<Sprite>("HeroImages/KittiaraPortrait");
             heroScript.SpriteName = "KittiaraPortrait";
         }
         else if (heroRoll == 7)
@@ -1120,7 +1120,7 @@ public class TavernScript : MonoBehaviour
             //get flavour quote
             heroScript.quote = "\"I come to slay evil, so that I may return to a peaceful Iga.\"";
 
-            heroScript.heroImage = Resources.Load<Sprite>("HeroImages\\Hanzo");
+            heroScript.heroImage = Resources.Load<Sprite>("HeroImages/Hanzo");
             heroScript.SpriteName = "Hanzo";
         }
         else if (heroRoll == 8)
@@ -1148,7 +1148,7 @@ public class TavernScript : MonoBehaviour
             //get flavour quote
             heroScript.quote = "\"Fools are those who do not use the powers of their enemies against them!\"";
 
-            heroScript.heroImage = Resources.Load<Sprite>("HeroImages\\NecroPortrait");
+            heroScript.heroImage = Resources.Load<Sprite>("HeroImages/NecroPortrait");
             heroScript.SpriteName = "NecroPortrait";
         }
 

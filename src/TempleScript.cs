@@ -328,7 +328,7 @@ public class TempleScript : MonoBehaviour
 	public static void CollectResource(bool tapping)
 	{
 		if (pietySprite == null) {
-			pietySprite = Resources.Load<Sprite> ("Sprites\\Piety");
+			pietySprite = Resources.Load<Sprite> ("Sprites/Piety");
 		}
 
 		double rand = PlayerData.Rand.NextDouble ();

@@ -64,8 +64,9 @@ public class quickItemScript : MonoBehaviour {
     public void clickNextButton() {
         setItemList();
         if (itemInts.Count > 0) {
-            itemListIndex = itemListIndex + 1;
-            // Wraps around to the first distinct item after the last one.
+            itemListIndex = itemNames.IndexOf(quickItemName) + 1;
+            // Moves on from the item shown now, wrapping around to the first distinct item after the
+            // last one.
             if (itemListIndex >= itemInts.Count) { itemListIndex = 0; }
             quickItemIndex = itemInts[itemListIndex];
             setQuickItem();

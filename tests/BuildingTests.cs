@@ -129,6 +129,7 @@ public class BuildingTests : Game
         Wait(3.5f);
         for (int i = 0; i < 3; i++)
         {
+            Assert.StartsWith("plant", Program.Find("apothecaryImage/PlantPrefab(Clone)/Image").GetComponent<Image>().sprite.name);
             Click("apothecaryImage/PlantPrefab(Clone)", "PlantScript.Click");
             Wait(1.1f);
         }

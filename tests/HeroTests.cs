@@ -39,6 +39,7 @@ public class HeroTests : Game
         StartGame();
         Assert.Equal(3, GuildHallScript.heroMax);
         Assert.Equal("1 / 3", Show("textRoomCount"));
+        Assert.Equal(GuildHallScript.bedroom1Hero.SpriteName, Program.Find("guildHallImage/bedroomPanel1/HeroPrefab(Clone)").GetComponent<Image>().sprite.name);
         Assert.Empty(Engine.Errors);
     }
 
@@ -82,6 +83,27 @@ public class HeroTests : Game
     }
 
     [Fact]
+    public void AHeroHiredWhenOnlyTheSecondTownIIHallIsBuiltMovesIntoThatHall()
+    {
+        StartWithHeroes(2);
+        PlayerData.GoldPieces = new IdleNumber(100000000000d);
+        Click("town2Guildhall2/buttonUpgrade", "GuildHallRoomScript.AddTown2Room", 2);
+        Click(YesNo, "YesNoScript.ClickYes");
+        Engine.Frame(259200f);
+        Assert.True(GuildHallScript.T2GH2Built);
+
+        PlayerData.GoldPieces = new IdleNumber(100000);
+        TavernScript.secondsToHeroUpdate = 0.1f;
+        Wait(0.2f);
+        HireFrom("heroPanel1");
+
+        Assert.NotNull(Program.Find("town2Guildhall2/bedroomPanel/HeroPrefab(Clone)"));
+        Assert.Null(Program.Find("town2Guildhall1/bedroomPanel/HeroPrefab(Clone)"));
+        Assert.Equal("3 / 3", Show("textRoomCount"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void AHeroLevelsUpShedsGearExplainsASkillAndIsSentAway()
     {
         StartWithHeroes(2);
@@ -93,6 +115,7 @@ public class HeroTests : Game
 
         Click("guildHallImage", "GuildHallScript.ClickAwayHero", 1);
         Assert.Equal("Level 2 Dwarven Fighter (Common)", Show(Popup + "/textClassAndLevel"));
+        Assert.Equal("RageSkill", Program.Find(Popup + "/skillPanel1").GetComponent<Image>().sprite.name);
         Click(Popup, "HeroPopupScript.UnequipWeapon");
         Click(Popup, "HeroPopupScript.UnequipArmor");
         Assert.Equal("", Show(Popup + "/textWeapon"));

@@ -14,6 +14,11 @@ public class IdleNumberTests
 
         Assert.True(n.SubtractNumber(new IdleNumber(1)));
         Assert.Equal(new[] { 999, 0, 1 }, n.threeDigitValues);
+
+        // From a trillion up the groups stay exact.
+        var big = new IdleNumber(2000000000000d);
+        big.AddNumber(5);
+        Assert.Equal(new[] { 5, 0, 0, 0, 2 }, big.threeDigitValues);
     }
 
     [Fact]

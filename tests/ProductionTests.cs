@@ -48,6 +48,7 @@ public class ProductionTests : Game
         Assert.Equal(10, produce());
         Click(image, site + "Script.Tap");
         Assert.Equal(11, produce());
+        if (site != "Mine") Assert.Equal(site == "Forest" ? "Food" : "Piety", Program.Find(image + "/ResourceAnimation(Clone)/IngotImage").GetComponent<UnityEngine.UI.Image>().sprite.name);
 
         string popup = "MainGameCanvas/" + site + "UpgradePrefab(Clone)";
         Click(image, site + "Script.ClickLevelPanel");

@@ -135,7 +135,7 @@ public class QuestTests : Game
         Assert.True(quest.koed);
         Assert.Null(Program.Find("MainGameCanvas/HeroPopupPrefab(Clone)"));
         Assert.NotNull(Program.Find("MainGameCanvas/GemUsePrefab(Clone)"));
-        Wait(QuestScript.maxTimeToRevive);
+        Wait(quest.maxTimeToRevive);
         Assert.False(quest.koed);
         Assert.Equal(hero.MaxHealth().toDouble(), hero.currentBaseHealth.toDouble());
         Assert.Empty(Engine.Errors);

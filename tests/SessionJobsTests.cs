@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Net.Sockets;
 using System.Runtime.Serialization.Formatters.Binary;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
@@ -44,7 +46,7 @@ public class SessionJobsTests : Game
     }
 
     [Fact]
-    public void WithTheDateServerUnreachableTheTimeAwayComesFromTheClock()
+    public void WithTheDateServerUnreachableOrSilentTheTimeAwayComesFromTheClock()
     {
         Environment.SetEnvironmentVariable("IDLETIME_URL", "http://127.0.0.1:" + FreePort() + "/");
         StartGame();
@@ -52,7 +54,12 @@ public class SessionJobsTests : Game
         PlayerData.statueScript1.type = StatueScript.TYPE_GOLD;
         LeaveAndSetSaveTime(DateTime.Now.AddHours(-1));
 
-        StartGame();
+        // A server that takes the connection and never answers holds the load only a few seconds.
+        var silent = new TcpListener(IPAddress.Loopback, 0);
+        silent.Start();
+        Environment.SetEnvironmentVariable("IDLETIME_URL", "http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/");
+        Assert.True(Task.Run(StartGame).Wait(TimeSpan.FromSeconds(30)));
+        silent.Stop();
 
         Assert.Equal("There is some difficulty connecting to the server...", Show("MainGameCanvas/PopupMessage(Clone)"));
         Assert.StartsWith("Idle Time: 1h ", Show("MainGameCanvas/IdlePrefab(Clone)/textIdleTime"));
@@ -275,6 +282,19 @@ public class SessionJobsTests : Game
             Assert.Equal("Paw Patrol II", Show(rows + "#4/textName"));
             Assert.Equal(highest < 200 ? "Claim Reward!" : "", Show(rows + "#3/rewardButton"));
             Assert.Equal(highest < 200 ? "" : "Claim Reward!", Show(rows + "#4/rewardButton"));
+            Click("MainGameCanvas/AchievementsPrefab(Clone)", "AchievementsScript.Close");
+            Wait(0.1f);
+        }
+        // Past the last trophy of either stage the claim gives that stage's top reward, not a charm.
+        string[] charms = { "Gold Charm", "Quicksilver Charm", "Brute Charm", "Wisdom Charm", "Prestige Charm", "Boost Charm" };
+        foreach (int highest in new[] { 150, 1300 })
+        {
+            PlayerData.highestQuestLevels[0] = highest;
+            PlayerData.rewardReady[0] = true;
+            Click("trophyButton", "AchievementsScript.clickTrophyButton");
+            Click(rows + (highest < 200 ? "#3" : "#4"), "AchievementsScript.ClaimAchievement");
+            Assert.DoesNotContain(Show("MainGameCanvas/TreasureChestPopupPrefab(Clone)/textItemName"), charms);
+            Click("MainGameCanvas/TreasureChestPopupPrefab(Clone)", "TreasureChestScript.ClickItem");
             Click("MainGameCanvas/AchievementsPrefab(Clone)", "AchievementsScript.Close");
             Wait(0.1f);
         }
