@@ -222,9 +222,9 @@ public class QuestScript : MonoBehaviour
         possibleTreasures = new List<string>();
 		
 		float travelTime = 10f;
-		float segOneBaseTime = 10f;
-		string SegOneDescription = "don't know";
-		string segOnePrimaryStat = "Strength";
+		float searchTime = 10f;
+		string travelDescription = "don't know";
+		string battleStat = "Strength";
 
         Repeatable = false;
 		
@@ -237,9 +237,9 @@ public class QuestScript : MonoBehaviour
         string enemyName = "the nameless";
         string repeatedEnemyNames = "dunnoes";
 
-        IdleNumber SegOneRecStatAmt = new IdleNumber(0);
-        IdleNumber SegTwoRecStatAmt = new IdleNumber(0);
-        IdleNumber SegThreeRecStatAmt = new IdleNumber(0);
+        IdleNumber strengthRecAmt = new IdleNumber(0);
+        IdleNumber speedRecAmt = new IdleNumber(0);
+        IdleNumber witsRecAmt = new IdleNumber(0);
 
 		EndGoldReward = new IdleNumber(0);
         EndPrestigeReward = new IdleNumber(0);
@@ -248,108 +248,108 @@ public class QuestScript : MonoBehaviour
         travelTime = 30f;
         QuestDescription += "Location: The Arena (Travel: 30s)\n";
 
-        segOneBaseTime = 5f;
-        SegOneDescription = "Riding to the Arena...";
+        searchTime = 5f;
+        travelDescription = "Riding to the Arena...";
 
         if (rank == 1)
         {
             enemyName = "Big Chunk";
-            segOnePrimaryStat = "Strength";
+            battleStat = "Strength";
         }
         else if (rank == 2)
         {
             enemyName = "Merlin";
-            segOnePrimaryStat = "Wits";
+            battleStat = "Wits";
         }
         else if (rank == 3)
         {
             enemyName = "Purronica";
-            segOnePrimaryStat = "Speed";
+            battleStat = "Speed";
         }
         else if (rank == 4)
         {
             enemyName = "Thrain";
-            segOnePrimaryStat = "Strength";
+            battleStat = "Strength";
         }
         else if (rank == 5)
         {
             enemyName = "Pointeara";
-            segOnePrimaryStat = "Wits";
+            battleStat = "Wits";
         }
         else if (rank == 6)
         {
             enemyName = "Black Widow";
-            segOnePrimaryStat = "Speed";
+            battleStat = "Speed";
         }
         else if (rank == 7)
         {
             enemyName = "Lancelot";
-            segOnePrimaryStat = "Strength";
+            battleStat = "Strength";
         }
         else if (rank == 8)
         {
             enemyName = "Rolo II";
-            segOnePrimaryStat = "Speed";
+            battleStat = "Speed";
         }
         else if (rank == 9)
         {
             enemyName = "Lich Lord II";
-            segOnePrimaryStat = "Wits";
+            battleStat = "Wits";
         }
         else if (rank == 10)
         {
             enemyName = "Shawnaka II";
-            segOnePrimaryStat = "Strength";
+            battleStat = "Strength";
         }
         else if (rank % 10 == 1)
         {
             enemyName = "Big Chunk +" + (rank / 10);
-            segOnePrimaryStat = "Strength";
+            battleStat = "Strength";
         }
         else if (rank % 10 == 2)
         {
             enemyName = "Merlin +" + (rank / 10);
-            segOnePrimaryStat = "Wits";
+            battleStat = "Wits";
         }
         else if (rank % 10 == 3)
         {
             enemyName = "Purronica +" + (rank / 10);
-            segOnePrimaryStat = "Speed";
+            battleStat = "Speed";
         }
         else if (rank % 10 == 4)
         {
             enemyName = "Thrain +" + (rank / 10);
-            segOnePrimaryStat = "Strength";
+            battleStat = "Strength";
         }
         else if (rank % 10 == 5)
         {
             enemyName = "Pointeara +" + (rank / 10);
-            segOnePrimaryStat = "Wits";
+            battleStat = "Wits";
         }
         else if (rank % 10 == 6)
         {
             enemyName = "Black Widow +" + (rank / 10);
-            segOnePrimaryStat = "Speed";
+            battleStat = "Speed";
         }
         else if (rank % 10 == 7)
         {
             enemyName = "Lancelot +" + (rank / 10);
-            segOnePrimaryStat = "Strength";
+            battleStat = "Strength";
         }
         else if (rank % 10 == 8)
         {
             enemyName = "Rolo II +" + (rank / 10);
-            segOnePrimaryStat = "Speed";
+            battleStat = "Speed";
         }
         else if (rank % 10 == 9)
         {
             enemyName = "Lich Lord II +" + (rank / 10);
-            segOnePrimaryStat = "Wits";
+            battleStat = "Wits";
         }
 		else
 		{
 			enemyName = "Shawnaka II +" + (rank / 10);
-			segOnePrimaryStat = "Strength";
+			battleStat = "Strength";
 		}
 
         enemyImage = ArenaScript.enemyImage(rank);
@@ -363,21 +363,21 @@ public class QuestScript : MonoBehaviour
 		chanceDmgMax = .20f;
         battleDuration = 900 + (rank * 120f);
 
-        SegTwoRecStatAmt = new IdleNumber(100 * rank);
-        SegThreeRecStatAmt = new IdleNumber(100 * rank);
-        SegOneRecStatAmt = new IdleNumber(100 * rank);
+        speedRecAmt = new IdleNumber(100 * rank);
+        witsRecAmt = new IdleNumber(100 * rank);
+        strengthRecAmt = new IdleNumber(100 * rank);
 
-        if (segOnePrimaryStat == "Strength")
+        if (battleStat == "Strength")
         {
-            SegOneRecStatAmt = new IdleNumber((double)(400 + (rank * 105)));
+            strengthRecAmt = new IdleNumber((double)(400 + (rank * 105)));
         }
-        else if (segOnePrimaryStat == "Speed")
+        else if (battleStat == "Speed")
         {
-            SegTwoRecStatAmt = new IdleNumber((double)(400 + (rank * 105)));
+            speedRecAmt = new IdleNumber((double)(400 + (rank * 105)));
         }
         else
         {
-            SegThreeRecStatAmt = new IdleNumber((double)(400 + (rank * 105)));
+            witsRecAmt = new IdleNumber((double)(400 + (rank * 105)));
         }
 
         repeatedEnemyNames = enemyName;
@@ -389,30 +389,26 @@ public class QuestScript : MonoBehaviour
 		GroupName = repeatedEnemyNames;
 
         // Arena segments are fractions of this sum. The travel leg takes travelPercentage of it.
-        baseTotalTimeToComplete = battleDuration + travelTime + segOneBaseTime;
+        baseTotalTimeToComplete = battleDuration + travelTime + searchTime;
         float travelPercentage = travelTime / baseTotalTimeToComplete;
-        float startingPercentage = segOneBaseTime / baseTotalTimeToComplete;
+        float searchPercentage = searchTime / baseTotalTimeToComplete;
 
-        // Each stage's recommendation comes from a different slot. The battle stage takes the slot
-        // matching its primary stat.
-        IdleNumber recStatAmt1 = SegTwoRecStatAmt;
-        qSegments.Add(new QuestSegment(SegOneDescription, baseTotalTimeToComplete, 0f, travelPercentage, "Speed", recStatAmt1, new IdleNumber(0), chanceDmgMax, new IdleNumber(0), chanceDmgMin, true, new IdleNumber(0)));
+        // Each stage takes the recommended amount for its stat.
+        qSegments.Add(new QuestSegment(travelDescription, baseTotalTimeToComplete, 0f, travelPercentage, "Speed", speedRecAmt, new IdleNumber(0), chanceDmgMax, new IdleNumber(0), chanceDmgMin, true, new IdleNumber(0)));
 
-        IdleNumber recStatAmt2 = SegThreeRecStatAmt;
-        qSegments.Add(new QuestSegment("Entering the Arena...", baseTotalTimeToComplete, travelPercentage, travelPercentage + startingPercentage, "Wits", recStatAmt2, new IdleNumber(0), chanceDmgMax, new IdleNumber(0), chanceDmgMin, false, new IdleNumber(0)));
+        qSegments.Add(new QuestSegment("Entering the Arena...", baseTotalTimeToComplete, travelPercentage, travelPercentage + searchPercentage, "Wits", witsRecAmt, new IdleNumber(0), chanceDmgMax, new IdleNumber(0), chanceDmgMin, false, new IdleNumber(0)));
 
-        IdleNumber recStatAmt3 = SegOneRecStatAmt;
-        IdleNumber recStatAmt = recStatAmt3;
-        if(segOnePrimaryStat == "Speed")
+        IdleNumber recStatAmt = strengthRecAmt;
+        if(battleStat == "Speed")
         {
-            recStatAmt = recStatAmt1;
+            recStatAmt = speedRecAmt;
         }
-        else if(segOnePrimaryStat == "Wits")
+        else if(battleStat == "Wits")
         {
-            recStatAmt = recStatAmt2;
+            recStatAmt = witsRecAmt;
         }
 
-        qSegments.Add(new QuestSegment("Battling " + enemyName + "!", baseTotalTimeToComplete, travelPercentage + startingPercentage, 1f, segOnePrimaryStat, recStatAmt, baseDamageMax, chanceDmgMax, baseDamageMin, chanceDmgMin, false, xpForQuest));
+        qSegments.Add(new QuestSegment("Battling " + enemyName + "!", baseTotalTimeToComplete, travelPercentage + searchPercentage, 1f, battleStat, recStatAmt, baseDamageMax, chanceDmgMax, baseDamageMin, chanceDmgMin, false, xpForQuest));
 
         currentSegment = qSegments[0];
         UpdateDescription();
@@ -440,9 +436,9 @@ public class QuestScript : MonoBehaviour
         possibleTreasures = new List<string>();
 
         float travelTime = 10f;
-        float segOneBaseTime = 10f;
-        string SegOneDescription = "don't know";
-        string segOnePrimaryStat = "Strength";
+        float searchTime = 10f;
+        string travelDescription = "don't know";
+        string battleStat = "Strength";
 
         Repeatable = false;
 
@@ -455,9 +451,9 @@ public class QuestScript : MonoBehaviour
         string enemyName = "the nameless";
         string repeatedEnemyNames = "dunnoes";
 
-        IdleNumber SegOneRecStatAmt = new IdleNumber(0);
-        IdleNumber SegTwoRecStatAmt = new IdleNumber(0);
-        IdleNumber SegThreeRecStatAmt = new IdleNumber(0);
+        IdleNumber strengthRecAmt = new IdleNumber(0);
+        IdleNumber speedRecAmt = new IdleNumber(0);
+        IdleNumber witsRecAmt = new IdleNumber(0);
 
         EndGoldReward = new IdleNumber(0);
         EndPrestigeReward = new IdleNumber(0);
@@ -470,8 +466,8 @@ public class QuestScript : MonoBehaviour
                 travelTime = 40f;
                 QuestDescription += "Location: Figaro Forest (Travel: 40s)\n";
 
-                segOneBaseTime = 30f;
-                SegOneDescription = "Riding to find the bear...";
+                searchTime = 30f;
+                travelDescription = "Riding to find the bear...";
 
                 enemyName = "Ursa Major";
                 repeatedEnemyNames = "Ursa Major";
@@ -482,9 +478,9 @@ public class QuestScript : MonoBehaviour
                 chanceDmgMax = .20f;
                 xpForQuest = new IdleNumber(300);
 
-                SegOneRecStatAmt = new IdleNumber(40);
-                SegTwoRecStatAmt = new IdleNumber(20);
-                SegThreeRecStatAmt = new IdleNumber(23);
+                strengthRecAmt = new IdleNumber(40);
+                speedRecAmt = new IdleNumber(20);
+                witsRecAmt = new IdleNumber(23);
                 QuestName = "Boss: Ursa Major";
                 QuestDescription += "The queen bear, Ursa Major, has terrorized these parts for a decade.  We're counting on you to fight back!";
             }
@@ -492,8 +488,8 @@ public class QuestScript : MonoBehaviour
             if (bLevel == 2)
             {
                 location = "the abandoned mines of Dundil";
-                segOneBaseTime = 180f;
-                SegOneDescription = "Crossing the plains, toward the mines...";
+                searchTime = 180f;
+                travelDescription = "Crossing the plains, toward the mines...";
                 travelTime = 480;
                 QuestDescription += "Location: Abandoned Mines of Dundil (Travel: 8m)\n";
 
@@ -505,11 +501,11 @@ public class QuestScript : MonoBehaviour
                 baseDamageMax = new IdleNumber(10);
                 chanceDmgMax = .18f;
                 xpForQuest = new IdleNumber(3000);
-                segOnePrimaryStat = "Speed";
+                battleStat = "Speed";
 
-                SegOneRecStatAmt = new IdleNumber(60);
-                SegTwoRecStatAmt = new IdleNumber(100);
-                SegThreeRecStatAmt = new IdleNumber(53);
+                strengthRecAmt = new IdleNumber(60);
+                speedRecAmt = new IdleNumber(100);
+                witsRecAmt = new IdleNumber(53);
                 QuestName = "Boss: Rolo, the Bandit";
                 QuestDescription += "The most vile bandit in the realm, Rolo, has been seen hiding out int he caves of Dundil.  End him, so that we may mine once again!";
             }
@@ -517,8 +513,8 @@ public class QuestScript : MonoBehaviour
             if (bLevel == 3)
             {
                 location = "Paid Piper Cemetery";
-                segOneBaseTime = 360f;
-                SegOneDescription = "Riding to the cemetery...";
+                searchTime = 360f;
+                travelDescription = "Riding to the cemetery...";
                 travelTime = 30;
                 QuestDescription += "Location: Paid Piper Cemetery (Travel: 30s)\n";
 
@@ -530,11 +526,11 @@ public class QuestScript : MonoBehaviour
                 baseDamageMax = new IdleNumber(30);
                 chanceDmgMax = .20f;
                 xpForQuest = new IdleNumber(125000);
-                segOnePrimaryStat = "Wits";
+                battleStat = "Wits";
 
-                SegOneRecStatAmt = new IdleNumber(120);
-                SegTwoRecStatAmt = new IdleNumber(120);
-                SegThreeRecStatAmt = new IdleNumber(250);
+                strengthRecAmt = new IdleNumber(120);
+                speedRecAmt = new IdleNumber(120);
+                witsRecAmt = new IdleNumber(250);
                 QuestName = "Boss: Anseros, Lich King";
                 QuestDescription += "The famed guild, Figaro, once slew a mighty sorceror named Anseros.  So great was his power, that he has returned to this realm as an undead lich.  Put a stop to him!";
             }
@@ -544,9 +540,9 @@ public class QuestScript : MonoBehaviour
                 travelTime = 420f;
                 QuestDescription += "Location: The Barbaric Plains (Travel: 7m)\n";
 
-                segOneBaseTime = 60f;
+                searchTime = 60f;
                 location = "Barbaric Plains";
-                SegOneDescription = "Journeying across the plains...";
+                travelDescription = "Journeying across the plains...";
 
                 enemyName = "the Ogre Lord";
                 repeatedEnemyNames = "the Ogre Lord";
@@ -557,11 +553,11 @@ public class QuestScript : MonoBehaviour
                 chanceDmgMax = .20f;
                 xpForQuest = new IdleNumber(125000);
                 xpForQuest.MultiplyBy(25f);
-                segOnePrimaryStat = "Strength";
+                battleStat = "Strength";
 
-                SegOneRecStatAmt = new IdleNumber(450);
-                SegTwoRecStatAmt = new IdleNumber(300);
-                SegThreeRecStatAmt = new IdleNumber(10);
+                strengthRecAmt = new IdleNumber(450);
+                speedRecAmt = new IdleNumber(300);
+                witsRecAmt = new IdleNumber(10);
                 QuestName = "Boss: The Ogre Lord";
                 QuestDescription += "He's not the brightest, but MAN is he big!  It's time to take on the daddy of the ogres, before he repopulates their horrible race.";
             }
@@ -572,8 +568,8 @@ public class QuestScript : MonoBehaviour
                 travelTime = 40f;
                 QuestDescription += "Location: Figaro Forest (Travel: 40s)\n";
 
-                segOneBaseTime = 600f;
-                SegOneDescription = "Riding to find the cyclops...";
+                searchTime = 600f;
+                travelDescription = "Riding to find the cyclops...";
 
                 enemyName = "Polyphemus";
                 repeatedEnemyNames = "the cyclops";
@@ -585,11 +581,11 @@ public class QuestScript : MonoBehaviour
                 xpForQuest = new IdleNumber(125000);
                 xpForQuest.MultiplyBy(25f);
                 xpForQuest.MultiplyBy(10f);
-                segOnePrimaryStat = "Wits";
+                battleStat = "Wits";
 
-                SegTwoRecStatAmt = new IdleNumber(300);
-                SegThreeRecStatAmt = new IdleNumber(300);
-                SegThreeRecStatAmt.AddNumber(200);
+                speedRecAmt = new IdleNumber(300);
+                witsRecAmt = new IdleNumber(300);
+                witsRecAmt.AddNumber(200);
                 QuestName = "Boss: Polyphemus";
                 QuestDescription += "The great cyclophs, Polyphemus, is too mighty for braun, alone.  You must outsmart him, to survive.";
             }
@@ -600,8 +596,8 @@ public class QuestScript : MonoBehaviour
                 travelTime = 1260f;
                 QuestDescription += "Location: Mount Killi (Travel: 21m)\n";
 
-                segOneBaseTime = 600f;
-                SegOneDescription = "Venturing into the volcano...";
+                searchTime = 600f;
+                travelDescription = "Venturing into the volcano...";
 
                 enemyName = "Lava Beast";
                 repeatedEnemyNames = "the lava beast";
@@ -614,12 +610,12 @@ public class QuestScript : MonoBehaviour
                 xpForQuest.MultiplyBy(25f);
                 xpForQuest.MultiplyBy(10f);
                 xpForQuest.MultiplyBy(10f);
-                segOnePrimaryStat = "Strength";
+                battleStat = "Strength";
 
-                SegTwoRecStatAmt = new IdleNumber(400);
-                SegThreeRecStatAmt = new IdleNumber(400);
-                SegOneRecStatAmt = new IdleNumber(400);
-                SegOneRecStatAmt.AddNumber(260);
+                speedRecAmt = new IdleNumber(400);
+                witsRecAmt = new IdleNumber(400);
+                strengthRecAmt = new IdleNumber(400);
+                strengthRecAmt.AddNumber(260);
                 QuestName = "Boss: Lava Beast";
                 QuestDescription += "The volcano of Mount Killi has been erupting irregularly...  Someone must go investigate!";
             }
@@ -630,8 +626,8 @@ public class QuestScript : MonoBehaviour
                 travelTime = 1260f;
                 QuestDescription += "Location: Mount Killi (Travel: 21m)\n";
 
-                segOneBaseTime = 600f;
-                SegOneDescription = "Venturing into the volcano...";
+                searchTime = 600f;
+                travelDescription = "Venturing into the volcano...";
 
                 enemyName = "Killi's Dragon";
                 repeatedEnemyNames = "Killi's Dragon";
@@ -646,12 +642,12 @@ public class QuestScript : MonoBehaviour
                 xpForQuest.MultiplyBy(10f);
                 xpForQuest.MultiplyBy(10f);
                 xpForQuest.MultiplyBy(10f);
-                segOnePrimaryStat = "Speed";
+                battleStat = "Speed";
 
-                SegTwoRecStatAmt = new IdleNumber(450);
-                SegThreeRecStatAmt = new IdleNumber(450);
-                SegOneRecStatAmt = new IdleNumber(450);
-                SegTwoRecStatAmt.AddNumber(450);
+                speedRecAmt = new IdleNumber(450);
+                witsRecAmt = new IdleNumber(450);
+                strengthRecAmt = new IdleNumber(450);
+                speedRecAmt.AddNumber(450);
                 QuestName = "Boss: Killi's Dragon";
                 QuestDescription += "Trouble is erupting at Mt. Killi, one more time.  This time, it's an ancient dragon.  Good luck!";
             }
@@ -662,8 +658,8 @@ public class QuestScript : MonoBehaviour
                 travelTime = 5f;
                 QuestDescription += "Location: Around the Corner (Travel: 5s)\n";
 
-                segOneBaseTime = 30f;
-                SegOneDescription = "Facing the great demon...";
+                searchTime = 30f;
+                travelDescription = "Facing the great demon...";
 
                 enemyName = "Shawnaka";
                 repeatedEnemyNames = "Shawnaka";
@@ -680,11 +676,11 @@ public class QuestScript : MonoBehaviour
                 xpForQuest.MultiplyBy(10f);
                 xpForQuest.MultiplyBy(10f);
                 xpForQuest.MultiplyBy(10f);
-                segOnePrimaryStat = "Wits";
+                battleStat = "Wits";
 
-                SegTwoRecStatAmt = new IdleNumber(800);
-                SegThreeRecStatAmt = new IdleNumber(800);
-                SegOneRecStatAmt = new IdleNumber(800);
+                speedRecAmt = new IdleNumber(800);
+                witsRecAmt = new IdleNumber(800);
+                strengthRecAmt = new IdleNumber(800);
                 QuestName = "Boss: Shawnaka";
                 QuestDescription += "Our guild village is under siege!!  The great demon, Shawnaka, has finally arrived.  Defeat him, and claim victory for all of mankind!";
             }
@@ -699,8 +695,8 @@ public class QuestScript : MonoBehaviour
                 travelTime = 180f;
                 QuestDescription += "Location: Icy Crags (Travel: 3m)\n";
 
-                SegOneDescription = "Venturing toward the Ice Serpent's lair...";
-                segOneBaseTime = 600f;
+                travelDescription = "Venturing toward the Ice Serpent's lair...";
+                searchTime = 600f;
 
                 enemyName = "the Ice Serpent";
                 repeatedEnemyNames = "the ice serpent";
@@ -713,12 +709,12 @@ public class QuestScript : MonoBehaviour
                 xpForQuest.MultiplyBy(25f);
                 xpForQuest.MultiplyBy(10f);
                 xpForQuest.MultiplyBy(10f);
-                segOnePrimaryStat = "Speed";
+                battleStat = "Speed";
 
-                SegTwoRecStatAmt = new IdleNumber(400);
-                SegThreeRecStatAmt = new IdleNumber(400);
-                SegOneRecStatAmt = new IdleNumber(400);
-                SegTwoRecStatAmt.AddNumber(295);
+                speedRecAmt = new IdleNumber(400);
+                witsRecAmt = new IdleNumber(400);
+                strengthRecAmt = new IdleNumber(400);
+                speedRecAmt.AddNumber(295);
                 QuestName = "Boss: The Ice Serpent";
                 QuestDescription += "A new land, a new threat.  This Ice Serpent has kept the locals from fishing in the crags for a decade.";
             }   
@@ -729,7 +725,7 @@ public class QuestScript : MonoBehaviour
                 QuestDescription += "Location: Battle-scarred Meadows (Travel: 10m)\n";
 
                 battleDuration = 1600f;
-                segOneBaseTime = 720f;
+                searchTime = 720f;
                 baseDamageMin = new IdleNumber(33);
                 chanceDmgMin = 90f;
                 baseDamageMax = new IdleNumber(430);
@@ -740,13 +736,13 @@ public class QuestScript : MonoBehaviour
                 xpForQuest.MultiplyBy(10f);
                 xpForQuest.MultiplyBy(10f);
                 xpForQuest.MultiplyBy(10f);
-                segOnePrimaryStat = "Strength";
+                battleStat = "Strength";
 
-                SegTwoRecStatAmt = new IdleNumber(450);
-                SegThreeRecStatAmt = new IdleNumber(450);
-                SegOneRecStatAmt = new IdleNumber(450);
-                SegOneRecStatAmt.AddNumber(450);
-                SegOneDescription = "Seeking out Vlad...";
+                speedRecAmt = new IdleNumber(450);
+                witsRecAmt = new IdleNumber(450);
+                strengthRecAmt = new IdleNumber(450);
+                strengthRecAmt.AddNumber(450);
+                travelDescription = "Seeking out Vlad...";
                 enemyName = "Vlad, Scourge of the West";
                 repeatedEnemyNames = "Vlad";
                 QuestName = "Boss: Vlad, Scourge of the West";
@@ -759,7 +755,7 @@ public class QuestScript : MonoBehaviour
                 QuestDescription += "Location: Sands of Vukera (Travel: 20m)\n";
 
                 battleDuration = 1500f;
-                segOneBaseTime = 900f;
+                searchTime = 900f;
                 baseDamageMin = new IdleNumber(520);
                 chanceDmgMin = .23f;
                 baseDamageMax = new IdleNumber(675);
@@ -772,13 +768,13 @@ public class QuestScript : MonoBehaviour
                 xpForQuest.MultiplyBy(10f);
                 xpForQuest.MultiplyBy(10f);
                 xpForQuest.MultiplyBy(10f);
-                segOnePrimaryStat = "Speed";
+                battleStat = "Speed";
 
-                SegTwoRecStatAmt = new IdleNumber(650);
-                SegThreeRecStatAmt = new IdleNumber(650);
-                SegOneRecStatAmt = new IdleNumber(650);
-                SegTwoRecStatAmt.AddNumber(600);
-                SegOneDescription = "Finding the giant scorpion...";
+                speedRecAmt = new IdleNumber(650);
+                witsRecAmt = new IdleNumber(650);
+                strengthRecAmt = new IdleNumber(650);
+                speedRecAmt.AddNumber(600);
+                travelDescription = "Finding the giant scorpion...";
                 enemyName = "the Scorpion King";
                 repeatedEnemyNames = "the Scorpion King";
                 QuestName = "Boss: The Scorpion King";
@@ -790,7 +786,7 @@ public class QuestScript : MonoBehaviour
                 travelTime = 1380f;
                 QuestDescription += "Location: Vukeran Pyramids (Travel: 23m)\n";
 
-                segOneBaseTime = 920f;
+                searchTime = 920f;
                 battleDuration = 1700f;
                 baseDamageMin = new IdleNumber(620);
                 chanceDmgMin = .23f;
@@ -805,13 +801,13 @@ public class QuestScript : MonoBehaviour
                 xpForQuest.MultiplyBy(10f);
                 xpForQuest.MultiplyBy(10f);
                 xpForQuest.MultiplyBy(10f);
-                segOnePrimaryStat = "Wits";
+                battleStat = "Wits";
 
-                SegTwoRecStatAmt = new IdleNumber(800);
-                SegThreeRecStatAmt = new IdleNumber(800);
-                SegOneRecStatAmt = new IdleNumber(800);
-                SegThreeRecStatAmt.AddNumber(800);
-                SegOneDescription = "Searching for the Sand Lich...";
+                speedRecAmt = new IdleNumber(800);
+                witsRecAmt = new IdleNumber(800);
+                strengthRecAmt = new IdleNumber(800);
+                witsRecAmt.AddNumber(800);
+                travelDescription = "Searching for the Sand Lich...";
                 enemyName = "the Sand Lich";
                 repeatedEnemyNames = "the Sand Lich";
                 QuestName = "Boss: Sand Lich";
@@ -823,7 +819,7 @@ public class QuestScript : MonoBehaviour
                 travelTime = 2700f;
                 QuestDescription += "Location: The Lost Castle (Travel: 45m)\n";
 
-                segOneBaseTime = 720f;
+                searchTime = 720f;
                 battleDuration = 1800f;
                 baseDamageMin = new IdleNumber(620);
                 chanceDmgMin = .23f;
@@ -839,13 +835,13 @@ public class QuestScript : MonoBehaviour
                 xpForQuest.MultiplyBy(10f);
                 xpForQuest.MultiplyBy(10f);
                 xpForQuest.MultiplyBy(10f);
-                segOnePrimaryStat = "Strength";
+                battleStat = "Strength";
 
-                SegTwoRecStatAmt = new IdleNumber(1000);
-                SegThreeRecStatAmt = new IdleNumber(1000);
-                SegOneRecStatAmt = new IdleNumber(1000);
-                SegOneRecStatAmt.AddNumber(1000);
-                SegOneDescription = "Infiltrating the castle...";
+                speedRecAmt = new IdleNumber(1000);
+                witsRecAmt = new IdleNumber(1000);
+                strengthRecAmt = new IdleNumber(1000);
+                strengthRecAmt.AddNumber(1000);
+                travelDescription = "Infiltrating the castle...";
                 enemyName = "Roland, the Fallen King";
                 repeatedEnemyNames = "Roland";
                 QuestName = "Boss: Roland, the Fallen King";
@@ -855,35 +851,24 @@ public class QuestScript : MonoBehaviour
 
         GroupName = repeatedEnemyNames;
 
-        // bLevelNumber is computed and clamped, but nothing below reads it.
-        IdleNumber bLevelNumber = new IdleNumber(bLevel);
-        bLevelNumber.SubtractNumber(new IdleNumber(1));
-        if (bLevelNumber.IsGreaterThanOrEqualTo(1) == false)
-        {
-            bLevelNumber = new IdleNumber(1);
-        }
-        
         // The boss total is the battle, travel and search times added together. Segment slices are
         // fractions of this sum.
-        baseTotalTimeToComplete = battleDuration + travelTime + segOneBaseTime;
+        baseTotalTimeToComplete = battleDuration + travelTime + searchTime;
         float travelPercentage = travelTime / baseTotalTimeToComplete;
-        float startingPercentage = segOneBaseTime / baseTotalTimeToComplete;
+        float searchPercentage = searchTime / baseTotalTimeToComplete;
 
-        IdleNumber recStatAmt1 = SegTwoRecStatAmt;
-        qSegments.Add(new QuestSegment(SegOneDescription, baseTotalTimeToComplete, 0f, travelPercentage, "Speed", recStatAmt1, new IdleNumber(0), chanceDmgMax, new IdleNumber(0), chanceDmgMin, true, new IdleNumber(0)));
+        qSegments.Add(new QuestSegment(travelDescription, baseTotalTimeToComplete, 0f, travelPercentage, "Speed", speedRecAmt, new IdleNumber(0), chanceDmgMax, new IdleNumber(0), chanceDmgMin, true, new IdleNumber(0)));
 
-        IdleNumber recStatAmt2 = SegThreeRecStatAmt;
-        qSegments.Add(new QuestSegment("Searching for " + repeatedEnemyNames + "...", baseTotalTimeToComplete, travelPercentage, travelPercentage + startingPercentage, "Wits", recStatAmt2, new IdleNumber(0), chanceDmgMax, new IdleNumber(0), chanceDmgMin, false, new IdleNumber(0)));
+        qSegments.Add(new QuestSegment("Searching for " + repeatedEnemyNames + "...", baseTotalTimeToComplete, travelPercentage, travelPercentage + searchPercentage, "Wits", witsRecAmt, new IdleNumber(0), chanceDmgMax, new IdleNumber(0), chanceDmgMin, false, new IdleNumber(0)));
 
-        IdleNumber recStatAmt3 = SegOneRecStatAmt;
-        IdleNumber recStatAmt = recStatAmt3;
-        if (segOnePrimaryStat == "Speed")
+        IdleNumber recStatAmt = strengthRecAmt;
+        if (battleStat == "Speed")
         {
-            recStatAmt = recStatAmt1;
+            recStatAmt = speedRecAmt;
         }
-        else if (segOnePrimaryStat == "Wits")
+        else if (battleStat == "Wits")
         {
-            recStatAmt = recStatAmt2;
+            recStatAmt = witsRecAmt;
         }
         
         // Boss level 8 splits its battle into three equal thirds with Wits, Speed and Strength in
@@ -892,26 +877,26 @@ public class QuestScript : MonoBehaviour
         {
             for (int i = 0; i < 3; i++)
             {
-                recStatAmt = recStatAmt2;
+                recStatAmt = witsRecAmt;
                 if(i == 1)
                 {
-                    recStatAmt = recStatAmt1;
-                    segOnePrimaryStat = "Speed";
+                    recStatAmt = speedRecAmt;
+                    battleStat = "Speed";
                     enemyName = "Shawnaka, pt. 2";
                 }
                 else if(i==2)
                 {
-                    recStatAmt = recStatAmt3;
-                    segOnePrimaryStat = "Strength";
+                    recStatAmt = strengthRecAmt;
+                    battleStat = "Strength";
                     enemyName = "Shawnaka, pt. 3";
                 }
 
-                qSegments.Add(new QuestSegment("Battling " + enemyName + "!", baseTotalTimeToComplete, travelPercentage + startingPercentage + i * (1f - travelPercentage - startingPercentage) / 3f, travelPercentage + startingPercentage + (i + 1) * (1f - travelPercentage - startingPercentage) / 3f, segOnePrimaryStat, recStatAmt, baseDamageMax, chanceDmgMax, baseDamageMin, chanceDmgMin, false, xpForQuest));
+                qSegments.Add(new QuestSegment("Battling " + enemyName + "!", baseTotalTimeToComplete, travelPercentage + searchPercentage + i * (1f - travelPercentage - searchPercentage) / 3f, travelPercentage + searchPercentage + (i + 1) * (1f - travelPercentage - searchPercentage) / 3f, battleStat, recStatAmt, baseDamageMax, chanceDmgMax, baseDamageMin, chanceDmgMin, false, xpForQuest));
             }
         }
         else
         {
-            qSegments.Add(new QuestSegment("Battling " + enemyName + "!", baseTotalTimeToComplete, travelPercentage + startingPercentage, 1f, segOnePrimaryStat, recStatAmt, baseDamageMax, chanceDmgMax, baseDamageMin, chanceDmgMin, false, xpForQuest));
+            qSegments.Add(new QuestSegment("Battling " + enemyName + "!", baseTotalTimeToComplete, travelPercentage + searchPercentage, 1f, battleStat, recStatAmt, baseDamageMax, chanceDmgMax, baseDamageMin, chanceDmgMin, false, xpForQuest));
         }
 
         currentSegment = qSegments[0];
@@ -945,9 +930,9 @@ public class QuestScript : MonoBehaviour
         possibleTreasures = new List<string>();
 
         float travelTime = 10f;
-        float segOneBaseTime = 10f;
-        string SegOneDescription = "don't know";
-        string segOnePrimaryStat = "Strength";
+        float searchTime = 10f;
+        string travelDescription = "don't know";
+        string battleStat = "Strength";
 
         Repeatable = true;
         int goalCount = 10;
@@ -994,8 +979,8 @@ public class QuestScript : MonoBehaviour
 
                 if (location == "around the corner")
                 {
-                    segOneBaseTime = 9f;
-                    SegOneDescription = "Heading around the corner...";
+                    searchTime = 9f;
+                    travelDescription = "Heading around the corner...";
 
                     rand = PlayerData.Rand.Next(3);
                     if (_questIndex >= 0)
@@ -1080,7 +1065,7 @@ public class QuestScript : MonoBehaviour
                         goldAdd = .4f;
                         prestigeAdd = .3f;
                         recSpdAdd = 1.4f;
-                        segOnePrimaryStat = "Speed";
+                        battleStat = "Speed";
 
                         possibleTreasures.Add("Pep Potion");
                         possibleTreasures.Add("Health Potion");
@@ -1093,8 +1078,8 @@ public class QuestScript : MonoBehaviour
                 }
                 else if (location == "Paid Piper Cemetery")
                 {
-                    segOneBaseTime = 8f;
-                    SegOneDescription = "Riding to the cemetery...";
+                    searchTime = 8f;
+                    travelDescription = "Riding to the cemetery...";
 
                     rand = PlayerData.Rand.Next(2);
                     if (_questIndex >= 0)
@@ -1151,7 +1136,7 @@ public class QuestScript : MonoBehaviour
                         goldAdd = .42f;
                         prestigeAdd = .3f;
                         recWitAdd = 1.4f;
-                        segOnePrimaryStat = "Wits";
+                        battleStat = "Wits";
 
                         possibleTreasures.Add("Pep Potion");
                         possibleTreasures.Add("Health Potion");
@@ -1163,7 +1148,7 @@ public class QuestScript : MonoBehaviour
                 }
                 else if (location == "Figaro Forest")
                 {
-                    SegOneDescription = "Riding into the trees...";
+                    travelDescription = "Riding into the trees...";
                     recSpdAdd = 15f;
 
                     rand = PlayerData.Rand.Next(2);
@@ -1176,7 +1161,7 @@ public class QuestScript : MonoBehaviour
                     {
                         enemyName = "a rabid squirrel";
                         repeatedEnemyNames = "a gang of squirrels";
-                        segOneBaseTime = 22f;
+                        searchTime = 22f;
                         battleDuration = 4f;
                         baseDamageMin = new IdleNumber(0);
                         chanceDmgMin = .20f;
@@ -1193,7 +1178,7 @@ public class QuestScript : MonoBehaviour
                         goldAdd = .4f;
                         prestigeAdd = .2f;
                         recSpdAdd = 1.4f;
-                        segOnePrimaryStat = "Speed";
+                        battleStat = "Speed";
 
                         possibleTreasures.Add("Pep Potion");
                         possibleTreasures.Add("Health Potion");
@@ -1207,7 +1192,7 @@ public class QuestScript : MonoBehaviour
                     {
                         enemyName = "a wolf pup";
                         repeatedEnemyNames = "some young wolves";
-                        segOneBaseTime = 14f;
+                        searchTime = 14f;
                         battleDuration = 5f;
                         baseDamageMin = new IdleNumber(1);
                         chanceDmgMin = .17f;
@@ -1224,7 +1209,7 @@ public class QuestScript : MonoBehaviour
                         goldAdd = .43f;
                         prestigeAdd = .3f;
                         recSpdAdd = 1.5f;
-                        segOnePrimaryStat = "Speed";
+                        battleStat = "Speed";
 
                         possibleTreasures.Add("Pep Potion");
                         possibleTreasures.Add("Health Potion");
@@ -1253,7 +1238,7 @@ public class QuestScript : MonoBehaviour
 
                 if (location == "Icy Crags")
                 {
-                    SegOneDescription = "Climbing through freezing ice...";
+                    travelDescription = "Climbing through freezing ice...";
 
                     rand = PlayerData.Rand.Next(5);
                     
@@ -1263,7 +1248,7 @@ public class QuestScript : MonoBehaviour
                         repeatedEnemyNames = "a pack of tundra trolls";
                         battleDuration = 30f;
                         goalCount = 10;
-                        segOneBaseTime = 90f;
+                        searchTime = 90f;
                         baseDamageMin = new IdleNumber(15);
                         chanceDmgMin = .2f;
                         baseDamageMax = new IdleNumber(30);
@@ -1279,7 +1264,7 @@ public class QuestScript : MonoBehaviour
                         goldAdd = 36000f;
                         prestigeAdd = 17500f;
                         recStrAdd = 6f;
-                        segOnePrimaryStat = "Strength";
+                        battleStat = "Strength";
 
                         possibleTreasures.Add("Medium Pep Potion");
                         possibleTreasures.Add("Medium Health Potion");
@@ -1298,7 +1283,7 @@ public class QuestScript : MonoBehaviour
                         repeatedEnemyNames = "a nest of frost vipers";
                         battleDuration = 25f;
                         goalCount = 10;
-                        segOneBaseTime = 120f;
+                        searchTime = 120f;
                         baseDamageMin = new IdleNumber(7);
                         chanceDmgMin = .2f;
                         baseDamageMax = new IdleNumber(42);
@@ -1314,7 +1299,7 @@ public class QuestScript : MonoBehaviour
                         goldAdd = 35000f;
                         prestigeAdd = 19000f;
                         recSpdAdd = 6f;
-                        segOnePrimaryStat = "Speed";
+                        battleStat = "Speed";
 
                         possibleTreasures.Add("Medium Pep Potion");
                         possibleTreasures.Add("Medium Health Potion");
@@ -1332,7 +1317,7 @@ public class QuestScript : MonoBehaviour
                         repeatedEnemyNames = "a herd of demon goats";
                         battleDuration = 45f;
                         goalCount = 6;
-                        segOneBaseTime = 90f;
+                        searchTime = 90f;
                         baseDamageMin = new IdleNumber(15);
                         chanceDmgMin = .2f;
                         baseDamageMax = new IdleNumber(30);
@@ -1348,7 +1333,7 @@ public class QuestScript : MonoBehaviour
                         goldAdd = 29000f;
                         prestigeAdd = 19000f;
                         recSpdAdd = 6f;
-                        segOnePrimaryStat = "Speed";
+                        battleStat = "Speed";
 
                         possibleTreasures.Add("Medium Pep Potion");
                         possibleTreasures.Add("Medium Health Potion");
@@ -1367,7 +1352,7 @@ public class QuestScript : MonoBehaviour
                         repeatedEnemyNames = "a flock of ice hawks";
                         battleDuration = 30f;
                         goalCount = 10;
-                        segOneBaseTime = 90f;
+                        searchTime = 90f;
                         baseDamageMin = new IdleNumber(15);
                         chanceDmgMin = .2f;
                         baseDamageMax = new IdleNumber(30);
@@ -1383,7 +1368,7 @@ public class QuestScript : MonoBehaviour
                         goldAdd = 45000f;
                         prestigeAdd = 10000f;
                         recWitAdd = 6f;
-                        segOnePrimaryStat = "Wits";
+                        battleStat = "Wits";
 
                         possibleTreasures.Add("Medium Pep Potion");
                         possibleTreasures.Add("Medium Health Potion");
@@ -1402,7 +1387,7 @@ public class QuestScript : MonoBehaviour
                         repeatedEnemyNames = "a pack of frost hounds";
                         battleDuration = 30f;
                         goalCount = 10;
-                        segOneBaseTime = 90f;
+                        searchTime = 90f;
                         baseDamageMin = new IdleNumber(15);
                         chanceDmgMin = .2f;
                         baseDamageMax = new IdleNumber(30);
@@ -1418,7 +1403,7 @@ public class QuestScript : MonoBehaviour
                         goldAdd = 34000f;
                         prestigeAdd = 19500f;
                         recWitAdd = 6f;
-                        segOnePrimaryStat = "Wits";
+                        battleStat = "Wits";
 
                         possibleTreasures.Add("Medium Pep Potion");
                         possibleTreasures.Add("Medium Health Potion");
@@ -1461,8 +1446,8 @@ public class QuestScript : MonoBehaviour
 
                 if (location == "Figaro Forest")
                 {
-                    segOneBaseTime = 15f;
-                    SegOneDescription = "Riding into the trees...";
+                    searchTime = 15f;
+                    travelDescription = "Riding into the trees...";
 
                     rand = PlayerData.Rand.Next(2);
                     if (rand == 0)
@@ -1485,7 +1470,7 @@ public class QuestScript : MonoBehaviour
                         goldAdd = 5f;
                         prestigeAdd = 3f;
                         recStrAdd = 2.2f;
-                        segOnePrimaryStat = "Strength";
+                        battleStat = "Strength";
                         
                         possibleTreasures.Add("Pep Potion");
                         possibleTreasures.Add("Medium Pep Potion");
@@ -1516,7 +1501,7 @@ public class QuestScript : MonoBehaviour
                         goldAdd = 4f;
                         prestigeAdd = 3f;
                         recSpdAdd = 2.1f;
-                        segOnePrimaryStat = "Speed";
+                        battleStat = "Speed";
 
                         possibleTreasures.Add("Health Potion");
                         possibleTreasures.Add("Medium Health Potion");
@@ -1528,8 +1513,8 @@ public class QuestScript : MonoBehaviour
                 }
                 else if (location == "the abandoned mines of Dundil")
                 {
-                    segOneBaseTime = 60f;
-                    SegOneDescription = "Crossing the plains, toward the mines...";
+                    searchTime = 60f;
+                    travelDescription = "Crossing the plains, toward the mines...";
 
                     rand = PlayerData.Rand.Next(2);
                     if (rand == 0)
@@ -1553,7 +1538,7 @@ public class QuestScript : MonoBehaviour
                         goldAdd = 5f;
                         prestigeAdd = 4f;
                         recStrAdd = 2.4f;
-                        segOnePrimaryStat = "Strength";
+                        battleStat = "Strength";
 
                         possibleTreasures.Add("Medium Health Potion");
                         possibleTreasures.Add("Medium Health Potion");
@@ -1569,7 +1554,7 @@ public class QuestScript : MonoBehaviour
                     {
                         enemyName = "a giant bat";
                         repeatedEnemyNames = "a colony of giant bats";
-                        segOneBaseTime = 45f;
+                        searchTime = 45f;
                         battleDuration = 5f;
                         baseDamageMin = new IdleNumber(1);
                         chanceDmgMin = .19f;
@@ -1586,7 +1571,7 @@ public class QuestScript : MonoBehaviour
                         goldAdd = 3f;
                         prestigeAdd = 2f;
                         recSpdAdd = 2.2f;
-                        segOnePrimaryStat = "Speed";
+                        battleStat = "Speed";
 
                         possibleTreasures.Add("Medium Health Potion");
                         possibleTreasures.Add("Medium Health Potion");
@@ -1599,9 +1584,9 @@ public class QuestScript : MonoBehaviour
                 }
                 else if (location == "Lake Loguna")
                 {
-                    SegOneDescription = "Traveling to the lake shore...";
+                    travelDescription = "Traveling to the lake shore...";
                     recSpdAdd = 3f;
-                    segOneBaseTime = 25f;
+                    searchTime = 25f;
 
                     rand = PlayerData.Rand.Next(2);
                     if (rand == 0)
@@ -1609,7 +1594,7 @@ public class QuestScript : MonoBehaviour
                         goalCount = 1;
                         enemyName = "Ol' Nessie";
                         repeatedEnemyNames = "the lake monster...";
-                        segOneBaseTime = 75f;
+                        searchTime = 75f;
                         battleDuration = 70f;
                         baseDamageMin = new IdleNumber(2);
                         chanceDmgMin = .1f;
@@ -1626,7 +1611,7 @@ public class QuestScript : MonoBehaviour
                         goldAdd = 5f;
                         prestigeAdd = 4f;
                         recStrAdd = 2.2f;
-                        segOnePrimaryStat = "Strength";
+                        battleStat = "Strength";
 
                         possibleTreasures.Add("Medium Health Potion");
                         possibleTreasures.Add("Medium Health Potion");
@@ -1641,7 +1626,7 @@ public class QuestScript : MonoBehaviour
                     {
                         enemyName = "a merfolk warrior";
                         repeatedEnemyNames = "a school of merfolk";
-                        segOneBaseTime = 27f;
+                        searchTime = 27f;
                         battleDuration = 6f;
                         baseDamageMin = new IdleNumber(2);
                         chanceDmgMin = .15f;
@@ -1658,7 +1643,7 @@ public class QuestScript : MonoBehaviour
                         goldAdd = 4f;
                         prestigeAdd = 3f;
                         recWitAdd = 2.2f;
-                        segOnePrimaryStat = "Wits";
+                        battleStat = "Wits";
 
                         possibleTreasures.Add("Health Potion");
                         possibleTreasures.Add("Medium Health Potion");
@@ -1687,7 +1672,7 @@ public class QuestScript : MonoBehaviour
 
                 if (location == "Battle-scarred Meadows")
                 {
-                    SegOneDescription = "Trudging through the meadows...";
+                    travelDescription = "Trudging through the meadows...";
 
                     rand = PlayerData.Rand.Next(2);
                     if (rand == 0)
@@ -1696,7 +1681,7 @@ public class QuestScript : MonoBehaviour
                         repeatedEnemyNames = "a troop of fallen soldiers";
                         battleDuration = 30f;
                         goalCount = 8;
-                        segOneBaseTime = 180f;
+                        searchTime = 180f;
                         baseDamageMin = new IdleNumber(15);
                         chanceDmgMin = .35f;
                         baseDamageMax = new IdleNumber(30);
@@ -1712,7 +1697,7 @@ public class QuestScript : MonoBehaviour
                         goldAdd = 700000f;
                         prestigeAdd = 750000f;
                         recStrAdd = 8.5f;
-                        segOnePrimaryStat = "Strength";
+                        battleStat = "Strength";
 
                         possibleTreasures.Add("Medium Pep Potion");
                         possibleTreasures.Add("Large Health Potion");
@@ -1730,7 +1715,7 @@ public class QuestScript : MonoBehaviour
                         repeatedEnemyNames = "a war elephant";
                         battleDuration = 260f;
                         goalCount = 1;
-                        segOneBaseTime = 165f;
+                        searchTime = 165f;
                         baseDamageMin = new IdleNumber(14);
                         chanceDmgMin = .3f;
                         baseDamageMax = new IdleNumber(30);
@@ -1746,7 +1731,7 @@ public class QuestScript : MonoBehaviour
                         goldAdd = 600000f;
                         prestigeAdd = 760000f;
                         recSpdAdd = 8.4f;
-                        segOnePrimaryStat = "Speed";
+                        battleStat = "Speed";
 
                         possibleTreasures.Add("Medium Pep Potion");
                         possibleTreasures.Add("Large Health Potion");
@@ -1782,8 +1767,8 @@ public class QuestScript : MonoBehaviour
 
                 if (location == "Barbaric Plains")
                 {
-                    segOneBaseTime = 15f;
-                    SegOneDescription = "Journeying across the plains...";
+                    searchTime = 15f;
+                    travelDescription = "Journeying across the plains...";
 
                     rand = PlayerData.Rand.Next(2);
                     if (rand == 0)
@@ -1791,7 +1776,7 @@ public class QuestScript : MonoBehaviour
                         enemyName = "a primitive barbarian";
                         repeatedEnemyNames = "a horde of barbarians";
                         battleDuration = 12f;
-                        segOneBaseTime = 35f;
+                        searchTime = 35f;
                         baseDamageMin = new IdleNumber(4);
                         chanceDmgMin = .16f;
                         baseDamageMax = new IdleNumber(6);
@@ -1807,7 +1792,7 @@ public class QuestScript : MonoBehaviour
                         goldAdd = 35f;
                         prestigeAdd = 36f;
                         recStrAdd = 3.5f;
-                        segOnePrimaryStat = "Strength";
+                        battleStat = "Strength";
 
                         possibleTreasures.Add("Medium Pep Potion");
                         possibleTreasures.Add("Medium Health Potion");
@@ -1822,7 +1807,7 @@ public class QuestScript : MonoBehaviour
                         enemyName = "a lion";
                         repeatedEnemyNames = "a pride of lions";
                         battleDuration = 12f;
-                        segOneBaseTime = 35f;
+                        searchTime = 35f;
                         baseDamageMin = new IdleNumber(3);
                         chanceDmgMin = .25f;
                         baseDamageMax = new IdleNumber(6);
@@ -1838,7 +1823,7 @@ public class QuestScript : MonoBehaviour
                         goldAdd = 45f;
                         prestigeAdd = 35f;
                         recSpdAdd = 3.6f;
-                        segOnePrimaryStat = "Speed";
+                        battleStat = "Speed";
 
                         possibleTreasures.Add("Pep Potion");
                         possibleTreasures.Add("Medium Pep Potion");
@@ -1852,8 +1837,8 @@ public class QuestScript : MonoBehaviour
                 }
                 else if (location == "Paid Piper Cemetery")
                 {
-                    segOneBaseTime = 8f;
-                    SegOneDescription = "Riding to the cemetery...";
+                    searchTime = 8f;
+                    travelDescription = "Riding to the cemetery...";
 
                     rand = 0;
                     if (rand == 0)
@@ -1862,7 +1847,7 @@ public class QuestScript : MonoBehaviour
                         enemyName = "a lich";
                         repeatedEnemyNames = "a lich";
                         battleDuration = 60f;
-                        segOneBaseTime = 35f;
+                        searchTime = 35f;
                         baseDamageMin = new IdleNumber(5);
                         chanceDmgMin = .12f;
                         baseDamageMax = new IdleNumber(7);
@@ -1878,7 +1863,7 @@ public class QuestScript : MonoBehaviour
                         goldAdd = 25f;
                         prestigeAdd = 31f;
                         recWitAdd = 3.5f;
-                        segOnePrimaryStat = "Wits";
+                        battleStat = "Wits";
 
                         possibleTreasures.Add("Medium Health Potion");
                         possibleTreasures.Add("Large Health Potion");
@@ -1908,7 +1893,7 @@ public class QuestScript : MonoBehaviour
 
                 if (location == "The Sands of Vukera")
                 {
-                    SegOneDescription = "Navigating through scorching sands...";
+                    travelDescription = "Navigating through scorching sands...";
 
                     rand = PlayerData.Rand.Next(2);
                     if (rand == 0)
@@ -1917,7 +1902,7 @@ public class QuestScript : MonoBehaviour
                         repeatedEnemyNames = "a giant vulture";
                         battleDuration = 240f;
                         goalCount = 1;
-                        segOneBaseTime = 225f;
+                        searchTime = 225f;
                         baseDamageMin = new IdleNumber(27);
                         chanceDmgMin = .25f;
                         baseDamageMax = new IdleNumber(42);
@@ -1933,7 +1918,7 @@ public class QuestScript : MonoBehaviour
                         goldAdd = 1300000f;
                         prestigeAdd = 1250000f;
                         recStrAdd = 10.1f;
-                        segOnePrimaryStat = "Strength";
+                        battleStat = "Strength";
 
                         possibleTreasures.Add("Large Health Potion");
                         possibleTreasures.Add("Large Pep Potion");
@@ -1949,7 +1934,7 @@ public class QuestScript : MonoBehaviour
                         repeatedEnemyNames = "a band of Vukeran raiders";
                         battleDuration = 37f;
                         goalCount = 6;
-                        segOneBaseTime = 185f;
+                        searchTime = 185f;
                         baseDamageMin = new IdleNumber(11);
                         chanceDmgMin = .30f;
                         baseDamageMax = new IdleNumber(35);
@@ -1965,7 +1950,7 @@ public class QuestScript : MonoBehaviour
                         goldAdd = 700000f;
                         prestigeAdd = 560000f;
                         recWitAdd = 8.4f;
-                        segOnePrimaryStat = "Wits";
+                        battleStat = "Wits";
 
                         possibleTreasures.Add("Large Health Potion");
                         possibleTreasures.Add("Large Pep Potion");
@@ -2002,8 +1987,8 @@ public class QuestScript : MonoBehaviour
 
                 if (location == "Mount Killi")
                 {
-                    segOneBaseTime = 15f;
-                    SegOneDescription = "Venturing toward Mt. Killi...";
+                    searchTime = 15f;
+                    travelDescription = "Venturing toward Mt. Killi...";
 
                     rand = PlayerData.Rand.Next(2);
                     if (rand == 0)
@@ -2012,7 +1997,7 @@ public class QuestScript : MonoBehaviour
                         goalCount = 6;
                         repeatedEnemyNames = "a flock of phoenix";
                         battleDuration = 20f;
-                        segOneBaseTime = 35f;
+                        searchTime = 35f;
                         baseDamageMin = new IdleNumber(8);
                         chanceDmgMin = .2f;
                         baseDamageMax = new IdleNumber(12);
@@ -2028,7 +2013,7 @@ public class QuestScript : MonoBehaviour
                         goldAdd = 80f;
                         prestigeAdd = 120f;
                         recSpdAdd = 4.3f;
-                        segOnePrimaryStat = "Speed";
+                        battleStat = "Speed";
 
                         possibleTreasures.Add("Medium Pep Potion");
                         possibleTreasures.Add("Medium Health Potion");
@@ -2047,7 +2032,7 @@ public class QuestScript : MonoBehaviour
                         repeatedEnemyNames = "a fire elemental";
                         goalCount = 1;
                         battleDuration = 90f;
-                        segOneBaseTime = 35f;
+                        searchTime = 35f;
                         baseDamageMin = new IdleNumber(8);
                         chanceDmgMin = .20f;
                         baseDamageMax = new IdleNumber(15);
@@ -2063,7 +2048,7 @@ public class QuestScript : MonoBehaviour
                         goldAdd = 300f;
                         prestigeAdd = 275f;
                         recWitAdd = 4.3f;
-                        segOnePrimaryStat = "Wits";
+                        battleStat = "Wits";
 
                         possibleTreasures.Add("Pep Potion");
                         possibleTreasures.Add("Medium Pep Potion");
@@ -2080,8 +2065,8 @@ public class QuestScript : MonoBehaviour
                 }
                 else
                 {
-                    segOneBaseTime = 400f;
-                    SegOneDescription = "Traveling to Lake Loguna...";
+                    searchTime = 400f;
+                    travelDescription = "Traveling to Lake Loguna...";
 
                     rand = 0;
                     if (rand == 0)
@@ -2090,7 +2075,7 @@ public class QuestScript : MonoBehaviour
                         enemyName = "a great white";
                         repeatedEnemyNames = "a great white";
                         battleDuration = 105f;
-                        segOneBaseTime = 55f;
+                        searchTime = 55f;
                         baseDamageMin = new IdleNumber(8);
                         chanceDmgMin = .2f;
                         baseDamageMax = new IdleNumber(13);
@@ -2106,7 +2091,7 @@ public class QuestScript : MonoBehaviour
                         goldAdd = 350f;
                         prestigeAdd = 250f;
                         recStrAdd = 4.9f;
-                        segOnePrimaryStat = "Strength";
+                        battleStat = "Strength";
 
                         possibleTreasures.Add("Medium Health Potion");
                         possibleTreasures.Add("Large Health Potion");
@@ -2137,7 +2122,7 @@ public class QuestScript : MonoBehaviour
 
                 if (location == "Vukeran Pyramids")
                 {
-                    SegOneDescription = "Approaching the pyramids...";
+                    travelDescription = "Approaching the pyramids...";
 
                     rand = PlayerData.Rand.Next(2);
                     if (rand == 0)
@@ -2146,7 +2131,7 @@ public class QuestScript : MonoBehaviour
                         repeatedEnemyNames = "a gauntlet of traps";
                         battleDuration = 95f;
                         goalCount = 3;
-                        segOneBaseTime = 235f;
+                        searchTime = 235f;
                         baseDamageMin = new IdleNumber(40);
                         chanceDmgMin = .25f;
                         baseDamageMax = new IdleNumber(61);
@@ -2163,7 +2148,7 @@ public class QuestScript : MonoBehaviour
                         prestigeAdd = 1950000f;
                         recSpdAdd = 12.1f;
                         recWitAdd = 12.5f;
-                        segOnePrimaryStat = "Speed";
+                        battleStat = "Speed";
 
                         possibleTreasures.Add("Large Health Potion");
                         possibleTreasures.Add("Large Pep Potion");
@@ -2180,7 +2165,7 @@ public class QuestScript : MonoBehaviour
                         repeatedEnemyNames = "a swarm of scarabs";
                         battleDuration = 7f;
                         goalCount = 50;
-                        segOneBaseTime = 165f;
+                        searchTime = 165f;
                         baseDamageMin = new IdleNumber(20);
                         chanceDmgMin = .34f;
                         baseDamageMax = new IdleNumber(20);
@@ -2196,7 +2181,7 @@ public class QuestScript : MonoBehaviour
                         goldAdd = 3100000f;
                         prestigeAdd = 1990000f;
                         recStrAdd = 12.5f;
-                        segOnePrimaryStat = "Strength";
+                        battleStat = "Strength";
 
                         possibleTreasures.Add("Large Health Potion");
                         possibleTreasures.Add("Large Pep Potion");
@@ -2220,7 +2205,7 @@ public class QuestScript : MonoBehaviour
                 travelTime = 40f;
                 QuestDescription += "Location: Figaro Forest (Travel: 40s)\n";
 
-                SegOneDescription = "Riding into the trees...";
+                travelDescription = "Riding into the trees...";
             }
             else if (rand == 1)
             {
@@ -2228,12 +2213,12 @@ public class QuestScript : MonoBehaviour
                 travelTime = 480f;
                 QuestDescription += "Location: Abandoned Mines of Dundil (Travel: 8m)\n";
 
-                SegOneDescription = "Traveling toward the mines...";
+                travelDescription = "Traveling toward the mines...";
             }
 
             if (location == "Figaro Forest")
             {
-                segOneBaseTime = 150f;
+                searchTime = 150f;
 
                 rand = PlayerData.Rand.Next(2);
                 if (rand == 0)
@@ -2241,7 +2226,7 @@ public class QuestScript : MonoBehaviour
                     enemyName = "a dire wolf";
                     repeatedEnemyNames = "a pack of dire wolves";
                     battleDuration = 21f;
-                    segOneBaseTime = 30f;
+                    searchTime = 30f;
                     baseDamageMin = new IdleNumber(10);
                     chanceDmgMin = .2f;
                     baseDamageMax = new IdleNumber(25);
@@ -2257,7 +2242,7 @@ public class QuestScript : MonoBehaviour
                     goldAdd = 950f;
                     prestigeAdd = 650f;
                     recStrAdd = 5.6f;
-                    segOnePrimaryStat = "Strength";
+                    battleStat = "Strength";
 
                     possibleTreasures.Add("Medium Pep Potion");
                     possibleTreasures.Add("Medium Health Potion");
@@ -2274,7 +2259,7 @@ public class QuestScript : MonoBehaviour
                     enemyName = "a hydra head";
                     repeatedEnemyNames = "a hydra";
                     battleDuration = 21f;
-                    segOneBaseTime = 30f;
+                    searchTime = 30f;
                     baseDamageMin = new IdleNumber(8);
                     chanceDmgMin = .25f;
                     baseDamageMax = new IdleNumber(21);
@@ -2290,7 +2275,7 @@ public class QuestScript : MonoBehaviour
                     goldAdd = 900f;
                     prestigeAdd = 1200f;
                     recWitAdd = 5.6f;
-                    segOnePrimaryStat = "Wits";
+                    battleStat = "Wits";
 
                     possibleTreasures.Add("Pep Potion");
                     possibleTreasures.Add("Medium Pep Potion");
@@ -2305,8 +2290,8 @@ public class QuestScript : MonoBehaviour
             }
             else
             {
-                segOneBaseTime = 400f;
-                SegOneDescription = "Traveling to Lake Loguna...";
+                searchTime = 400f;
+                travelDescription = "Traveling to Lake Loguna...";
 
                 int rand2 = 0;
                 if (rand2 == 0)
@@ -2315,7 +2300,7 @@ public class QuestScript : MonoBehaviour
                     enemyName = "a kraken tentacle";
                     repeatedEnemyNames = "the kraken";
                     battleDuration = 30f;
-                    segOneBaseTime = 30f;
+                    searchTime = 30f;
                     baseDamageMin = new IdleNumber(15);
                     chanceDmgMin = .2f;
                     baseDamageMax = new IdleNumber(30);
@@ -2331,7 +2316,7 @@ public class QuestScript : MonoBehaviour
                     goldAdd = 850f;
                     prestigeAdd = 1000f;
                     recSpdAdd = 5.6f;
-                    segOnePrimaryStat = "Speed";
+                    battleStat = "Speed";
 
                     possibleTreasures.Add("Medium Health Potion");
                     possibleTreasures.Add("Large Health Potion");
@@ -2362,8 +2347,8 @@ public class QuestScript : MonoBehaviour
 
             if (location == "Barbaric Plains")
             {
-                segOneBaseTime = 175f;
-                SegOneDescription = "Journeying across the plains...";
+                searchTime = 175f;
+                travelDescription = "Journeying across the plains...";
 
                 int randNumbers = 0;
                 if (randNumbers == 0)
@@ -2372,7 +2357,7 @@ public class QuestScript : MonoBehaviour
                     repeatedEnemyNames = "a throng of barbarians";
                     battleDuration = 20f;
                     goalCount = 20;
-                    segOneBaseTime = 30f;
+                    searchTime = 30f;
                     baseDamageMin = new IdleNumber(9);
                     chanceDmgMin = .2f;
                     baseDamageMax = new IdleNumber(16);
@@ -2388,7 +2373,7 @@ public class QuestScript : MonoBehaviour
                     goldAdd = 65000f;
                     prestigeAdd = 49000f;
                     recStrAdd = 5.6f;
-                    segOnePrimaryStat = "Strength";
+                    battleStat = "Strength";
 
                     possibleTreasures.Add("Medium Pep Potion");
                     possibleTreasures.Add("Medium Health Potion");
@@ -2404,8 +2389,8 @@ public class QuestScript : MonoBehaviour
             }
             else if (location == "Paid Piper Cemetery")
             {
-                segOneBaseTime = 190f;
-                SegOneDescription = "Riding to the cemetery...";
+                searchTime = 190f;
+                travelDescription = "Riding to the cemetery...";
 
                 int randNumbers = 0;
                 if (randNumbers == 0)
@@ -2416,7 +2401,7 @@ public class QuestScript : MonoBehaviour
                     repeatedEnemyNames = "a minor demon";
                     battleDuration = 120f;
                     
-                    segOneBaseTime = 30f;
+                    searchTime = 30f;
                     baseDamageMin = new IdleNumber(17);
                     chanceDmgMin = .2f;
                     baseDamageMax = new IdleNumber(35);
@@ -2432,7 +2417,7 @@ public class QuestScript : MonoBehaviour
                     goldAdd = 70000f;
                     prestigeAdd = 120000f;
                     recWitAdd = 8f;
-                    segOnePrimaryStat = "Wits";
+                    battleStat = "Wits";
 
                     possibleTreasures.Add("Large Health Potion");
                     possibleTreasures.Add("Large Health Potion");
@@ -2456,7 +2441,7 @@ public class QuestScript : MonoBehaviour
                 travelTime = 480f;
                 QuestDescription += "Location: Abandoned Mines of Dundil (Travel: 8m)\n";
 
-                SegOneDescription = "Traveling toward the mines...";
+                travelDescription = "Traveling toward the mines...";
             }
             if (rand == 1)
             {
@@ -2464,7 +2449,7 @@ public class QuestScript : MonoBehaviour
                 travelTime = 30f;
                 QuestDescription += "Location: Paid Piper Cemetery (Travel: 30s)\n";
 
-                SegOneDescription = "Riding to the cemetery...";
+                travelDescription = "Riding to the cemetery...";
             }
 
             if (location == "the abandoned mines of Dundil")
@@ -2476,7 +2461,7 @@ public class QuestScript : MonoBehaviour
                     repeatedEnemyNames = "an army of goblins";
                     battleDuration = 8f;
                     goalCount = 100;
-                    segOneBaseTime = 30f;
+                    searchTime = 30f;
                     baseDamageMin = new IdleNumber(15);
                     chanceDmgMin = .2f;
                     baseDamageMax = new IdleNumber(30);
@@ -2492,7 +2477,7 @@ public class QuestScript : MonoBehaviour
                     goldAdd = 800000f;
                     prestigeAdd = 650000f;
                     recStrAdd = 8f;
-                    segOnePrimaryStat = "Strength";
+                    battleStat = "Strength";
 
                     possibleTreasures.Add("Medium Pep Potion");
                     possibleTreasures.Add("Large Health Potion");
@@ -2514,7 +2499,7 @@ public class QuestScript : MonoBehaviour
                     repeatedEnemyNames = "the demon twins";
                     goalCount = 2;
                     battleDuration = 110f;
-                    segOneBaseTime = 180f;
+                    searchTime = 180f;
                     baseDamageMin = new IdleNumber(15);
                     chanceDmgMin = .35f;
                     baseDamageMax = new IdleNumber(30);
@@ -2530,7 +2515,7 @@ public class QuestScript : MonoBehaviour
                     goldAdd = 700000f;
                     prestigeAdd = 750000f;
                     recWitAdd = 8.5f;
-                    segOnePrimaryStat = "Wits";
+                    battleStat = "Wits";
 
                     possibleTreasures.Add("Medium Pep Potion");
                     possibleTreasures.Add("Large Health Potion");
@@ -2554,7 +2539,7 @@ public class QuestScript : MonoBehaviour
                 travelTime = 420f;
                 QuestDescription += "Location: The Barbaric Plains (Travel: 7m)\n";
 
-                SegOneDescription = "Journeying across the plains...";
+                travelDescription = "Journeying across the plains...";
             }
 
             if (location == "Barbaric Plains")
@@ -2566,7 +2551,7 @@ public class QuestScript : MonoBehaviour
                     repeatedEnemyNames = "a platoon of demons";
                     battleDuration = 20f;
                     goalCount = 25;
-                    segOneBaseTime = 30f;
+                    searchTime = 30f;
                     baseDamageMin = new IdleNumber(21);
                     chanceDmgMin = .45f;
                     baseDamageMax = new IdleNumber(47);
@@ -2582,7 +2567,7 @@ public class QuestScript : MonoBehaviour
                     goldAdd = 1800000f;
                     prestigeAdd = 950000f;
                     recStrAdd = 10.1f;
-                    segOnePrimaryStat = "Strength";
+                    battleStat = "Strength";
 
                     possibleTreasures.Add("Large Health Potion");
                     possibleTreasures.Add("Large Health Potion");
@@ -2616,61 +2601,61 @@ public class QuestScript : MonoBehaviour
 
         // Repeatable quests hold goalCount battle segments, each an equal slice of battle time
         // after travel and search.
-        baseTotalTimeToComplete = (goalCount * battleDuration) + travelTime + segOneBaseTime;
+        baseTotalTimeToComplete = (goalCount * battleDuration) + travelTime + searchTime;
         float travelTimePercentage = travelTime / baseTotalTimeToComplete;
-        float startingTimePercentage = segOneBaseTime / baseTotalTimeToComplete;
+        float searchTimePercentage = searchTime / baseTotalTimeToComplete;
         
-        int bossBonus = 0;
+        int tavernBonus = 0;
         if (tavernIndex == 2)
         {
-            bossBonus = 6;
+            tavernBonus = 6;
         }
         // Recommended stats follow (tier+bonus)^2*10. For example, tier 2 in tavern 2 gives
         // (2+6)^2*10 = 640.
-        IdleNumber recStatAmt3 = new IdleNumber((tier + bossBonus) * (tier + bossBonus) * 10);
+        IdleNumber speedRecAmt = new IdleNumber((tier + tavernBonus) * (tier + tavernBonus) * 10);
         
         // Icy Crags travel does 2 damage at a 75% chance, so travel itself can hurt the hero.
         if (location.Contains("Crags"))
         {
-            qSegments.Add(new QuestSegment(SegOneDescription, baseTotalTimeToComplete, 0f, travelTimePercentage, "Speed", recStatAmt3, new IdleNumber(2), 0f, new IdleNumber(2), .75f, true, new IdleNumber(0)));
+            qSegments.Add(new QuestSegment(travelDescription, baseTotalTimeToComplete, 0f, travelTimePercentage, "Speed", speedRecAmt, new IdleNumber(2), 0f, new IdleNumber(2), .75f, true, new IdleNumber(0)));
         }
         else
         {
-            qSegments.Add(new QuestSegment(SegOneDescription, baseTotalTimeToComplete, 0f, travelTimePercentage, "Speed", recStatAmt3, new IdleNumber(0), chanceDmgMax, new IdleNumber(0), chanceDmgMin, true, new IdleNumber(0)));
+            qSegments.Add(new QuestSegment(travelDescription, baseTotalTimeToComplete, 0f, travelTimePercentage, "Speed", speedRecAmt, new IdleNumber(0), chanceDmgMax, new IdleNumber(0), chanceDmgMin, true, new IdleNumber(0)));
         }
 
-        IdleNumber recStatAmt2 = new IdleNumber((tier + bossBonus) * (tier + bossBonus) * 10);
-        qSegments.Add(new QuestSegment("Searching for " + repeatedEnemyNames + "...", baseTotalTimeToComplete, travelTimePercentage, travelTimePercentage + startingTimePercentage, "Wits", recStatAmt2, new IdleNumber(0), chanceDmgMax, new IdleNumber(0), chanceDmgMin, false, new IdleNumber(0)));
+        IdleNumber witsRecAmt = new IdleNumber((tier + tavernBonus) * (tier + tavernBonus) * 10);
+        qSegments.Add(new QuestSegment("Searching for " + repeatedEnemyNames + "...", baseTotalTimeToComplete, travelTimePercentage, travelTimePercentage + searchTimePercentage, "Wits", witsRecAmt, new IdleNumber(0), chanceDmgMax, new IdleNumber(0), chanceDmgMin, false, new IdleNumber(0)));
 
-        IdleNumber recStatAmt1 = new IdleNumber((tier + bossBonus) * (tier + bossBonus) * 10);
+        IdleNumber strengthRecAmt = new IdleNumber((tier + tavernBonus) * (tier + tavernBonus) * 10);
         
         for (int i = 0; i < goalCount; i++)
         {
-            IdleNumber recStatAmt = recStatAmt1;
-            if (segOnePrimaryStat == "Speed")
+            IdleNumber recStatAmt = strengthRecAmt;
+            if (battleStat == "Speed")
             {
-                recStatAmt = recStatAmt3;
+                recStatAmt = speedRecAmt;
             }
-            else if (segOnePrimaryStat == "Wits")
+            else if (battleStat == "Wits")
             {
-                recStatAmt = recStatAmt2;
+                recStatAmt = witsRecAmt;
             }
 
             // The second battle of this quest uses Wits, alternating away from its primary Speed.
             if (QuestName == "Welcome to the Machine" && i == 1)
             {
-                qSegments.Add(new QuestSegment("Battling " + enemyName + "!", baseTotalTimeToComplete, travelTimePercentage + startingTimePercentage + i * (1f - travelTimePercentage - startingTimePercentage) / goalCount, travelTimePercentage + startingTimePercentage + (i + 1) * (1f - travelTimePercentage - startingTimePercentage) / goalCount, "Wits", recStatAmt2, baseDamageMax, chanceDmgMax, baseDamageMin, chanceDmgMin, false, xpForQuest));
+                qSegments.Add(new QuestSegment("Battling " + enemyName + "!", baseTotalTimeToComplete, travelTimePercentage + searchTimePercentage + i * (1f - travelTimePercentage - searchTimePercentage) / goalCount, travelTimePercentage + searchTimePercentage + (i + 1) * (1f - travelTimePercentage - searchTimePercentage) / goalCount, "Wits", witsRecAmt, baseDamageMax, chanceDmgMax, baseDamageMin, chanceDmgMin, false, xpForQuest));
             }
             else
             {
-                qSegments.Add(new QuestSegment("Battling " + enemyName + "!", baseTotalTimeToComplete, travelTimePercentage + startingTimePercentage + i * (1f - travelTimePercentage - startingTimePercentage) / goalCount, travelTimePercentage + startingTimePercentage + (i + 1) * (1f - travelTimePercentage - startingTimePercentage) / goalCount, segOnePrimaryStat, recStatAmt, baseDamageMax, chanceDmgMax, baseDamageMin, chanceDmgMin, false, xpForQuest));
+                qSegments.Add(new QuestSegment("Battling " + enemyName + "!", baseTotalTimeToComplete, travelTimePercentage + searchTimePercentage + i * (1f - travelTimePercentage - searchTimePercentage) / goalCount, travelTimePercentage + searchTimePercentage + (i + 1) * (1f - travelTimePercentage - searchTimePercentage) / goalCount, battleStat, recStatAmt, baseDamageMax, chanceDmgMax, baseDamageMin, chanceDmgMin, false, xpForQuest));
             }
 
             // The recommended base values are rewritten on every loop pass with the same values.
             // SetLevel adds per-level growth on top of them.
-            baseRecommendedStrAmount = (float)recStatAmt1.toDouble();
-            baseRecommendedSpdAmount = (float)recStatAmt3.toDouble();
-            baseRecommendedWitAmount = (float)recStatAmt2.toDouble();
+            baseRecommendedStrAmount = (float)strengthRecAmt.toDouble();
+            baseRecommendedSpdAmount = (float)speedRecAmt.toDouble();
+            baseRecommendedWitAmount = (float)witsRecAmt.toDouble();
         }
 
         if (SpecialSegment != null)
@@ -2699,36 +2684,36 @@ public class QuestScript : MonoBehaviour
         {
             questLevel = level;
 
-            foreach (QuestSegment qest in qSegments)
+            foreach (QuestSegment seg in qSegments)
             {
                 // Only battle segments with a max damage of at least 1 get their damage and XP
                 // rescaled.
-                if (qest.dpsMax.IsGreaterThanOrEqualTo(1) && !qest.startingTravel)
+                if (seg.dpsMax.IsGreaterThanOrEqualTo(1) && !seg.startingTravel)
                 {
-                    qest.dpsMin.setFromDouble(baseDpsMin);
+                    seg.dpsMin.setFromDouble(baseDpsMin);
                     // Growth is truncated to an int. For example, dpsMinAdd 0.3 at level 3 adds
                     // (int)0.9 = 0.
-                    qest.dpsMin.AddNumber((int)(dpsMinAdd * level));
-                    qest.dpsMax.setFromDouble(baseDpsMax);
-                    qest.dpsMax.AddNumber((int)(dpsMaxAdd * level));
-                    qest.xpReward.setFromDouble(baseXpReward);
-                    qest.xpReward.AddNumber((int)(xpAdd * level));
+                    seg.dpsMin.AddNumber((int)(dpsMinAdd * level));
+                    seg.dpsMax.setFromDouble(baseDpsMax);
+                    seg.dpsMax.AddNumber((int)(dpsMaxAdd * level));
+                    seg.xpReward.setFromDouble(baseXpReward);
+                    seg.xpReward.AddNumber((int)(xpAdd * level));
                 }
 
-                if (qest.PrimaryStat == "Strength")
+                if (seg.PrimaryStat == "Strength")
                 {
-                    qest.recommendedStatAmount.setFromDouble(baseRecommendedStrAmount);
-                    qest.recommendedStatAmount.AddNumber((int)(recStrAdd * level));
+                    seg.recommendedStatAmount.setFromDouble(baseRecommendedStrAmount);
+                    seg.recommendedStatAmount.AddNumber((int)(recStrAdd * level));
                 }
-                else if(qest.PrimaryStat == "Speed")
+                else if(seg.PrimaryStat == "Speed")
                 {
-                    qest.recommendedStatAmount.setFromDouble(baseRecommendedSpdAmount);
-                    qest.recommendedStatAmount.AddNumber((int)(recSpdAdd * level));
+                    seg.recommendedStatAmount.setFromDouble(baseRecommendedSpdAmount);
+                    seg.recommendedStatAmount.AddNumber((int)(recSpdAdd * level));
                 }
-                else if(qest.PrimaryStat == "Wits")
+                else if(seg.PrimaryStat == "Wits")
                 {
-                    qest.recommendedStatAmount.setFromDouble(baseRecommendedWitAmount);
-                    qest.recommendedStatAmount.AddNumber((int)(recWitAdd * level));
+                    seg.recommendedStatAmount.setFromDouble(baseRecommendedWitAmount);
+                    seg.recommendedStatAmount.AddNumber((int)(recWitAdd * level));
                 }
             }
 
@@ -2777,12 +2762,12 @@ public class QuestScript : MonoBehaviour
     public IdleNumber RecommendedStrength()
     {
         IdleNumber biggestAmt = new IdleNumber(1);
-        foreach (QuestSegment qest in qSegments)
+        foreach (QuestSegment seg in qSegments)
         {
-            if (qest.PrimaryStat == "Strength"){
-                if (qest.recommendedStatAmount.IsGreaterThanOrEqualTo(biggestAmt))
+            if (seg.PrimaryStat == "Strength"){
+                if (seg.recommendedStatAmount.IsGreaterThanOrEqualTo(biggestAmt))
                 {
-                    biggestAmt = qest.recommendedStatAmount;
+                    biggestAmt = seg.recommendedStatAmount;
                 }
             }
                 
@@ -2794,12 +2779,12 @@ public class QuestScript : MonoBehaviour
     public IdleNumber RecommendedSpeed()
     {
         IdleNumber biggestAmt = new IdleNumber(1);
-        foreach (QuestSegment qest in qSegments)
+        foreach (QuestSegment seg in qSegments)
         {
-            if (qest.PrimaryStat == "Speed"){
-                if (qest.recommendedStatAmount.IsGreaterThanOrEqualTo(biggestAmt))
+            if (seg.PrimaryStat == "Speed"){
+                if (seg.recommendedStatAmount.IsGreaterThanOrEqualTo(biggestAmt))
                 {
-                    biggestAmt = qest.recommendedStatAmount;
+                    biggestAmt = seg.recommendedStatAmount;
                 }
             }
                 
@@ -2811,12 +2796,12 @@ public class QuestScript : MonoBehaviour
     public IdleNumber RecommendedWits()
     {
         IdleNumber biggestAmt = new IdleNumber( 1);
-        foreach (QuestSegment qest in qSegments)
+        foreach (QuestSegment seg in qSegments)
         {
-            if (qest.PrimaryStat == "Wits"){
-                if (qest.recommendedStatAmount.IsGreaterThanOrEqualTo(biggestAmt))
+            if (seg.PrimaryStat == "Wits"){
+                if (seg.recommendedStatAmount.IsGreaterThanOrEqualTo(biggestAmt))
                 {
-                    biggestAmt = qest.recommendedStatAmount;
+                    biggestAmt = seg.recommendedStatAmount;
                 }
             }
                 
@@ -2832,24 +2817,24 @@ public class QuestScript : MonoBehaviour
         float remainder = seconds;
 
         // Each unit is shown only when strictly above 1. Exactly 60s prints as "60.0s".
-        float test = seconds / 60 / 60 / 24;
-        if (test > 1)
+        float units = seconds / 60 / 60 / 24;
+        if (units > 1)
         {
-            messageString += (int)test + "d ";
+            messageString += (int)units + "d ";
 			remainder = remainder % 86400;
         }
 
-        test = remainder / 60 / 60;
-        if (test > 1)
+        units = remainder / 60 / 60;
+        if (units > 1)
         {
-            messageString += (int)test + "h ";
+            messageString += (int)units + "h ";
             remainder = remainder % 3600;
         }
 
-        test = remainder / 60;
-        if (test > 1)
+        units = remainder / 60;
+        if (units > 1)
         {
-            messageString += (int)test + "m ";
+            messageString += (int)units + "m ";
             remainder = remainder % 60;
         }
 
@@ -2865,26 +2850,26 @@ public class QuestScript : MonoBehaviour
         float remainder = seconds;
 
         // Only the largest unit above 1 is printed. Seconds are shown only when under a minute.
-        float test = seconds / 60 / 60 / 24;
-        if (test > 1)
+        float units = seconds / 60 / 60 / 24;
+        if (units > 1)
         {
-            messageString += (int)test + "d ";
+            messageString += (int)units + "d ";
 			remainder = remainder % 86400;
         }
         else
         {
-            test = remainder / 60 / 60;
-            if (test > 1)
+            units = remainder / 60 / 60;
+            if (units > 1)
             {
-                messageString += (int)test + "h ";
+                messageString += (int)units + "h ";
                 remainder = remainder % 3600;
             }
             else
             {
-                test = remainder / 60;
-                if (test > 1)
+                units = remainder / 60;
+                if (units > 1)
                 {
-                    messageString += (int)test + "m ";
+                    messageString += (int)units + "m ";
                     remainder = remainder % 60;
                 }
                 else
@@ -2902,9 +2887,6 @@ public class QuestScript : MonoBehaviour
         {
             this.gameObject.transform.Find("textRewardGold").transform.GetComponent<Text>().text = string.Empty;
             this.gameObject.transform.Find("textRewardPrestige").transform.GetComponent<Text>().text = string.Empty;
-
-            this.gameObject.transform.Find("textRewardGold").transform.GetComponent<Text>().text = string.Empty;
-            this.gameObject.transform.Find("textRewardPrestige").transform.GetComponent<Text>().text = string.Empty;
             this.gameObject.transform.Find("bossImage").transform.GetComponent<Image>().color = new Color(1, 1, 1, 1);
             this.gameObject.transform.Find("bossImage").transform.GetComponent<Image>().sprite = ArenaScript.enemyImage(questLevel);
             this.gameObject.transform.Find("enemyImage").transform.GetComponent<Image>().color = new Color(1, 1, 1, 0);
@@ -2916,9 +2898,6 @@ public class QuestScript : MonoBehaviour
         }
         else
         {
-            this.gameObject.transform.Find("textRewardGold").transform.GetComponent<Text>().text = string.Empty;
-            this.gameObject.transform.Find("textRewardPrestige").transform.GetComponent<Text>().text = string.Empty;
-
             this.gameObject.transform.Find("textRewardGold").transform.GetComponent<Text>().text = string.Empty;
             this.gameObject.transform.Find("textRewardPrestige").transform.GetComponent<Text>().text = string.Empty;
             this.gameObject.transform.Find("bossImage").transform.GetComponent<Image>().color = new Color(1,1,1,1);
@@ -3217,15 +3196,6 @@ public class QuestScript : MonoBehaviour
 
                             if(currentSegment.dpsMin.toDouble() > 0 || currentSegment.dpsMax.toDouble() > 0)
                             {
-                                int segs = 0;
-                                for(int i = qSegmentIndex; i < qSegments.Count; i++)
-                                {
-                                    if (qSegments[i].minDamageChance > 0 || qSegments[i].maxDamageChance > 0)
-                                    {
-                                        segs += 1;
-                                    }
-                                }
-
                                 UpdateLevelText();
 
                                 if (bossLevel > 0 && !bossFightStarted)
@@ -3460,14 +3430,14 @@ public class QuestScript : MonoBehaviour
         if (leaveTimeAlone == false)
         {
             totalTimeToComplete = 0f;
-            foreach (QuestSegment qest in qSegments)
+            foreach (QuestSegment seg in qSegments)
             {
-                if (qest.PrimaryStat == "Strength")
+                if (seg.PrimaryStat == "Strength")
                 {
                     IdleNumber heroStr = new IdleNumber(heroObject.Strength());
-                    if (heroStr.IsGreaterThanOrEqualTo(qest.recommendedStatAmount))
+                    if (heroStr.IsGreaterThanOrEqualTo(seg.recommendedStatAmount))
                     {
-                        double percentBonus = (heroStr.toDouble() - qest.recommendedStatAmount.toDouble()) / qest.recommendedStatAmount.toDouble();
+                        double percentBonus = (heroStr.toDouble() - seg.recommendedStatAmount.toDouble()) / seg.recommendedStatAmount.toDouble();
                         // A stat exactly equal to the recommended one gets a near-zero bonus
                         // instead of exactly 0.
                         if (percentBonus == 0)
@@ -3477,56 +3447,56 @@ public class QuestScript : MonoBehaviour
                         // The time is scaled by 1/(1 + surplus fraction). Having twice the
                         // recommended stat halves the segment: for example, 100s at 200 vs 100
                         // gives 50s.
-                        double questSegmentTimeToComplete = qest.baseTimeToComplete * (1d / (1d + percentBonus));
+                        double questSegmentTimeToComplete = seg.baseTimeToComplete * (1d / (1d + percentBonus));
                         totalTimeToComplete += (float)questSegmentTimeToComplete;
-                        qest.modifiedTimeToComplete = (float)questSegmentTimeToComplete;
+                        seg.modifiedTimeToComplete = (float)questSegmentTimeToComplete;
                     }
                     else
                     {
                         // Being under the recommended stat doubles the segment time instead of
                         // scaling it.
-                        totalTimeToComplete += (qest.baseTimeToComplete * 2);
-                        qest.modifiedTimeToComplete = qest.baseTimeToComplete * 2f;
+                        totalTimeToComplete += (seg.baseTimeToComplete * 2);
+                        seg.modifiedTimeToComplete = seg.baseTimeToComplete * 2f;
                     }
                 }
-                else if (qest.PrimaryStat == "Speed")
+                else if (seg.PrimaryStat == "Speed")
                 {
                     IdleNumber heroSpd = new IdleNumber(heroObject.Speed());
-                    if (heroSpd.IsGreaterThanOrEqualTo(qest.recommendedStatAmount))
+                    if (heroSpd.IsGreaterThanOrEqualTo(seg.recommendedStatAmount))
                     {
-                        double percentBonus = (heroSpd.toDouble() - qest.recommendedStatAmount.toDouble()) / qest.recommendedStatAmount.toDouble();
+                        double percentBonus = (heroSpd.toDouble() - seg.recommendedStatAmount.toDouble()) / seg.recommendedStatAmount.toDouble();
                         if (percentBonus == 0)
                         {
                             percentBonus = 0.0001;
                         }
-                        double questSegmentTimeToComplete = qest.baseTimeToComplete * (1d / (1d + percentBonus));
+                        double questSegmentTimeToComplete = seg.baseTimeToComplete * (1d / (1d + percentBonus));
                         totalTimeToComplete += (float)questSegmentTimeToComplete;
-                        qest.modifiedTimeToComplete = (float)questSegmentTimeToComplete;
+                        seg.modifiedTimeToComplete = (float)questSegmentTimeToComplete;
                     }
                     else
                     {
-                        totalTimeToComplete += (qest.baseTimeToComplete * 2);
-                        qest.modifiedTimeToComplete = qest.baseTimeToComplete * 2f;
+                        totalTimeToComplete += (seg.baseTimeToComplete * 2);
+                        seg.modifiedTimeToComplete = seg.baseTimeToComplete * 2f;
                     }
                 }
-                else if (qest.PrimaryStat == "Wits")
+                else if (seg.PrimaryStat == "Wits")
                 {
-                    IdleNumber heroWts = new IdleNumber(heroObject.Intelligence());
-                    if (heroWts.IsGreaterThanOrEqualTo(qest.recommendedStatAmount))
+                    IdleNumber heroWit = new IdleNumber(heroObject.Intelligence());
+                    if (heroWit.IsGreaterThanOrEqualTo(seg.recommendedStatAmount))
                     {
-                        double percentBonus = (heroWts.toDouble() - qest.recommendedStatAmount.toDouble()) / qest.recommendedStatAmount.toDouble();
+                        double percentBonus = (heroWit.toDouble() - seg.recommendedStatAmount.toDouble()) / seg.recommendedStatAmount.toDouble();
                         if (percentBonus == 0)
                         {
                             percentBonus = 0.0001;
                         }
-                        double questSegmentTimeToComplete = qest.baseTimeToComplete * (1d / (1d + percentBonus));
+                        double questSegmentTimeToComplete = seg.baseTimeToComplete * (1d / (1d + percentBonus));
                         totalTimeToComplete += (float)questSegmentTimeToComplete;
-                        qest.modifiedTimeToComplete = (float)questSegmentTimeToComplete;
+                        seg.modifiedTimeToComplete = (float)questSegmentTimeToComplete;
                     }
                     else
                     {
-                        totalTimeToComplete += (qest.baseTimeToComplete * 2);
-                        qest.modifiedTimeToComplete = qest.baseTimeToComplete * 2f;
+                        totalTimeToComplete += (seg.baseTimeToComplete * 2);
+                        seg.modifiedTimeToComplete = seg.baseTimeToComplete * 2f;
                     }
                 }
             }
@@ -3603,7 +3573,7 @@ public class QuestScript : MonoBehaviour
             AnimatedText = this.gameObject.transform.FindChild("AnimatedText").gameObject;
         }
 
-        GameObject textDisplay = (GameObject)Instantiate(AnimatedText);
+        GameObject textDisplay = Instantiate(AnimatedText);
         RectTransform rectTrans = textDisplay.GetComponent<RectTransform>();
         textDisplay.transform.SetParent(this.gameObject.transform);
         rectTrans.transform.localPosition = AnimatedText.transform.localPosition;
@@ -3673,30 +3643,30 @@ public class QuestScript : MonoBehaviour
     /// </summary>
     float failureChance()
     {
-        double percentage = 0;
-        foreach (QuestSegment qest in qSegments)
+        double expectedDamage = 0;
+        foreach (QuestSegment seg in qSegments)
         {
-            percentage += qest.minDamageChance * qest.dpsMin.toDouble() * qest.modifiedTimeToComplete;
-            percentage += qest.maxDamageChance * qest.dpsMax.toDouble() * qest.modifiedTimeToComplete;
+            expectedDamage += seg.minDamageChance * seg.dpsMin.toDouble() * seg.modifiedTimeToComplete;
+            expectedDamage += seg.maxDamageChance * seg.dpsMax.toDouble() * seg.modifiedTimeToComplete;
         }
 
-        return (float)(percentage / heroObject.MaxHealth().toDouble()) / 3f;
+        return (float)(expectedDamage / heroObject.MaxHealth().toDouble()) / 3f;
     }
 
     public bool ProcesIdleTime(float seconds)
     {
-        float myseconds = seconds * PlayerData.IdleMultiplier();
+        float idleSeconds = seconds * PlayerData.IdleMultiplier();
         if (bossLevel < 1 && !arenaQuest)
         {
 
             // The number of whole repeat cycles is counted without the travel leg, because repeats
             // restart at segment 1. For example, 600 idle seconds against a 70s total with a 10s
             // travel leg gives 10 cycles.
-            int times = (int)(myseconds / (totalTimeToComplete - qSegments[0].modifiedTimeToComplete));
+            int times = (int)(idleSeconds / (totalTimeToComplete - qSegments[0].modifiedTimeToComplete));
             // The hero is still travelling. The leftover travel time is paid first. If travel does
             // not finish, no cycles are awarded, failed or rolled for treasure.
             if (qSegmentIndex == 0){
-                if ((myseconds + timeSinceStart) >= qSegments[0].modifiedTimeToComplete)
+                if ((idleSeconds + timeSinceStart) >= qSegments[0].modifiedTimeToComplete)
                 {
                     qSegmentIndex = 1;
                     currentSegment = qSegments[qSegmentIndex];
@@ -3706,7 +3676,7 @@ public class QuestScript : MonoBehaviour
                 }
                 else
                 {
-                    timeSinceStart += myseconds;
+                    timeSinceStart += idleSeconds;
                     timeSinceSegmentChange = timeSinceStart;
                     times = 0;
                 }
@@ -3714,7 +3684,7 @@ public class QuestScript : MonoBehaviour
 
             // Failures scale with the share of max health that expected damage would take, then a
             // random factor in [0,1). The result is capped at the cycle count.
-            idleTimesFailed = failureChance() * (float)(PlayerData.Rand.NextDouble()) * (float)times;
+            idleTimesFailed = failureChance() * (float)(PlayerData.Rand.NextDouble()) * times;
             if(idleTimesFailed > times)
             {
                 idleTimesFailed = times;
@@ -3754,9 +3724,9 @@ public class QuestScript : MonoBehaviour
 
             // XP per cycle is the sum of every segment's reward. Only battle segments hold nonzero
             // XP.
-            foreach (QuestSegment qest in qSegments)
+            foreach (QuestSegment seg in qSegments)
             {
-                xp.AddNumber(qest.xpReward);
+                xp.AddNumber(seg.xpReward);
             }
 
             if (qSegmentIndex != 0)
@@ -3791,7 +3761,7 @@ public class QuestScript : MonoBehaviour
                 {
                     if (qSegmentIndex == 0)
                     {
-                        if ((myseconds + timeSinceStart) >= qSegments[0].modifiedTimeToComplete)
+                        if ((idleSeconds + timeSinceStart) >= qSegments[0].modifiedTimeToComplete)
                         {
                             qSegmentIndex = 1;
                             currentSegment = qSegments[qSegmentIndex];
@@ -3801,7 +3771,7 @@ public class QuestScript : MonoBehaviour
                         }
                         else
                         {
-                            timeSinceStart += myseconds;
+                            timeSinceStart += idleSeconds;
                             timeSinceSegmentChange = timeSinceStart;
                         }
                     }
