@@ -29,9 +29,9 @@ public class IdleNumber
 		AddNumber(n);
 	}
 
-	public IdleNumber(List<int> threeDigts)
+	public IdleNumber(List<int> threeDigits)
 	{
-		threeDigitValues = threeDigts;
+		threeDigitValues = threeDigits;
 	}
 
 	public bool isValid()
@@ -134,13 +134,9 @@ public class IdleNumber
 	public bool IsGreaterThanOrEqualTo(int number)
 	{
 		IdleNumber idleNumber = new IdleNumber();
-		IdleNumber numC = new IdleNumber(number);
 		idleNumber.AddNumber(this);
 
-		if (idleNumber.SubtractNumber(numC))
-			return true;
-
-		return false;
+		return idleNumber.SubtractNumber(new IdleNumber(number));
 	}
 
 	public bool IsGreaterThanOrEqualTo(IdleNumber num)
@@ -148,10 +144,7 @@ public class IdleNumber
 		IdleNumber idleNumber = new IdleNumber();
 		idleNumber.AddNumber(this);
 
-		if (idleNumber.SubtractNumber(num))
-			return true;
-
-		return false;
+		return idleNumber.SubtractNumber(num);
 	}
 
 	public IdleNumber GetMultipliedBy(int num)
@@ -170,21 +163,19 @@ public class IdleNumber
 
 	public void MultiplyBy(float f)
 	{
-		double d = toDouble() * f;
-		setFromDouble(d);
+		setFromDouble(toDouble() * f);
 	}
 
 	public void MultiplyBy(IdleNumber num)
 	{
-		double d = toDouble() * num.toDouble();
-		setFromDouble(d);
+		setFromDouble(toDouble() * num.toDouble());
 	}
 
 	public void setFromDouble(double d)
 	{
 		if (d == 0)
 		{
-			this.threeDigitValues = new List<int> { 0 };
+			threeDigitValues = new List<int> { 0 };
 		}
 
 		else
@@ -238,17 +229,17 @@ public class IdleNumber
 
 	public IdleNumber DivideBySixDigits(IdleNumber smallerNum)
 	{
-		float i = threeDigitValues[0];
+		float dividend = threeDigitValues[0];
 
 		if (threeDigitValues.Count > 1)
-			i += (threeDigitValues[1] * 1000);
+			dividend += (threeDigitValues[1] * 1000);
 
-		float temp = smallerNum.threeDigitValues[0];
+		float divisor = smallerNum.threeDigitValues[0];
 		
 		if (smallerNum.threeDigitValues.Count > 1)
-			temp += (smallerNum.threeDigitValues[1] * 1000);
+			divisor += (smallerNum.threeDigitValues[1] * 1000);
 
-		int result = Mathf.Max(1, (int)(i / temp));
+		int result = Mathf.Max(1, (int)(dividend / divisor));
 
 		IdleNumber resultINum = new IdleNumber();
 

@@ -6,7 +6,7 @@ public class IdleTime
 {
 	private static DateTime dateTime;
 
-	private static DateTime GetNistTime()
+	private static DateTime GetWebTime()
 	{
 		try
 		{
@@ -31,7 +31,7 @@ public class IdleTime
 		DateTime giveUp = DateTime.UtcNow.AddSeconds(4);
 		for (int i = 0; i < 20 && DateTime.UtcNow < giveUp; i++)
 		{
-			dateTime = GetNistTime();
+			dateTime = GetWebTime();
 
 			if (dateTime.Year != 1000)
 			{

@@ -500,7 +500,7 @@ public class PlayerData : MonoBehaviour
 				localSaveData.baseRecommendedSpdAmount.Add (q.baseRecommendedSpdAmount);
 				localSaveData.baseRecommendedWitAmount.Add (q.baseRecommendedWitAmount);
 				
-				List <bool> qSegmBgImgs = new List <bool>();
+				List <bool> startingTravelList = new List <bool>();
 				List <string> descList = new List <string>();
 				List <string> statList = new List <string>();
 				List <float> baseList = new List <float>();
@@ -516,7 +516,7 @@ public class PlayerData : MonoBehaviour
 				{
 					descList.Add (qSegment.description);
 					statList.Add (qSegment.PrimaryStat);
-					qSegmBgImgs.Add (qSegment.startingTravel);
+					startingTravelList.Add (qSegment.startingTravel);
 					baseList.Add (qSegment.baseTimeToComplete);
 					modList.Add (qSegment.modifiedTimeToComplete);
 					minDmgList.Add (qSegment.minDamageChance);
@@ -529,7 +529,7 @@ public class PlayerData : MonoBehaviour
 				
 				localSaveData.qSegmentDescriptions.Add (descList);
 				localSaveData.qSegmentPrimaryStats.Add (statList);
-				localSaveData.qSegmentStartingTravels.Add (qSegmBgImgs);
+				localSaveData.qSegmentStartingTravels.Add (startingTravelList);
 				localSaveData.qSegmentBaseTimesToComplete.Add (baseList);
 				localSaveData.qSegmentModifiedTimesToComplete.Add (modList);
 				localSaveData.qSegmentMinDamageChances.Add (minDmgList);
@@ -705,17 +705,17 @@ public class PlayerData : MonoBehaviour
 		try
 		{
 			string filePath = Application.persistentDataPath;
-			string ext = "/Saves/save.binary";
+			string saveFile = "/Saves/save.binary";
 			if (tryNumber > 1)
 			{
-				ext = "/Saves/backup_save_" + (tryNumber-2) + ".binary";
-				UnityEngine.Debug.Log ("New Path" + ext);
+				saveFile = "/Saves/backup_save_" + (tryNumber-2) + ".binary";
+				UnityEngine.Debug.Log ("New Path" + saveFile);
 			}
 
-			if (File.Exists(filePath + ext))
+			if (File.Exists(filePath + saveFile))
 			{
 				BinaryFormatter bf = new BinaryFormatter();
-				using FileStream file = File.Open(filePath + ext, FileMode.Open);
+				using FileStream file = File.Open(filePath + saveFile, FileMode.Open);
 				localSaveData = (IAGSaveData)bf.Deserialize(file);
 				file.Close();
 
@@ -935,7 +935,7 @@ public class PlayerData : MonoBehaviour
 						{
 							statueScript2.UnderConstruction = true;
 						}
-					} //end local save gold count
+					} //end builder foreach
 					
 					float constructionMultiplier = 1.0f;
 					if (localSaveData.MineConstructionLeft > 0.0f)
@@ -2855,7 +2855,6 @@ public class PlayerData : MonoBehaviour
 		{
 			roomRoot = GameObject.Find ("buildersImage").transform.FindChild ("levelPanel").gameObject;
 			BuildersScript.UnderConstruction = true;
-			GameObject buildersImage = GameObject.Find ("buildersImage").gameObject;
 		}
 		else if (building.Contains ("Statue"))
 		{
@@ -3153,28 +3152,28 @@ public class PlayerData : MonoBehaviour
 	
 	public static IdleNumber GlobalStrengthBonus()
 	{
-		IdleNumber speedBonus = new IdleNumber (0);
+		IdleNumber strengthBonus = new IdleNumber (0);
 		foreach (string trophy in ChestScript.Trophies)
 		{
 			if (trophy.Contains ("Brute Charm"))
 			{
-				speedBonus.AddNumber (1);
+				strengthBonus.AddNumber (1);
 			}
 		}
-		return speedBonus;
+		return strengthBonus;
 	}
 	
 	public static IdleNumber GlobalWitBonus()
 	{
-		IdleNumber speedBonus = new IdleNumber (0);
+		IdleNumber witBonus = new IdleNumber (0);
 		foreach (string trophy in ChestScript.Trophies)
 		{
 			if (trophy.Contains ("Wisdom Charm"))
 			{
-				speedBonus.AddNumber (1);
+				witBonus.AddNumber (1);
 			}
 		}
-		return speedBonus;
+		return witBonus;
 	}
 	
 	public static float IdleTimeBonus()
@@ -3243,7 +3242,7 @@ public class PlayerData : MonoBehaviour
 	{
 		if (bigTextPrefab != null)
 		{
-			Text bigText = (Text)bigTextPrefab.transform.GetComponent <UnityEngine.UI.Text>();
+			Text bigText = bigTextPrefab.transform.GetComponent <UnityEngine.UI.Text>();
 			bigText.text = bigText.text + "\n" + text;
 		}
 		else
