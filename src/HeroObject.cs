@@ -97,28 +97,28 @@ public class HeroObject : MonoBehaviour {
 
         //Heal skill
         public float RegenAmount() {
-            if (skill == 2) {
+            if (skill == SkillScript.SKILL_REGEN) {
                 return skillLevel;
             }
             return 0;
         }
 
         public float BoostAmount() {
-            if (skill == 1) {
+            if (skill == SkillScript.SKILL_RAGE) {
                 return skillLevel / 100f;
             }
             return 0;
         }
 
         public int ShieldAmount() {
-            if (skill == 3) {
+            if (skill == SkillScript.SKILL_SHIELDS) {
                 return skillLevel;
             }
             return 0;
         }
 
         public float GoldBonusModifier() {
-            if (skill == 4) {
+            if (skill == SkillScript.SKILL_TREASURE) {
                 if (skillLevel < 20) {
                     return 1;
                 } else {
@@ -183,31 +183,31 @@ public class HeroObject : MonoBehaviour {
             effectText = gameObject.transform.FindChild("effectImage").transform.FindChild("Text").transform.GetComponent<Text>();
         }
 
-        if (skillNum == 1) {
-            float maxPB = 1f;
-            float maxTR = 0f;
+        if (skillNum == SkillScript.SKILL_RAGE) {
+            float boostMultiplier = 1f;
+            float maxTimeLeft = 0f;
             // The multiplier and the longest remaining time are summed over every effect, not only
             // rage ones, so the shown time can belong to a different effect.
             foreach (effect e in effects) {
-                maxPB += e.BoostAmount();
-                if (e.TimeRemaining() > maxTR) {
-                    maxTR = e.TimeRemaining();
+                boostMultiplier += e.BoostAmount();
+                if (e.TimeRemaining() > maxTimeLeft) {
+                    maxTimeLeft = e.TimeRemaining();
                 }
             }
             // Truncates the multiplier to one decimal place for display, so 1.37 shows as "x1.3".
-            maxPB = (int)(maxPB * 10) / 10f;
-            effectText.text = "x" + maxPB + "\n" + QuestScript.FormatTime(maxTR);
+            boostMultiplier = (int)(boostMultiplier * 10) / 10f;
+            effectText.text = "x" + boostMultiplier + "\n" + QuestScript.FormatTime(maxTimeLeft);
         }
-        else if (skillNum == 3) {
-            float maxSH = 0f;
-            float maxTR = 0f;
+        else if (skillNum == SkillScript.SKILL_SHIELDS) {
+            float shieldTotal = 0f;
+            float maxTimeLeft = 0f;
             foreach (effect e in effects) {
-                maxSH += e.ShieldAmount();
-                if (e.TimeRemaining() > maxTR) {
-                    maxTR = e.TimeRemaining();
+                shieldTotal += e.ShieldAmount();
+                if (e.TimeRemaining() > maxTimeLeft) {
+                    maxTimeLeft = e.TimeRemaining();
                 }
             }
-            effectText.text = "+" + maxSH + "\n" + QuestScript.FormatTime(maxTR);
+            effectText.text = "+" + shieldTotal + "\n" + QuestScript.FormatTime(maxTimeLeft);
         }
         
     }
@@ -233,7 +233,7 @@ public class HeroObject : MonoBehaviour {
             GameObject skillButton = (GameObject)Instantiate(Resources.Load("SkillButtonPrefab"));
             SkillScript skill = skillButton.transform.GetComponent<SkillScript>();
             skill.skillButton = skillButton;
-            skill.SetSkill(3, this);
+            skill.SetSkill(SkillScript.SKILL_SHIELDS, this);
             skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills/ShieldSkill");
             // Passing false to SetParent keeps the prefab's local layout instead of its world
             // position inside the skill panel.
@@ -244,8 +244,8 @@ public class HeroObject : MonoBehaviour {
             GameObject skillButton = (GameObject)Instantiate(Resources.Load("SkillButtonPrefab"));
             SkillScript skill = skillButton.transform.GetComponent<SkillScript>();
             skill.skillButton = skillButton;
-            skill.SetSkill(1, this);
-            skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills/RageSkill"); ;
+            skill.SetSkill(SkillScript.SKILL_RAGE, this);
+            skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills/RageSkill");
             skill.skillButton.transform.SetParent(GameObject.Find("SkillPanel").transform.FindChild("Panel").transform, false);
             this.skill = skill;
         }
@@ -253,7 +253,7 @@ public class HeroObject : MonoBehaviour {
             GameObject skillButton = (GameObject)Instantiate(Resources.Load("SkillButtonPrefab"));
             SkillScript skill = skillButton.transform.GetComponent<SkillScript>();
             skill.skillButton = skillButton;
-            skill.SetSkill(2, this);
+            skill.SetSkill(SkillScript.SKILL_REGEN, this);
             skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills/RegenSkill");
             skill.skillButton.transform.SetParent(GameObject.Find("SkillPanel").transform.FindChild("Panel").transform, false);
             this.skill = skill;
@@ -262,8 +262,8 @@ public class HeroObject : MonoBehaviour {
             GameObject skillButton = (GameObject)Instantiate(Resources.Load("SkillButtonPrefab"));
             SkillScript skill = skillButton.transform.GetComponent<SkillScript>();
             skill.skillButton = skillButton;
-            skill.SetSkill(4, this);
-            skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills/TreasureSkill"); ;
+            skill.SetSkill(SkillScript.SKILL_TREASURE, this);
+            skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills/TreasureSkill");
             skill.skillButton.transform.SetParent(GameObject.Find("SkillPanel").transform.FindChild("Panel").transform, false);
             this.skill = skill;
         }
@@ -271,40 +271,40 @@ public class HeroObject : MonoBehaviour {
             GameObject skillButton = (GameObject)Instantiate(Resources.Load("SkillButtonPrefab"));
             SkillScript skill = skillButton.transform.GetComponent<SkillScript>();
             skill.skillButton = skillButton;
-            skill.SetSkill(5, this);
-            skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills/LightningSkill"); ;
+            skill.SetSkill(SkillScript.SKILL_BOOST, this);
+            skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills/LightningSkill");
             skill.skillButton.transform.SetParent(GameObject.Find("SkillPanel").transform.FindChild("Panel").transform, false);
             this.skill = skill;
         } else if (Class.Contains("Hefty")) {
             GameObject skillButton = (GameObject)Instantiate(Resources.Load("SkillButtonPrefab"));
             SkillScript skill = skillButton.transform.GetComponent<SkillScript>();
             skill.skillButton = skillButton;
-            skill.SetSkill(1, this);
-            skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills/RageSkill"); ;
+            skill.SetSkill(SkillScript.SKILL_RAGE, this);
+            skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills/RageSkill");
             skill.skillButton.transform.SetParent(GameObject.Find("SkillPanel").transform.FindChild("Panel").transform, false);
             this.skill = skill;
         } else if (Class.Contains("Feline")) {
             GameObject skillButton = (GameObject)Instantiate(Resources.Load("SkillButtonPrefab"));
             SkillScript skill = skillButton.transform.GetComponent<SkillScript>();
             skill.skillButton = skillButton;
-            skill.SetSkill(6, this);
-            skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills/CatSkill"); ;
+            skill.SetSkill(SkillScript.SKILL_CAT, this);
+            skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills/CatSkill");
             skill.skillButton.transform.SetParent(GameObject.Find("SkillPanel").transform.FindChild("Panel").transform, false);
             this.skill = skill;
         } else if (Class.Contains("Ninja")) {
             GameObject skillButton = (GameObject)Instantiate(Resources.Load("SkillButtonPrefab"));
             SkillScript skill = skillButton.transform.GetComponent<SkillScript>();
             skill.skillButton = skillButton;
-            skill.SetSkill(7, this);
-            skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills/SmokeSkill"); ;
+            skill.SetSkill(SkillScript.SKILL_SMOKE, this);
+            skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills/SmokeSkill");
             skill.skillButton.transform.SetParent(GameObject.Find("SkillPanel").transform.FindChild("Panel").transform, false);
             this.skill = skill;
         } else if (Class.Contains("Warlock")) {
             GameObject skillButton = (GameObject)Instantiate(Resources.Load("SkillButtonPrefab"));
             SkillScript skill = skillButton.transform.GetComponent<SkillScript>();
             skill.skillButton = skillButton;
-            skill.SetSkill(8, this);
-            skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills/DrainSkill"); ;
+            skill.SetSkill(SkillScript.SKILL_DRAIN, this);
+            skill.skillButton.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills/DrainSkill");
             skill.skillButton.transform.SetParent(GameObject.Find("SkillPanel").transform.FindChild("Panel").transform, false);
             this.skill = skill;
         }
@@ -547,15 +547,15 @@ public class HeroObject : MonoBehaviour {
             }
         }
 
-        if (maxID == 1) {
+        if (maxID == SkillScript.SKILL_RAGE) {
             gameObject.transform.FindChild("effectImage").transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills/RageSkill");
             gameObject.transform.FindChild("effectImage").transform.GetComponent<Image>().color = new Color(1, 1, 1, 0.7f);
         }
-        else if (maxID == 3) {
+        else if (maxID == SkillScript.SKILL_SHIELDS) {
             gameObject.transform.FindChild("effectImage").transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills/ShieldSkill");
             gameObject.transform.FindChild("effectImage").transform.GetComponent<Image>().color = new Color(1, 1, 1, 0.7f);
         }
-        else if (maxID == 2) {
+        else if (maxID == SkillScript.SKILL_REGEN) {
             gameObject.transform.FindChild("effectImage").transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Skills/RegenSkill");
             gameObject.transform.FindChild("effectImage").transform.GetComponent<Image>().color = new Color(1, 1, 1, 0.7f);
         }
@@ -612,7 +612,7 @@ public class HeroObject : MonoBehaviour {
                         }
                     }
                     if (regenHealth > 0) {
-                        HealHero(new IdleNumber((double)regenHealth));
+                        HealHero(new IdleNumber(regenHealth));
                     }
                     timeToRegenEffect = 1;
                 }

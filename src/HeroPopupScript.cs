@@ -45,30 +45,30 @@ public class HeroPopupScript : MonoBehaviour {
 		if (heroObject.weaponName != string.Empty) 
 		{
 			weaponPanel.transform.GetComponent<Image> ().sprite = ItemScript.Sprite (heroObject.weaponName);
-			((Graphic)weaponPanel.transform.GetComponent<Image> ()).color = new UnityEngine.Color (1f, 1f, 1f, 1f);
+			weaponPanel.transform.GetComponent<Image> ().color = new Color (1f, 1f, 1f, 1f);
 			if (heroObject.weapon.healthBonus > 0) 
 			{
-				((Graphic)weaponPanel.transform.FindChild ("imageWeaponHealth").transform.GetComponent<Image> ()).color = new UnityEngine.Color (1f, 1f, 1f, 1f);
+				weaponPanel.transform.FindChild ("imageWeaponHealth").transform.GetComponent<Image> ().color = new Color (1f, 1f, 1f, 1f);
 				weaponPanel.transform.FindChild ("textWeaponHealth").transform.GetComponent<Text> ().text = "+" + heroObject.weapon.healthBonus;
 			}
 			if (heroObject.weapon.damageReduction > 0) 
 			{
-				((Graphic)weaponPanel.transform.FindChild ("imageWeaponDefense").transform.GetComponent<Image> ()).color = new UnityEngine.Color (1f, 1f, 1f, 1f);
+				weaponPanel.transform.FindChild ("imageWeaponDefense").transform.GetComponent<Image> ().color = new Color (1f, 1f, 1f, 1f);
 				weaponPanel.transform.FindChild ("textWeaponDefense").transform.GetComponent<Text> ().text = "+" + heroObject.weapon.damageReduction;
 			}
 			if (heroObject.weapon.strBonus > 0) 
 			{
-				((Graphic)weaponPanel.transform.FindChild ("imageWeaponStrength").transform.GetComponent<Image> ()).color = new UnityEngine.Color (1f, 1f, 1f, 1f);
+				weaponPanel.transform.FindChild ("imageWeaponStrength").transform.GetComponent<Image> ().color = new Color (1f, 1f, 1f, 1f);
 				weaponPanel.transform.FindChild ("textWeaponStrength").transform.GetComponent<Text> ().text = "+" + heroObject.weapon.strBonus;
 			}
 			if (heroObject.weapon.spdBonus > 0) 
 			{
-				((Graphic)weaponPanel.transform.FindChild ("imageWeaponSpeed").transform.GetComponent<Image> ()).color = new UnityEngine.Color (1f, 1f, 1f, 1f);
+				weaponPanel.transform.FindChild ("imageWeaponSpeed").transform.GetComponent<Image> ().color = new Color (1f, 1f, 1f, 1f);
 				weaponPanel.transform.FindChild ("textWeaponSpeed").transform.GetComponent<Text> ().text = "+" + heroObject.weapon.spdBonus;
 			}
 			if (heroObject.weapon.witBonus > 0) 
 			{
-				((Graphic)weaponPanel.transform.FindChild ("imageWeaponWit").transform.GetComponent<Image> ()).color = new UnityEngine.Color (1f, 1f, 1f, 1f);
+				weaponPanel.transform.FindChild ("imageWeaponWit").transform.GetComponent<Image> ().color = new Color (1f, 1f, 1f, 1f);
 				weaponPanel.transform.FindChild ("textWeaponWit").transform.GetComponent<Text> ().text = "+" + heroObject.weapon.witBonus;
 			}
 		} 
@@ -84,16 +84,16 @@ public class HeroPopupScript : MonoBehaviour {
 					Destroy (child.gameObject);
 				}
 			}
-			((Graphic)weaponPanel.transform.GetComponent<Image> ()).color = new UnityEngine.Color (1f, 1f, 1f, 0f);
-			((Graphic)weaponPanel.transform.FindChild ("imageWeaponHealth").transform.GetComponent<Image> ()).color = new UnityEngine.Color (1f, 1f, 1f, 0f);
+			weaponPanel.transform.GetComponent<Image> ().color = new Color (1f, 1f, 1f, 0f);
+			weaponPanel.transform.FindChild ("imageWeaponHealth").transform.GetComponent<Image> ().color = new Color (1f, 1f, 1f, 0f);
 			weaponPanel.transform.FindChild ("textWeaponHealth").transform.GetComponent<Text> ().text = string.Empty;
-			((Graphic)weaponPanel.transform.FindChild ("imageWeaponDefense").transform.GetComponent<Image> ()).color = new UnityEngine.Color (1f, 1f, 1f, 0f);
+			weaponPanel.transform.FindChild ("imageWeaponDefense").transform.GetComponent<Image> ().color = new Color (1f, 1f, 1f, 0f);
 			weaponPanel.transform.FindChild ("textWeaponDefense").transform.GetComponent<Text> ().text = string.Empty;
-			((Graphic)weaponPanel.transform.FindChild ("imageWeaponStrength").transform.GetComponent<Image> ()).color = new UnityEngine.Color (1f, 1f, 1f, 0f);
+			weaponPanel.transform.FindChild ("imageWeaponStrength").transform.GetComponent<Image> ().color = new Color (1f, 1f, 1f, 0f);
 			weaponPanel.transform.FindChild ("textWeaponStrength").transform.GetComponent<Text> ().text = string.Empty;
-			((Graphic)weaponPanel.transform.FindChild ("imageWeaponSpeed").transform.GetComponent<Image> ()).color = new UnityEngine.Color (1f, 1f, 1f, 0f);
+			weaponPanel.transform.FindChild ("imageWeaponSpeed").transform.GetComponent<Image> ().color = new Color (1f, 1f, 1f, 0f);
 			weaponPanel.transform.FindChild ("textWeaponSpeed").transform.GetComponent<Text> ().text = string.Empty;
-			((Graphic)weaponPanel.transform.FindChild ("imageWeaponWit").transform.GetComponent<Image> ()).color = new UnityEngine.Color (1f, 1f, 1f, 0f);
+			weaponPanel.transform.FindChild ("imageWeaponWit").transform.GetComponent<Image> ().color = new Color (1f, 1f, 1f, 0f);
 			weaponPanel.transform.FindChild ("textWeaponWit").transform.GetComponent<Text> ().text = string.Empty;
 		}
 
@@ -104,30 +104,30 @@ public class HeroPopupScript : MonoBehaviour {
 		if (heroObject.armourName != string.Empty) 
 		{
 			armourPanel.transform.GetComponent<Image> ().sprite = ItemScript.Sprite (heroObject.armourName);
-			((Graphic)armourPanel.transform.GetComponent<Image> ()).color = new UnityEngine.Color (1f, 1f, 1f, 1f);
+			armourPanel.transform.GetComponent<Image> ().color = new Color (1f, 1f, 1f, 1f);
 			if (heroObject.armour.healthBonus > 0) 
 			{
-				((Graphic)armourPanel.transform.FindChild ("imageArmourHealth").transform.GetComponent<Image> ()).color = new UnityEngine.Color (1f, 1f, 1f, 1f);
+				armourPanel.transform.FindChild ("imageArmourHealth").transform.GetComponent<Image> ().color = new Color (1f, 1f, 1f, 1f);
 				armourPanel.transform.FindChild ("textArmourHealth").transform.GetComponent<Text> ().text = "+" + heroObject.armour.healthBonus;
 			}
 			if (heroObject.armour.damageReduction > 0) 
 			{
-				((Graphic)armourPanel.transform.FindChild ("imageArmourDefense").transform.GetComponent<Image> ()).color = new UnityEngine.Color (1f, 1f, 1f, 1f);
+				armourPanel.transform.FindChild ("imageArmourDefense").transform.GetComponent<Image> ().color = new Color (1f, 1f, 1f, 1f);
 				armourPanel.transform.FindChild ("textArmourDefense").transform.GetComponent<Text> ().text = "+" + heroObject.armour.damageReduction;
 			}
 			if (heroObject.armour.strBonus > 0) 
 			{
-				((Graphic)armourPanel.transform.FindChild ("imageArmourStrength").transform.GetComponent<Image> ()).color = new UnityEngine.Color (1f, 1f, 1f, 1f);
+				armourPanel.transform.FindChild ("imageArmourStrength").transform.GetComponent<Image> ().color = new Color (1f, 1f, 1f, 1f);
 				armourPanel.transform.FindChild ("textArmourStrength").transform.GetComponent<Text> ().text = "+" + heroObject.armour.strBonus;
 			}
 			if (heroObject.armour.spdBonus > 0) 
 			{
-				((Graphic)armourPanel.transform.FindChild ("imageArmourSpeed").transform.GetComponent<Image> ()).color = new UnityEngine.Color (1f, 1f, 1f, 1f);
+				armourPanel.transform.FindChild ("imageArmourSpeed").transform.GetComponent<Image> ().color = new Color (1f, 1f, 1f, 1f);
 				armourPanel.transform.FindChild ("textArmourSpeed").transform.GetComponent<Text> ().text = "+" + heroObject.armour.spdBonus;
 			}
 			if (heroObject.armour.witBonus > 0) 
 			{
-				((Graphic)armourPanel.transform.FindChild ("imageArmourWit").transform.GetComponent<Image> ()).color = new UnityEngine.Color (1f, 1f, 1f, 1f);
+				armourPanel.transform.FindChild ("imageArmourWit").transform.GetComponent<Image> ().color = new Color (1f, 1f, 1f, 1f);
 				armourPanel.transform.FindChild ("textArmourWit").transform.GetComponent<Text> ().text = "+" + heroObject.armour.witBonus;
 			}
 		}
@@ -142,17 +142,17 @@ public class HeroPopupScript : MonoBehaviour {
 					Destroy (child.gameObject);
 				}
 			}
-			((Graphic)armourPanel.transform.GetComponent<Image> ()).color = new UnityEngine.Color (1f, 1f, 1f, 0f);
+			armourPanel.transform.GetComponent<Image> ().color = new Color (1f, 1f, 1f, 0f);
 
-			((Graphic)armourPanel.transform.FindChild ("imageArmourHealth").transform.GetComponent<Image> ()).color = new UnityEngine.Color (1f, 1f, 1f, 0f);
+			armourPanel.transform.FindChild ("imageArmourHealth").transform.GetComponent<Image> ().color = new Color (1f, 1f, 1f, 0f);
 			armourPanel.transform.FindChild ("textArmourHealth").transform.GetComponent<Text> ().text = string.Empty;
-			((Graphic)armourPanel.transform.FindChild ("imageArmourDefense").transform.GetComponent<Image> ()).color = new UnityEngine.Color (1f, 1f, 1f, 0f);
+			armourPanel.transform.FindChild ("imageArmourDefense").transform.GetComponent<Image> ().color = new Color (1f, 1f, 1f, 0f);
 			armourPanel.transform.FindChild ("textArmourDefense").transform.GetComponent<Text> ().text = string.Empty;
-			((Graphic)armourPanel.transform.FindChild ("imageArmourStrength").transform.GetComponent<Image> ()).color = new UnityEngine.Color (1f, 1f, 1f, 0f);
+			armourPanel.transform.FindChild ("imageArmourStrength").transform.GetComponent<Image> ().color = new Color (1f, 1f, 1f, 0f);
 			armourPanel.transform.FindChild ("textArmourStrength").transform.GetComponent<Text> ().text = string.Empty;
-			((Graphic)armourPanel.transform.FindChild ("imageArmourSpeed").transform.GetComponent<Image> ()).color = new UnityEngine.Color (1f, 1f, 1f, 0f);
+			armourPanel.transform.FindChild ("imageArmourSpeed").transform.GetComponent<Image> ().color = new Color (1f, 1f, 1f, 0f);
 			armourPanel.transform.FindChild ("textArmourSpeed").transform.GetComponent<Text> ().text = string.Empty;
-			((Graphic)armourPanel.transform.FindChild ("imageArmourWit").transform.GetComponent<Image> ()).color = new UnityEngine.Color (1f, 1f, 1f, 0f);
+			armourPanel.transform.FindChild ("imageArmourWit").transform.GetComponent<Image> ().color = new Color (1f, 1f, 1f, 0f);
 			armourPanel.transform.FindChild ("textArmourWit").transform.GetComponent<Text> ().text = string.Empty;
 		}
 
@@ -177,9 +177,9 @@ public class HeroPopupScript : MonoBehaviour {
 			{
 				hireButton.transform.Find ("textGoldCost").transform.GetComponent<Text> ().text = string.Empty;
 				hireButton.transform.Find ("textMinimumPrestige").transform.GetComponent<Text> ().text = string.Empty;
-				((Graphic)hireButton.transform.Find ("Image").transform.GetComponent<Image> ()).color = new UnityEngine.Color (1f, 1f, 1f, 0f);
-				((Graphic)hireButton.transform.Find ("Image (1)").transform.GetComponent<Image> ()).color = new UnityEngine.Color (1f, 1f, 1f, 0f);
-				((Graphic)hireButton.transform.Find ("gemImage").transform.GetComponent<Image> ()).color = new UnityEngine.Color (1f, 1f, 1f, 1f);
+				hireButton.transform.Find ("Image").transform.GetComponent<Image> ().color = new Color (1f, 1f, 1f, 0f);
+				hireButton.transform.Find ("Image (1)").transform.GetComponent<Image> ().color = new Color (1f, 1f, 1f, 0f);
+				hireButton.transform.Find ("gemImage").transform.GetComponent<Image> ().color = new Color (1f, 1f, 1f, 1f);
 				hireButton.transform.Find ("gemText").transform.GetComponent<Text> ().text = heroObject.HireGemCost.ToString();
 			}
 			else
@@ -300,13 +300,13 @@ public class HeroPopupScript : MonoBehaviour {
 		// colour, so the colour at level 10 or above comes from the prefab.
 		if (!heroObject.heroLevel.IsGreaterThanOrEqualTo (new IdleNumber (10))) 
 		{
-			((Graphic)this.gameObject.transform.FindChild ("skillPanel2").transform.GetComponent<Image> ()).color = new UnityEngine.Color (0.5f, 0.5f, 0.5f, 0.75f);
+			this.gameObject.transform.FindChild ("skillPanel2").transform.GetComponent<Image> ().color = new Color (0.5f, 0.5f, 0.5f, 0.75f);
 		}
 
 		// Skill 3 unlocks at level 20, with the same greying rule as skill 2.
 		if (!heroObject.heroLevel.IsGreaterThanOrEqualTo (new IdleNumber (20))) 
 		{
-			((Graphic)this.gameObject.transform.FindChild ("skillPanel3").transform.GetComponent<Image> ()).color = new UnityEngine.Color (0.5f, 0.5f, 0.5f, 0.75f);
+			this.gameObject.transform.FindChild ("skillPanel3").transform.GetComponent<Image> ().color = new Color (0.5f, 0.5f, 0.5f, 0.75f);
 		}
 	}
 
@@ -498,9 +498,9 @@ public class HeroPopupScript : MonoBehaviour {
 	public static Color ClassColor(string className)
 	{
 		if (ClassIsUnique (className)) {
-			return new UnityEngine.Color (165f / 255f, 212f / 255f, 0f / 255f);
+			return new Color (165f / 255f, 212f / 255f, 0f / 255f);
 		}
-		return new UnityEngine.Color (81f / 255f, 133f / 255f, 133f / 255f);
+		return new Color (81f / 255f, 133f / 255f, 133f / 255f);
 	}
 
 	/// <summary>
@@ -549,7 +549,7 @@ public class HeroPopupScript : MonoBehaviour {
 						GuildHallScript.AddHero (heroObject);
 						GameObject popupMessage = (GameObject)Instantiate (Resources.Load ("PopupMessage"));
 						popupMessage.transform.SetParent (GameObject.Find ("MainGameCanvas").transform, false);
-						popupMessage.transform.GetComponentInChildren<Text>().GetComponentInChildren<Text> ().text = heroObject.Name + " has been hired, and has moved into their new room in the Guild Hall.";
+						popupMessage.transform.GetComponentInChildren<Text> ().text = heroObject.Name + " has been hired, and has moved into their new room in the Guild Hall.";
 						popupMessage.GetComponent<DestroyMe> ().FinishAfterXSeconds (4f);
 						UIFunctions.MoveToBuilding ("Guildhall");
 						// Clears the shared flag before destroying the popup so another hero popup
@@ -569,7 +569,7 @@ public class HeroPopupScript : MonoBehaviour {
 						GuildHallScript.AddHero (heroObject);
 						GameObject popupMessage = (GameObject)Instantiate (Resources.Load ("PopupMessage"));
 						popupMessage.transform.SetParent (GameObject.Find ("MainGameCanvas").transform, false);
-						popupMessage.transform.GetComponentInChildren<Text>().GetComponentInChildren<Text> ().text = heroObject.Name + " has been hired, and has moved into their new room in the Guild Hall.";
+						popupMessage.transform.GetComponentInChildren<Text> ().text = heroObject.Name + " has been hired, and has moved into their new room in the Guild Hall.";
 						popupMessage.GetComponent<DestroyMe> ().FinishAfterXSeconds (4f);
 						UIFunctions.MoveToBuilding ("Guildhall");
 						HeroObject.popupOpen = false;
@@ -585,7 +585,7 @@ public class HeroPopupScript : MonoBehaviour {
 					{
 						GameObject popupMessage = (GameObject)Instantiate (Resources.Load ("PopupMessage"));
 						popupMessage.transform.SetParent (GameObject.Find ("MainGameCanvas").transform, false);
-						popupMessage.transform.GetComponentInChildren<Text>().GetComponentInChildren<Text> ().text = "You cannot yet afford to hire this adventurer!";
+						popupMessage.transform.GetComponentInChildren<Text> ().text = "You cannot yet afford to hire this adventurer!";
 						popupMessage.GetComponent<DestroyMe> ().FinishAfterXSeconds (8f);
 					}
 				} 
@@ -593,7 +593,7 @@ public class HeroPopupScript : MonoBehaviour {
 				{
 					GameObject popupMessage = (GameObject)Instantiate (Resources.Load ("PopupMessage"));
 					popupMessage.transform.SetParent (GameObject.Find ("MainGameCanvas").transform, false);
-					popupMessage.transform.GetComponentInChildren<Text>().GetComponentInChildren<Text> ().text = "Your Guild does not have enough Prestige to hire this hero.";
+					popupMessage.transform.GetComponentInChildren<Text> ().text = "Your Guild does not have enough Prestige to hire this hero.";
 					popupMessage.GetComponent<DestroyMe> ().FinishAfterXSeconds (8f);
 				}
 			} 
@@ -601,7 +601,7 @@ public class HeroPopupScript : MonoBehaviour {
 			{
 				GameObject popupMessage = (GameObject)Instantiate (Resources.Load ("PopupMessage"));
 				popupMessage.transform.SetParent (GameObject.Find ("MainGameCanvas").transform, false);
-				popupMessage.transform.GetComponentInChildren<Text>().GetComponentInChildren<Text> ().text = "Your Guild Hall has no available beds.  Expand the Guild Hall to recruit more adventurers.";
+				popupMessage.transform.GetComponentInChildren<Text> ().text = "Your Guild Hall has no available beds.  Expand the Guild Hall to recruit more adventurers.";
 				popupMessage.GetComponent<DestroyMe> ().FinishAfterXSeconds (5f);
 			}
 		} 
@@ -749,8 +749,8 @@ public class HeroPopupScript : MonoBehaviour {
 		// leaves the popup open.
 		if (fireYesNo != null) 
 		{
-			YesNoScript fi = fireYesNo.transform.GetComponent<YesNoScript> ();
-			if (fi.choice == YesNoScript.YES) 
+			YesNoScript fireDialog = fireYesNo.transform.GetComponent<YesNoScript> ();
+			if (fireDialog.choice == YesNoScript.YES) 
 			{
 				Fire ();
 			}

@@ -3,11 +3,11 @@ using UnityEngine.UI;
 
 public class levelUpButtonScript : MonoBehaviour {
 
-    GameObject heroObject;
+    GameObject heroGameObject;
     HeroObject heroScript;
     
     public void SetHeroObject (GameObject h, HeroObject ho) {
-        heroObject = h;
+        heroGameObject = h;
         heroScript = ho;
     }
 
