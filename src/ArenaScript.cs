@@ -5,8 +5,8 @@ public class ArenaScript : MonoBehaviour {
 	public static int rank = 0;
 
 	public static void SetPanel() {
-		Transform arenaButton = GameObject.Find ("ArenaBackground").transform.FindChild("levelPanel").transform.FindChild ("arenaLevelButton").transform.FindChild ("Text").transform;
-		arenaButton.GetComponent<Text> ().text =  (rank+1).ToString();
+		Transform arenaButtonText = GameObject.Find ("ArenaBackground").transform.FindChild("levelPanel").transform.FindChild ("arenaLevelButton").transform.FindChild ("Text").transform;
+		arenaButtonText.GetComponent<Text> ().text =  (rank+1).ToString();
 	}
 
 	public static float timeSinceChallenge = 3600f;
@@ -66,8 +66,8 @@ public class ArenaScript : MonoBehaviour {
 	/// </summary>
 	private static void updateButtonText(GameObject aqPrefab) {
 		if (timeSinceChallenge < timePerChallenge) {
-			Text challengeButton = aqPrefab.transform.FindChild ("ChallengeButton").transform.FindChild ("Text").transform.GetComponent<Text> ();
-			challengeButton.text = "" + QuestScript.FormatTime (timePerChallenge - timeSinceChallenge);
+			Text challengeButtonText = aqPrefab.transform.FindChild ("ChallengeButton").transform.FindChild ("Text").transform.GetComponent<Text> ();
+			challengeButtonText.text = QuestScript.FormatTime (timePerChallenge - timeSinceChallenge);
 		}
 	}
 	private static void initAQPrefab(GameObject parentPrefab, GameObject aqPrefab, int rnk) {
@@ -75,7 +75,7 @@ public class ArenaScript : MonoBehaviour {
 		Text aqRank = aqPrefab.transform.FindChild ("textRank").transform.GetComponent<Text> ();
 		Image prizeImage = aqPrefab.transform.FindChild ("PrizeImage").transform.GetComponent<Image> ();
 		Image enemyImage = aqPrefab.transform.FindChild ("EnemyImage").transform.GetComponent<Image> ();
-		GameObject defeatedButton = aqPrefab.transform.FindChild ("DefeatedImage").gameObject;
+		GameObject defeatedImage = aqPrefab.transform.FindChild ("DefeatedImage").gameObject;
 		GameObject challengeButton = aqPrefab.transform.FindChild ("ChallengeButton").gameObject;
 		
 		aqDescription.text = "Prestige: " + ArenaScript.prestigeRequirement (rnk).StringVersionC();
@@ -87,10 +87,10 @@ public class ArenaScript : MonoBehaviour {
 		// Ranks above the current one are still open and show the challenge button; the rest show
 		// the defeated mark.
 		if (ArenaScript.rank < rnk) {
-			defeatedButton.gameObject.SetActive(false);
+			defeatedImage.SetActive(false);
 			updateButtonText(aqPrefab);
 		} else {
-			challengeButton.gameObject.SetActive(false);
+			challengeButton.SetActive(false);
 		}
 	}
 
@@ -171,15 +171,15 @@ public class ArenaScript : MonoBehaviour {
 	}
 
 	public static GameObject BuildQuest(int rnk) {
-		GameObject gameObject = (GameObject)Instantiate (Resources.Load ("QuestPrefab"));
-		QuestScript qs = gameObject.GetComponent<QuestScript> ();
+		GameObject questObject = (GameObject)Instantiate (Resources.Load ("QuestPrefab"));
+		QuestScript qs = questObject.GetComponent<QuestScript> ();
 		qs.BuildArenaQuest (rnk);
 		qs.arenaQuest = true;
 		// A tavernIndex of -1 marks this quest as not tied to any tavern slot.
-		gameObject.transform.GetComponent<QuestScript> ().tavernIndex = -1;
-		TavernQuestScript.SetQuestBackgroundImage (gameObject, gameObject.transform.GetComponent<QuestScript> ());
+		qs.tavernIndex = -1;
+		TavernQuestScript.SetQuestBackgroundImage (questObject, qs);
 		qs.UpdateRewardText ();
-		return gameObject;
+		return questObject;
 	}
 
 	void Start () {

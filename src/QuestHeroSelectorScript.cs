@@ -76,11 +76,11 @@ public static bool QuestHeroSelectorPopupOpen = false;
 				// The row template is loaded from a Resources folder by the name
 				// "HeroSelectorPrefab". It must contain nameText, strengthText, speedText,
 				// witsText and heroImage children and a HeroSelectorScript component.
-				GameObject questHeroSelectorPrefab = (GameObject)Instantiate(Resources.Load("HeroSelectorPrefab"));
+				GameObject heroSelectorRow = (GameObject)Instantiate(Resources.Load("HeroSelectorPrefab"));
 				HeroObject heroObject = heroPrefab.GetComponent<HeroObject>();
 
-					questHeroSelectorPrefab.transform.FindChild("nameText").gameObject.transform.GetComponent<Text>().text = heroObject.Name;
-					questHeroSelectorPrefab.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().text = heroObject.Strength().StringVersionB();
+					heroSelectorRow.transform.FindChild("nameText").gameObject.transform.GetComponent<Text>().text = heroObject.Name;
+					heroSelectorRow.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().text = heroObject.Strength().StringVersionB();
 				    IdleNumber tempStrength = new IdleNumber(heroObject.Strength());
 					// SubtractNumber is used as a test: the gold highlight and 1.5x font size
 					// apply when it returns true, and the red colour is checked only when it
@@ -89,44 +89,44 @@ public static bool QuestHeroSelectorPopupOpen = false;
 					// the threshold is 20, so a strength of 25 is gold, 15 keeps its default
 					// colour and 8 is red.
 					if(tempStrength.SubtractNumber(qs.RecommendedStrength().GetMultipliedBy(new IdleNumber(2)))){
-						questHeroSelectorPrefab.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 1.0f, 0.0f); 
+						heroSelectorRow.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 1.0f, 0.0f); 
 						// The enlarged size is cast to int, so the fractional part is dropped. For
 						// example, a size of 15 becomes (int)22.5, which is 22.
-						questHeroSelectorPrefab.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().fontSize = (int)(questHeroSelectorPrefab.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().fontSize * 1.5f);
+						heroSelectorRow.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().fontSize = (int)(heroSelectorRow.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().fontSize * 1.5f);
 					}
 					else if(!tempStrength.IsGreaterThanOrEqualTo(qs.RecommendedStrength())){
-						questHeroSelectorPrefab.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 0.0f, 0.0f); 
+						heroSelectorRow.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 0.0f, 0.0f); 
 					}
 
 
-					questHeroSelectorPrefab.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().text = heroObject.Speed().StringVersionB();
+					heroSelectorRow.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().text = heroObject.Speed().StringVersionB();
 				    IdleNumber tempSpeed = new IdleNumber(heroObject.Speed());
 					if(tempSpeed.SubtractNumber(qs.RecommendedSpeed().GetMultipliedBy(new IdleNumber(2)))){
-						questHeroSelectorPrefab.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 1.0f, 0.0f); 
-						questHeroSelectorPrefab.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().fontSize = (int)(questHeroSelectorPrefab.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().fontSize * 1.5f);
+						heroSelectorRow.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 1.0f, 0.0f); 
+						heroSelectorRow.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().fontSize = (int)(heroSelectorRow.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().fontSize * 1.5f);
 					}
 					else if(!tempSpeed.IsGreaterThanOrEqualTo(qs.RecommendedSpeed())){
-						questHeroSelectorPrefab.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 0.0f, 0.0f); 
+						heroSelectorRow.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 0.0f, 0.0f); 
 					}
 
 
-					questHeroSelectorPrefab.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().text = heroObject.Intelligence().StringVersionB();
+					heroSelectorRow.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().text = heroObject.Intelligence().StringVersionB();
 				    IdleNumber tempWits = new IdleNumber(heroObject.Intelligence());
 					if(tempWits.SubtractNumber(qs.RecommendedWits().GetMultipliedBy(new IdleNumber(2)))){
-						questHeroSelectorPrefab.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 1.0f, 0.0f); 
-						questHeroSelectorPrefab.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().fontSize = (int)(questHeroSelectorPrefab.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().fontSize * 1.5f);
+						heroSelectorRow.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 1.0f, 0.0f); 
+						heroSelectorRow.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().fontSize = (int)(heroSelectorRow.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().fontSize * 1.5f);
 					}
 					else if(!tempWits.IsGreaterThanOrEqualTo(qs.RecommendedWits())){
-						questHeroSelectorPrefab.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 0.0f, 0.0f); 
+						heroSelectorRow.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 0.0f, 0.0f); 
 					}
 
 
 
-					questHeroSelectorPrefab.transform.FindChild("heroImage").gameObject.transform.GetComponent<Image>().sprite = heroObject.heroImage;
+					heroSelectorRow.transform.FindChild("heroImage").gameObject.transform.GetComponent<Image>().sprite = heroObject.heroImage;
 				    // SetParent is called with false so the row keeps its local layout values
 				    // rather than its world position. That lets the grid place it.
-				    questHeroSelectorPrefab.transform.SetParent(heroListPanel.transform, false);
-				    HeroSelectorScript scriptReference = questHeroSelectorPrefab.gameObject.transform.GetComponent<HeroSelectorScript>();
+				    heroSelectorRow.transform.SetParent(heroListPanel.transform, false);
+				    HeroSelectorScript scriptReference = heroSelectorRow.gameObject.transform.GetComponent<HeroSelectorScript>();
 				    // The row is given the quest, this popup and the hero, which it needs to act
 				    // when the hero is chosen.
 				    scriptReference.questObject = questObject;
@@ -145,49 +145,49 @@ public static bool QuestHeroSelectorPopupOpen = false;
 					disableNoHeroesText();
 
 				GameObject heroPrefab = bedroomPanel.transform.FindChild("HeroPrefab(Clone)").gameObject;
-				GameObject questHeroSelectorPrefab = (GameObject)Instantiate(Resources.Load("HeroSelectorPrefab"));
+				GameObject heroSelectorRow = (GameObject)Instantiate(Resources.Load("HeroSelectorPrefab"));
 				HeroObject heroObject = heroPrefab.GetComponent<HeroObject>();
 
-					questHeroSelectorPrefab.transform.FindChild("nameText").gameObject.transform.GetComponent<Text>().text = heroObject.Name;
-					questHeroSelectorPrefab.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().text = heroObject.Strength().StringVersionB();
+					heroSelectorRow.transform.FindChild("nameText").gameObject.transform.GetComponent<Text>().text = heroObject.Name;
+					heroSelectorRow.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().text = heroObject.Strength().StringVersionB();
 				     IdleNumber tempStrength = new IdleNumber(heroObject.Strength());
 					if(tempStrength.SubtractNumber(qs.RecommendedStrength().GetMultipliedBy(new IdleNumber(2)))){
-						questHeroSelectorPrefab.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 1.0f, 0.0f); 
-						questHeroSelectorPrefab.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().fontSize = (int)(questHeroSelectorPrefab.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().fontSize * 1.5f);
+						heroSelectorRow.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 1.0f, 0.0f); 
+						heroSelectorRow.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().fontSize = (int)(heroSelectorRow.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().fontSize * 1.5f);
 					}
 					else if(!tempStrength.IsGreaterThanOrEqualTo(qs.RecommendedStrength())){
-						questHeroSelectorPrefab.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 0.0f, 0.0f); 
+						heroSelectorRow.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 0.0f, 0.0f); 
 					}
 
 
-					questHeroSelectorPrefab.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().text = heroObject.Speed().StringVersionB();
+					heroSelectorRow.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().text = heroObject.Speed().StringVersionB();
 				     IdleNumber tempSpeed = new IdleNumber(heroObject.Speed());
 					if(tempSpeed.SubtractNumber(qs.RecommendedSpeed().GetMultipliedBy(new IdleNumber(2)))){
-						questHeroSelectorPrefab.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 1.0f, 0.0f); 
-						questHeroSelectorPrefab.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().fontSize = (int)(questHeroSelectorPrefab.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().fontSize * 1.5f);
+						heroSelectorRow.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 1.0f, 0.0f); 
+						heroSelectorRow.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().fontSize = (int)(heroSelectorRow.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().fontSize * 1.5f);
 					}
 					else if(!tempSpeed.IsGreaterThanOrEqualTo(qs.RecommendedSpeed())){
-						questHeroSelectorPrefab.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 0.0f, 0.0f); 
+						heroSelectorRow.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 0.0f, 0.0f); 
 					}
 
 
-					questHeroSelectorPrefab.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().text = heroObject.Intelligence().StringVersionB();
+					heroSelectorRow.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().text = heroObject.Intelligence().StringVersionB();
 				     IdleNumber tempWits = new IdleNumber(heroObject.Intelligence());
 					if(tempWits.SubtractNumber(qs.RecommendedWits().GetMultipliedBy(new IdleNumber(2)))){
-						questHeroSelectorPrefab.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 1.0f, 0.0f); 
-						questHeroSelectorPrefab.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().fontSize = (int)(questHeroSelectorPrefab.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().fontSize * 1.5f);
+						heroSelectorRow.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 1.0f, 0.0f); 
+						heroSelectorRow.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().fontSize = (int)(heroSelectorRow.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().fontSize * 1.5f);
 					}
 					else if(!tempWits.IsGreaterThanOrEqualTo(qs.RecommendedWits())){
-						questHeroSelectorPrefab.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 0.0f, 0.0f); 
+						heroSelectorRow.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 0.0f, 0.0f); 
 					}
 
 
 						
-					questHeroSelectorPrefab.transform.FindChild("heroImage").gameObject.transform.GetComponent<Image>().sprite = heroObject.heroImage;
+					heroSelectorRow.transform.FindChild("heroImage").gameObject.transform.GetComponent<Image>().sprite = heroObject.heroImage;
 
 
-				    questHeroSelectorPrefab.transform.SetParent(heroListPanel.transform, false);
-				    HeroSelectorScript scriptReference = questHeroSelectorPrefab.gameObject.transform.GetComponent<HeroSelectorScript>();
+				    heroSelectorRow.transform.SetParent(heroListPanel.transform, false);
+				    HeroSelectorScript scriptReference = heroSelectorRow.gameObject.transform.GetComponent<HeroSelectorScript>();
 				    scriptReference.questObject = questObject;
 				    scriptReference.questHeroSelectorObject = this.gameObject;
 				    scriptReference.heroObject = heroObject;
@@ -204,49 +204,49 @@ public static bool QuestHeroSelectorPopupOpen = false;
 					disableNoHeroesText();
 
 				GameObject heroPrefab = bedroomPanel.transform.FindChild("HeroPrefab(Clone)").gameObject;
-				GameObject questHeroSelectorPrefab = (GameObject)Instantiate(Resources.Load("HeroSelectorPrefab"));
+				GameObject heroSelectorRow = (GameObject)Instantiate(Resources.Load("HeroSelectorPrefab"));
 				HeroObject heroObject = heroPrefab.GetComponent<HeroObject>();
 
-					questHeroSelectorPrefab.transform.FindChild("nameText").gameObject.transform.GetComponent<Text>().text = heroObject.Name;
-					questHeroSelectorPrefab.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().text = heroObject.Strength().StringVersionB();
+					heroSelectorRow.transform.FindChild("nameText").gameObject.transform.GetComponent<Text>().text = heroObject.Name;
+					heroSelectorRow.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().text = heroObject.Strength().StringVersionB();
 				     IdleNumber tempStrength = new IdleNumber(heroObject.Strength());
 					if(tempStrength.SubtractNumber(qs.RecommendedStrength().GetMultipliedBy(new IdleNumber(2)))){
-						questHeroSelectorPrefab.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 1.0f, 0.0f); 
-						questHeroSelectorPrefab.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().fontSize = (int)(questHeroSelectorPrefab.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().fontSize * 1.5f);
+						heroSelectorRow.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 1.0f, 0.0f); 
+						heroSelectorRow.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().fontSize = (int)(heroSelectorRow.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().fontSize * 1.5f);
 					}
 					else if(!tempStrength.IsGreaterThanOrEqualTo(qs.RecommendedStrength())){
-						questHeroSelectorPrefab.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 0.0f, 0.0f); 
+						heroSelectorRow.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 0.0f, 0.0f); 
 					}
 
 
-					questHeroSelectorPrefab.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().text = heroObject.Speed().StringVersionB();
+					heroSelectorRow.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().text = heroObject.Speed().StringVersionB();
 				     IdleNumber tempSpeed = new IdleNumber(heroObject.Speed());
 					if(tempSpeed.SubtractNumber(qs.RecommendedSpeed().GetMultipliedBy(new IdleNumber(2)))){
-						questHeroSelectorPrefab.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 1.0f, 0.0f); 
-						questHeroSelectorPrefab.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().fontSize = (int)(questHeroSelectorPrefab.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().fontSize * 1.5f);
+						heroSelectorRow.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 1.0f, 0.0f); 
+						heroSelectorRow.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().fontSize = (int)(heroSelectorRow.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().fontSize * 1.5f);
 					}
 					else if(!tempSpeed.IsGreaterThanOrEqualTo(qs.RecommendedSpeed())){
-						questHeroSelectorPrefab.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 0.0f, 0.0f); 
+						heroSelectorRow.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 0.0f, 0.0f); 
 					}
 
 
-					questHeroSelectorPrefab.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().text = heroObject.Intelligence().StringVersionB();
+					heroSelectorRow.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().text = heroObject.Intelligence().StringVersionB();
 				     IdleNumber tempWits = new IdleNumber(heroObject.Intelligence());
 					if(tempWits.SubtractNumber(qs.RecommendedWits().GetMultipliedBy(new IdleNumber(2)))){
-						questHeroSelectorPrefab.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 1.0f, 0.0f); 
-						questHeroSelectorPrefab.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().fontSize = (int)(questHeroSelectorPrefab.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().fontSize * 1.5f);
+						heroSelectorRow.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 1.0f, 0.0f); 
+						heroSelectorRow.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().fontSize = (int)(heroSelectorRow.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().fontSize * 1.5f);
 					}
 					else if(!tempWits.IsGreaterThanOrEqualTo(qs.RecommendedWits())){
-						questHeroSelectorPrefab.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 0.0f, 0.0f); 
+						heroSelectorRow.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 0.0f, 0.0f); 
 					}
 
 
 
-					questHeroSelectorPrefab.transform.FindChild("heroImage").gameObject.transform.GetComponent<Image>().sprite = heroObject.heroImage;
+					heroSelectorRow.transform.FindChild("heroImage").gameObject.transform.GetComponent<Image>().sprite = heroObject.heroImage;
 
 
-				    questHeroSelectorPrefab.transform.SetParent(heroListPanel.transform, false);
-				    HeroSelectorScript scriptReference = questHeroSelectorPrefab.gameObject.transform.GetComponent<HeroSelectorScript>();
+				    heroSelectorRow.transform.SetParent(heroListPanel.transform, false);
+				    HeroSelectorScript scriptReference = heroSelectorRow.gameObject.transform.GetComponent<HeroSelectorScript>();
 				    scriptReference.questObject = questObject;
 				    scriptReference.questHeroSelectorObject = this.gameObject;
 				    scriptReference.heroObject = heroObject;
@@ -261,49 +261,49 @@ public static bool QuestHeroSelectorPopupOpen = false;
 					disableNoHeroesText();
 
 				GameObject heroPrefab = bedroomPanel.transform.FindChild("HeroPrefab(Clone)").gameObject;
-				GameObject questHeroSelectorPrefab = (GameObject)Instantiate(Resources.Load("HeroSelectorPrefab"));
+				GameObject heroSelectorRow = (GameObject)Instantiate(Resources.Load("HeroSelectorPrefab"));
 				HeroObject heroObject = heroPrefab.GetComponent<HeroObject>();
 
-					questHeroSelectorPrefab.transform.FindChild("nameText").gameObject.transform.GetComponent<Text>().text = heroObject.Name;
-					questHeroSelectorPrefab.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().text = heroObject.Strength().StringVersionB();
+					heroSelectorRow.transform.FindChild("nameText").gameObject.transform.GetComponent<Text>().text = heroObject.Name;
+					heroSelectorRow.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().text = heroObject.Strength().StringVersionB();
 				     IdleNumber tempStrength = new IdleNumber(heroObject.Strength());
 					if(tempStrength.SubtractNumber(qs.RecommendedStrength().GetMultipliedBy(new IdleNumber(2)))){
-						questHeroSelectorPrefab.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 1.0f, 0.0f); 
-						questHeroSelectorPrefab.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().fontSize = (int)(questHeroSelectorPrefab.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().fontSize * 1.5f);
+						heroSelectorRow.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 1.0f, 0.0f); 
+						heroSelectorRow.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().fontSize = (int)(heroSelectorRow.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().fontSize * 1.5f);
 					}
 					else if(!tempStrength.IsGreaterThanOrEqualTo(qs.RecommendedStrength())){
-						questHeroSelectorPrefab.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 0.0f, 0.0f); 
+						heroSelectorRow.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 0.0f, 0.0f); 
 					}
 
 
-					questHeroSelectorPrefab.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().text = heroObject.Speed().StringVersionB();
+					heroSelectorRow.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().text = heroObject.Speed().StringVersionB();
 				     IdleNumber tempSpeed = new IdleNumber(heroObject.Speed());
 					if(tempSpeed.SubtractNumber(qs.RecommendedSpeed().GetMultipliedBy(new IdleNumber(2)))){
-						questHeroSelectorPrefab.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 1.0f, 0.0f); 
-						questHeroSelectorPrefab.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().fontSize = (int)(questHeroSelectorPrefab.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().fontSize * 1.5f);
+						heroSelectorRow.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 1.0f, 0.0f); 
+						heroSelectorRow.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().fontSize = (int)(heroSelectorRow.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().fontSize * 1.5f);
 					}
 					else if(!tempSpeed.IsGreaterThanOrEqualTo(qs.RecommendedSpeed())){
-						questHeroSelectorPrefab.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 0.0f, 0.0f); 
+						heroSelectorRow.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 0.0f, 0.0f); 
 					}
 
 
-					questHeroSelectorPrefab.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().text = heroObject.Intelligence().StringVersionB();
+					heroSelectorRow.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().text = heroObject.Intelligence().StringVersionB();
 				     IdleNumber tempWits = new IdleNumber(heroObject.Intelligence());
 					if(tempWits.SubtractNumber(qs.RecommendedWits().GetMultipliedBy(new IdleNumber(2)))){
-						questHeroSelectorPrefab.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 1.0f, 0.0f); 
-						questHeroSelectorPrefab.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().fontSize = (int)(questHeroSelectorPrefab.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().fontSize * 1.5f);
+						heroSelectorRow.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 1.0f, 0.0f); 
+						heroSelectorRow.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().fontSize = (int)(heroSelectorRow.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().fontSize * 1.5f);
 					}
 					else if(!tempWits.IsGreaterThanOrEqualTo(qs.RecommendedWits())){
-						questHeroSelectorPrefab.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 0.0f, 0.0f); 
+						heroSelectorRow.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 0.0f, 0.0f); 
 					}
 
 
 
-					questHeroSelectorPrefab.transform.FindChild("heroImage").gameObject.transform.GetComponent<Image>().sprite = heroObject.heroImage;
+					heroSelectorRow.transform.FindChild("heroImage").gameObject.transform.GetComponent<Image>().sprite = heroObject.heroImage;
 
 
-				    questHeroSelectorPrefab.transform.SetParent(heroListPanel.transform, false);
-				    HeroSelectorScript scriptReference = questHeroSelectorPrefab.gameObject.transform.GetComponent<HeroSelectorScript>();
+				    heroSelectorRow.transform.SetParent(heroListPanel.transform, false);
+				    HeroSelectorScript scriptReference = heroSelectorRow.gameObject.transform.GetComponent<HeroSelectorScript>();
 				    scriptReference.questObject = questObject;
 				    scriptReference.questHeroSelectorObject = this.gameObject;
 				    scriptReference.heroObject = heroObject;
@@ -326,49 +326,49 @@ public static bool QuestHeroSelectorPopupOpen = false;
 				disableNoHeroesText();
 
 				GameObject heroPrefab = bedroomPanel.transform.FindChild("HeroPrefab(Clone)").gameObject;
-				GameObject questHeroSelectorPrefab = (GameObject)Instantiate(Resources.Load("HeroSelectorPrefab"));
+				GameObject heroSelectorRow = (GameObject)Instantiate(Resources.Load("HeroSelectorPrefab"));
 				HeroObject heroObject = heroPrefab.GetComponent<HeroObject>();
 
-					questHeroSelectorPrefab.transform.FindChild("nameText").gameObject.transform.GetComponent<Text>().text = heroObject.Name;
-					questHeroSelectorPrefab.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().text = heroObject.Strength().StringVersionB();
+					heroSelectorRow.transform.FindChild("nameText").gameObject.transform.GetComponent<Text>().text = heroObject.Name;
+					heroSelectorRow.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().text = heroObject.Strength().StringVersionB();
 				    IdleNumber tempStrength = new IdleNumber(heroObject.Strength());
 					if(tempStrength.SubtractNumber(qs.RecommendedStrength().GetMultipliedBy(new IdleNumber(2)))){
-						questHeroSelectorPrefab.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 1.0f, 0.0f); 
-						questHeroSelectorPrefab.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().fontSize = (int)(questHeroSelectorPrefab.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().fontSize * 1.5f);
+						heroSelectorRow.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 1.0f, 0.0f); 
+						heroSelectorRow.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().fontSize = (int)(heroSelectorRow.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().fontSize * 1.5f);
 					}
 					else if(!tempStrength.IsGreaterThanOrEqualTo(qs.RecommendedStrength())){
-						questHeroSelectorPrefab.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 0.0f, 0.0f); 
+						heroSelectorRow.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 0.0f, 0.0f); 
 					}
 
 
-					questHeroSelectorPrefab.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().text = heroObject.Speed().StringVersionB();
+					heroSelectorRow.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().text = heroObject.Speed().StringVersionB();
 				    IdleNumber tempSpeed = new IdleNumber(heroObject.Speed());
 					if(tempSpeed.SubtractNumber(qs.RecommendedSpeed().GetMultipliedBy(new IdleNumber(2)))){
-						questHeroSelectorPrefab.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 1.0f, 0.0f); 
-						questHeroSelectorPrefab.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().fontSize = (int)(questHeroSelectorPrefab.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().fontSize * 1.5f);
+						heroSelectorRow.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 1.0f, 0.0f); 
+						heroSelectorRow.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().fontSize = (int)(heroSelectorRow.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().fontSize * 1.5f);
 					}
 					else if(!tempSpeed.IsGreaterThanOrEqualTo(qs.RecommendedSpeed())){
-						questHeroSelectorPrefab.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 0.0f, 0.0f); 
+						heroSelectorRow.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 0.0f, 0.0f); 
 					}
 
 
-					questHeroSelectorPrefab.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().text = heroObject.Intelligence().StringVersionB();
+					heroSelectorRow.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().text = heroObject.Intelligence().StringVersionB();
 				    IdleNumber tempWits = new IdleNumber(heroObject.Intelligence());
 					if(tempWits.SubtractNumber(qs.RecommendedWits().GetMultipliedBy(new IdleNumber(2)))){
-						questHeroSelectorPrefab.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 1.0f, 0.0f); 
-						questHeroSelectorPrefab.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().fontSize = (int)(questHeroSelectorPrefab.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().fontSize * 1.5f);
+						heroSelectorRow.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 1.0f, 0.0f); 
+						heroSelectorRow.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().fontSize = (int)(heroSelectorRow.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().fontSize * 1.5f);
 					}
 					else if(!tempWits.IsGreaterThanOrEqualTo(qs.RecommendedWits())){
-						questHeroSelectorPrefab.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 0.0f, 0.0f); 
+						heroSelectorRow.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().color = new Color(1.0f, 0.0f, 0.0f); 
 					}
 
 
 
-					questHeroSelectorPrefab.transform.FindChild("heroImage").gameObject.transform.GetComponent<Image>().sprite = heroObject.heroImage;
+					heroSelectorRow.transform.FindChild("heroImage").gameObject.transform.GetComponent<Image>().sprite = heroObject.heroImage;
 
 
-				    questHeroSelectorPrefab.transform.SetParent(heroListPanel.transform, false);
-				    HeroSelectorScript scriptReference = questHeroSelectorPrefab.gameObject.transform.GetComponent<HeroSelectorScript>();
+				    heroSelectorRow.transform.SetParent(heroListPanel.transform, false);
+				    HeroSelectorScript scriptReference = heroSelectorRow.gameObject.transform.GetComponent<HeroSelectorScript>();
 				    scriptReference.questObject = questObject;
 				    scriptReference.questHeroSelectorObject = this.gameObject;
 				    scriptReference.heroObject = heroObject;
@@ -415,18 +415,18 @@ public static bool QuestHeroSelectorPopupOpen = false;
 			if(bedroomPanel.transform.FindChild("HeroPrefab(Clone)") != null) {
 					disableNoHeroesText();
 				GameObject heroPrefab = bedroomPanel.transform.FindChild("HeroPrefab(Clone)").gameObject;
-				GameObject questHeroSelectorPrefab = (GameObject)Instantiate(Resources.Load("HeroSelectorPrefab"));
+				GameObject heroSelectorRow = (GameObject)Instantiate(Resources.Load("HeroSelectorPrefab"));
 				HeroObject heroObject = heroPrefab.GetComponent<HeroObject>();
 
-					questHeroSelectorPrefab.transform.FindChild("nameText").gameObject.transform.GetComponent<Text>().text = heroObject.Name;
-					questHeroSelectorPrefab.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().text = heroObject.Strength().StringVersionB();
-					questHeroSelectorPrefab.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().text = heroObject.Speed().StringVersionB();
-					questHeroSelectorPrefab.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().text = heroObject.Intelligence().StringVersionB();
+					heroSelectorRow.transform.FindChild("nameText").gameObject.transform.GetComponent<Text>().text = heroObject.Name;
+					heroSelectorRow.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().text = heroObject.Strength().StringVersionB();
+					heroSelectorRow.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().text = heroObject.Speed().StringVersionB();
+					heroSelectorRow.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().text = heroObject.Intelligence().StringVersionB();
 
 
-					questHeroSelectorPrefab.transform.FindChild("heroImage").gameObject.transform.GetComponent<Image>().sprite = heroObject.heroImage;
-				    questHeroSelectorPrefab.transform.SetParent(heroListPanel.transform, false);
-				    HeroSelectorScript scriptReference = questHeroSelectorPrefab.gameObject.transform.GetComponent<HeroSelectorScript>();
+					heroSelectorRow.transform.FindChild("heroImage").gameObject.transform.GetComponent<Image>().sprite = heroObject.heroImage;
+				    heroSelectorRow.transform.SetParent(heroListPanel.transform, false);
+				    HeroSelectorScript scriptReference = heroSelectorRow.gameObject.transform.GetComponent<HeroSelectorScript>();
 				    // All four flags are copied to the row, rather than one, so the row can tell
 				    // which site the hero is meant for. questObject is left unset here.
 				    scriptReference.forMine = forMine;
@@ -445,20 +445,20 @@ public static bool QuestHeroSelectorPopupOpen = false;
 					disableNoHeroesText();
 
 				GameObject heroPrefab = bedroomPanel.transform.FindChild("HeroPrefab(Clone)").gameObject;
-				GameObject questHeroSelectorPrefab = (GameObject)Instantiate(Resources.Load("HeroSelectorPrefab"));
+				GameObject heroSelectorRow = (GameObject)Instantiate(Resources.Load("HeroSelectorPrefab"));
 				HeroObject heroObject = heroPrefab.GetComponent<HeroObject>();
 
-					questHeroSelectorPrefab.transform.FindChild("nameText").gameObject.transform.GetComponent<Text>().text = heroObject.Name;
-					questHeroSelectorPrefab.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().text = heroObject.Strength().StringVersionB();
-					questHeroSelectorPrefab.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().text = heroObject.Speed().StringVersionB();
-					questHeroSelectorPrefab.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().text = heroObject.Intelligence().StringVersionB();
+					heroSelectorRow.transform.FindChild("nameText").gameObject.transform.GetComponent<Text>().text = heroObject.Name;
+					heroSelectorRow.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().text = heroObject.Strength().StringVersionB();
+					heroSelectorRow.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().text = heroObject.Speed().StringVersionB();
+					heroSelectorRow.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().text = heroObject.Intelligence().StringVersionB();
 
 
-					questHeroSelectorPrefab.transform.FindChild("heroImage").gameObject.transform.GetComponent<Image>().sprite = heroObject.heroImage;
+					heroSelectorRow.transform.FindChild("heroImage").gameObject.transform.GetComponent<Image>().sprite = heroObject.heroImage;
 
 
-				    questHeroSelectorPrefab.transform.SetParent(heroListPanel.transform, false);
-				    HeroSelectorScript scriptReference = questHeroSelectorPrefab.gameObject.transform.GetComponent<HeroSelectorScript>();
+				    heroSelectorRow.transform.SetParent(heroListPanel.transform, false);
+				    HeroSelectorScript scriptReference = heroSelectorRow.gameObject.transform.GetComponent<HeroSelectorScript>();
 				    scriptReference.forMine = forMine;
 				    scriptReference.forTemple = forTemple;
 				    scriptReference.forForest = forForest;
@@ -476,20 +476,20 @@ public static bool QuestHeroSelectorPopupOpen = false;
 					disableNoHeroesText();
 
 				GameObject heroPrefab = bedroomPanel.transform.FindChild("HeroPrefab(Clone)").gameObject;
-				GameObject questHeroSelectorPrefab = (GameObject)Instantiate(Resources.Load("HeroSelectorPrefab"));
+				GameObject heroSelectorRow = (GameObject)Instantiate(Resources.Load("HeroSelectorPrefab"));
 				HeroObject heroObject = heroPrefab.GetComponent<HeroObject>();
 
-					questHeroSelectorPrefab.transform.FindChild("nameText").gameObject.transform.GetComponent<Text>().text = heroObject.Name;
-					questHeroSelectorPrefab.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().text = heroObject.Strength().StringVersionB();
-					questHeroSelectorPrefab.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().text = heroObject.Speed().StringVersionB();
-					questHeroSelectorPrefab.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().text = heroObject.Intelligence().StringVersionB();
+					heroSelectorRow.transform.FindChild("nameText").gameObject.transform.GetComponent<Text>().text = heroObject.Name;
+					heroSelectorRow.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().text = heroObject.Strength().StringVersionB();
+					heroSelectorRow.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().text = heroObject.Speed().StringVersionB();
+					heroSelectorRow.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().text = heroObject.Intelligence().StringVersionB();
 
 
-					questHeroSelectorPrefab.transform.FindChild("heroImage").gameObject.transform.GetComponent<Image>().sprite = heroObject.heroImage;
+					heroSelectorRow.transform.FindChild("heroImage").gameObject.transform.GetComponent<Image>().sprite = heroObject.heroImage;
 
 
-				    questHeroSelectorPrefab.transform.SetParent(heroListPanel.transform, false);
-				    HeroSelectorScript scriptReference = questHeroSelectorPrefab.gameObject.transform.GetComponent<HeroSelectorScript>();
+				    heroSelectorRow.transform.SetParent(heroListPanel.transform, false);
+				    HeroSelectorScript scriptReference = heroSelectorRow.gameObject.transform.GetComponent<HeroSelectorScript>();
 				    scriptReference.forMine = forMine;
 				    scriptReference.forTemple = forTemple;
 				    scriptReference.forForest = forForest;
@@ -507,21 +507,21 @@ public static bool QuestHeroSelectorPopupOpen = false;
 					disableNoHeroesText();
 
 				GameObject heroPrefab = bedroomPanel.transform.FindChild("HeroPrefab(Clone)").gameObject;
-				GameObject questHeroSelectorPrefab = (GameObject)Instantiate(Resources.Load("HeroSelectorPrefab"));
+				GameObject heroSelectorRow = (GameObject)Instantiate(Resources.Load("HeroSelectorPrefab"));
 				HeroObject heroObject = heroPrefab.GetComponent<HeroObject>();
 
-					questHeroSelectorPrefab.transform.FindChild("nameText").gameObject.transform.GetComponent<Text>().text = heroObject.Name;
-					questHeroSelectorPrefab.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().text = heroObject.Strength().StringVersionB();
-					questHeroSelectorPrefab.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().text = heroObject.Speed().StringVersionB();
-					questHeroSelectorPrefab.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().text = heroObject.Intelligence().StringVersionB();
+					heroSelectorRow.transform.FindChild("nameText").gameObject.transform.GetComponent<Text>().text = heroObject.Name;
+					heroSelectorRow.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().text = heroObject.Strength().StringVersionB();
+					heroSelectorRow.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().text = heroObject.Speed().StringVersionB();
+					heroSelectorRow.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().text = heroObject.Intelligence().StringVersionB();
 
 
 
-					questHeroSelectorPrefab.transform.FindChild("heroImage").gameObject.transform.GetComponent<Image>().sprite = heroObject.heroImage;
+					heroSelectorRow.transform.FindChild("heroImage").gameObject.transform.GetComponent<Image>().sprite = heroObject.heroImage;
 
 
-				    questHeroSelectorPrefab.transform.SetParent(heroListPanel.transform, false);
-				    HeroSelectorScript scriptReference = questHeroSelectorPrefab.gameObject.transform.GetComponent<HeroSelectorScript>();
+				    heroSelectorRow.transform.SetParent(heroListPanel.transform, false);
+				    HeroSelectorScript scriptReference = heroSelectorRow.gameObject.transform.GetComponent<HeroSelectorScript>();
 				    scriptReference.forMine = forMine;
 				    scriptReference.forTemple = forTemple;
 				    scriptReference.forForest = forForest;
@@ -545,21 +545,21 @@ public static bool QuestHeroSelectorPopupOpen = false;
 					disableNoHeroesText();
 
 				GameObject heroPrefab = bedroomPanel.transform.FindChild("HeroPrefab(Clone)").gameObject;
-				GameObject questHeroSelectorPrefab = (GameObject)Instantiate(Resources.Load("HeroSelectorPrefab"));
+				GameObject heroSelectorRow = (GameObject)Instantiate(Resources.Load("HeroSelectorPrefab"));
 				HeroObject heroObject = heroPrefab.GetComponent<HeroObject>();
 
-					questHeroSelectorPrefab.transform.FindChild("nameText").gameObject.transform.GetComponent<Text>().text = heroObject.Name;
-					questHeroSelectorPrefab.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().text = heroObject.Strength().StringVersionB();
-					questHeroSelectorPrefab.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().text = heroObject.Speed().StringVersionB();
-					questHeroSelectorPrefab.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().text = heroObject.Intelligence().StringVersionB();
+					heroSelectorRow.transform.FindChild("nameText").gameObject.transform.GetComponent<Text>().text = heroObject.Name;
+					heroSelectorRow.transform.FindChild("strengthText").gameObject.transform.GetComponent<Text>().text = heroObject.Strength().StringVersionB();
+					heroSelectorRow.transform.FindChild("speedText").gameObject.transform.GetComponent<Text>().text = heroObject.Speed().StringVersionB();
+					heroSelectorRow.transform.FindChild("witsText").gameObject.transform.GetComponent<Text>().text = heroObject.Intelligence().StringVersionB();
 
 
 
-					questHeroSelectorPrefab.transform.FindChild("heroImage").gameObject.transform.GetComponent<Image>().sprite = heroObject.heroImage;
+					heroSelectorRow.transform.FindChild("heroImage").gameObject.transform.GetComponent<Image>().sprite = heroObject.heroImage;
 
 
-				    questHeroSelectorPrefab.transform.SetParent(heroListPanel.transform, false);
-				    HeroSelectorScript scriptReference = questHeroSelectorPrefab.gameObject.transform.GetComponent<HeroSelectorScript>();
+				    heroSelectorRow.transform.SetParent(heroListPanel.transform, false);
+				    HeroSelectorScript scriptReference = heroSelectorRow.gameObject.transform.GetComponent<HeroSelectorScript>();
 				    scriptReference.forMine = forMine;
 				    scriptReference.forTemple = forTemple;
 				    scriptReference.forForest = forForest;
