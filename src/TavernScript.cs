@@ -38,7 +38,7 @@ public class TavernScript : MonoBehaviour
                 tBuildTime = 30;
             }
 
-            // Only checks the cost here; the gold is presumably spent by the confirm dialog.
+            // Only checks the cost here; YesNoScript.ClickYes spends the gold once the construction starts.
             if (PlayerData.GoldPieces.IsGreaterThanOrEqualTo(tBuildCost))
             {
                 YesNoScript.GetConstructionYesNo("Tavern 2", "Tavern", tBuildCost, tBuildTime);
@@ -178,8 +178,8 @@ public class TavernScript : MonoBehaviour
     }
     static GameObject BuildHero(int minLevel, int maxLevel, int staticIndex)
     {
-        float levelModifier = 1;
-        float gemModifier = 1;
+        float goldCostModifier = 1;
+        float prestigeModifier = 1;
 
         GameObject heroObject = (GameObject)Instantiate(Resources.Load("HeroPrefab"));
 
@@ -228,7 +228,7 @@ public class TavernScript : MonoBehaviour
             }
 
             // Gives 5..7, or 5..8 from tavern level 5, so Ikarius (8) needs tavern level 5.
-            int tRoll2 = 5 + PlayerData.Rand.Next(randMax);
+            int uniqueRoll = 5 + PlayerData.Rand.Next(randMax);
 
             // A unique hero may exist only once; a duplicate roll keeps the common class that was
             // already rolled.
@@ -237,28 +237,28 @@ public class TavernScript : MonoBehaviour
             //check to see if the hero is currently in the guild hall
             foreach (HeroObject ho in GuildHallScript.HeroList())
             {
-                if (tRoll2 == 5)
+                if (uniqueRoll == 5)
                 {
                     if (ho.Name.Contains("Chunk"))
                     {
                         alreadyExists = true;
                     }
                 }
-                else if (tRoll2 == 6)
+                else if (uniqueRoll == 6)
                 {
                     if (ho.Name.Contains("Kittiara"))
                     {
                         alreadyExists = true;
                     }
                 }
-                else if (tRoll2 == 7)
+                else if (uniqueRoll == 7)
                 {
                     if (ho.Name.Contains("Hanzo"))
                     {
                         alreadyExists = true;
                     }
                 }
-                else if (tRoll2 == 8)
+                else if (uniqueRoll == 8)
                 {
                     if (ho.Name.Contains("Renewer"))
                     {
@@ -268,22 +268,22 @@ public class TavernScript : MonoBehaviour
             }
 
             //check to see if it's already in an inn
-            if (tRoll2 == 5 && (tavern1Hero != null && tavern1Hero.Name.Contains("Chunk") || tavern2Hero != null && tavern2Hero.Name.Contains("Chunk") || tavern3Hero != null && tavern3Hero.Name.Contains("Chunk") || tavern4Hero != null && tavern4Hero.Name.Contains("Chunk") || tavern2_1Hero != null && tavern2_1Hero.Name.Contains("Chunk") || tavern2_2Hero != null && tavern2_2Hero.Name.Contains("Chunk")))
+            if (uniqueRoll == 5 && (tavern1Hero != null && tavern1Hero.Name.Contains("Chunk") || tavern2Hero != null && tavern2Hero.Name.Contains("Chunk") || tavern3Hero != null && tavern3Hero.Name.Contains("Chunk") || tavern4Hero != null && tavern4Hero.Name.Contains("Chunk") || tavern2_1Hero != null && tavern2_1Hero.Name.Contains("Chunk") || tavern2_2Hero != null && tavern2_2Hero.Name.Contains("Chunk")))
             {
                 alreadyExists = true;
             }
 
-            if (tRoll2 == 6 && (tavern1Hero != null && tavern1Hero.Name.Contains("Kittiara") || tavern2Hero != null && tavern2Hero.Name.Contains("Kittiara") || tavern3Hero != null && tavern3Hero.Name.Contains("Kittiara") || tavern4Hero != null && tavern4Hero.Name.Contains("Kittiara") || tavern2_1Hero != null && tavern2_1Hero.Name.Contains("Kittiara") || tavern2_2Hero != null && tavern2_2Hero.Name.Contains("Kittiara")))
+            if (uniqueRoll == 6 && (tavern1Hero != null && tavern1Hero.Name.Contains("Kittiara") || tavern2Hero != null && tavern2Hero.Name.Contains("Kittiara") || tavern3Hero != null && tavern3Hero.Name.Contains("Kittiara") || tavern4Hero != null && tavern4Hero.Name.Contains("Kittiara") || tavern2_1Hero != null && tavern2_1Hero.Name.Contains("Kittiara") || tavern2_2Hero != null && tavern2_2Hero.Name.Contains("Kittiara")))
             {
                 alreadyExists = true;
             }
 
-            if (tRoll2 == 7 && (tavern1Hero != null && tavern1Hero.Name.Contains("Hanzo") || tavern2Hero != null && tavern2Hero.Name.Contains("Hanzo") || tavern3Hero != null && tavern3Hero.Name.Contains("Hanzo") || tavern4Hero != null && tavern4Hero.Name.Contains("Hanzo") || tavern2_1Hero != null && tavern2_1Hero.Name.Contains("Hanzo") || tavern2_2Hero != null && tavern2_2Hero.Name.Contains("Hanzo")))
+            if (uniqueRoll == 7 && (tavern1Hero != null && tavern1Hero.Name.Contains("Hanzo") || tavern2Hero != null && tavern2Hero.Name.Contains("Hanzo") || tavern3Hero != null && tavern3Hero.Name.Contains("Hanzo") || tavern4Hero != null && tavern4Hero.Name.Contains("Hanzo") || tavern2_1Hero != null && tavern2_1Hero.Name.Contains("Hanzo") || tavern2_2Hero != null && tavern2_2Hero.Name.Contains("Hanzo")))
             {
                 alreadyExists = true;
             }
 
-            if (tRoll2 == 8 && (tavern1Hero != null && tavern1Hero.Name.Contains("Renewer") || tavern2Hero != null && tavern2Hero.Name.Contains("Renewer") || tavern3Hero != null && tavern3Hero.Name.Contains("Renewer") || tavern4Hero != null && tavern4Hero.Name.Contains("Renewer") || tavern2_1Hero != null && tavern2_1Hero.Name.Contains("Renewer") || tavern2_2Hero != null && tavern2_2Hero.Name.Contains("Renewer")))
+            if (uniqueRoll == 8 && (tavern1Hero != null && tavern1Hero.Name.Contains("Renewer") || tavern2Hero != null && tavern2Hero.Name.Contains("Renewer") || tavern3Hero != null && tavern3Hero.Name.Contains("Renewer") || tavern4Hero != null && tavern4Hero.Name.Contains("Renewer") || tavern2_1Hero != null && tavern2_1Hero.Name.Contains("Renewer") || tavern2_2Hero != null && tavern2_2Hero.Name.Contains("Renewer")))
             {
                 alreadyExists = true;
             }
@@ -292,7 +292,7 @@ public class TavernScript : MonoBehaviour
             // as a common class.
             if (!alreadyExists)
             {
-                heroRoll = tRoll2;
+                heroRoll = uniqueRoll;
             }
         }
 
@@ -411,8 +411,8 @@ public class TavernScript : MonoBehaviour
             heroScript.baseSpeed = new IdleNumber(9);
             heroScript.baseIntelligence = new IdleNumber(7);
 
-            levelModifier = 0.4f;
-            gemModifier = 2.5f;
+            goldCostModifier = 0.4f;
+            prestigeModifier = 2.5f;
 
             //get flavour quote
             int quoteRoll = PlayerData.Rand.Next(3);
@@ -541,8 +541,8 @@ public class TavernScript : MonoBehaviour
             heroScript.baseSpeed = new IdleNumber(8);
             heroScript.baseIntelligence = new IdleNumber(6);
 
-            levelModifier = 1.2f;
-            gemModifier = 1.0f;
+            goldCostModifier = 1.2f;
+            prestigeModifier = 1.0f;
 
             //get flavour quote
             int quoteRoll = PlayerData.Rand.Next(3);
@@ -671,8 +671,8 @@ public class TavernScript : MonoBehaviour
             heroScript.baseSpeed = new IdleNumber(12);
             heroScript.baseIntelligence = new IdleNumber(14);
 
-            levelModifier = 1.2f;
-            gemModifier = 1.2f;
+            goldCostModifier = 1.2f;
+            prestigeModifier = 1.2f;
 
             //get flavour quote
             int quoteRoll = PlayerData.Rand.Next(3);
@@ -800,8 +800,8 @@ public class TavernScript : MonoBehaviour
             heroScript.baseSpeed = new IdleNumber(14);
             heroScript.baseIntelligence = new IdleNumber(11);
 
-            levelModifier = 1.5f;
-            gemModifier = 0.5f;
+            goldCostModifier = 1.5f;
+            prestigeModifier = 0.5f;
 
             //get flavour quote
             int quoteRoll = PlayerData.Rand.Next(3);
@@ -886,8 +886,8 @@ public class TavernScript : MonoBehaviour
             heroScript.baseSpeed = new IdleNumber(6);
             heroScript.baseIntelligence = new IdleNumber(17);
 
-            levelModifier = 1.65f;
-            gemModifier = 2.0f;
+            goldCostModifier = 1.65f;
+            prestigeModifier = 2.0f;
 
             //get flavour quote
             int quoteRoll = PlayerData.Rand.Next(3);
@@ -1016,8 +1016,8 @@ public class TavernScript : MonoBehaviour
             heroScript.baseSpeed = new IdleNumber(9);
             heroScript.baseIntelligence = new IdleNumber(9);
 
-            levelModifier = 0.5f;
-            gemModifier = 1.0f;
+            goldCostModifier = 0.5f;
+            prestigeModifier = 1.0f;
 
             //get flavour quote
             int quoteRoll = PlayerData.Rand.Next(3);
@@ -1055,8 +1055,8 @@ public class TavernScript : MonoBehaviour
             heroScript.baseSpeed = new IdleNumber(2);
             heroScript.baseIntelligence = new IdleNumber(3);
 
-            levelModifier = 1.65f;
-            gemModifier = 2.0f;
+            goldCostModifier = 1.65f;
+            prestigeModifier = 2.0f;
 
             // Unique heroes set a gem hire cost; common classes leave HireGemCost untouched here.
             heroScript.HireGemCost = 50;
@@ -1084,8 +1084,8 @@ public class TavernScript : MonoBehaviour
             heroScript.baseSpeed = new IdleNumber(19);
             heroScript.baseIntelligence = new IdleNumber(9);
 
-            levelModifier = 1.65f;
-            gemModifier = 2.0f;
+            goldCostModifier = 1.65f;
+            prestigeModifier = 2.0f;
 
             heroScript.HireGemCost = 50;
 
@@ -1112,8 +1112,8 @@ public class TavernScript : MonoBehaviour
             heroScript.baseSpeed = new IdleNumber(16);
             heroScript.baseIntelligence = new IdleNumber(11);
 
-            levelModifier = 1.65f;
-            gemModifier = 2.0f;
+            goldCostModifier = 1.65f;
+            prestigeModifier = 2.0f;
 
             heroScript.HireGemCost = 75;
 
@@ -1140,8 +1140,8 @@ public class TavernScript : MonoBehaviour
             heroScript.baseSpeed = new IdleNumber(6);
             heroScript.baseIntelligence = new IdleNumber(19);
 
-            levelModifier = 1.65f;
-            gemModifier = 2.0f;
+            goldCostModifier = 1.65f;
+            prestigeModifier = 2.0f;
 
             heroScript.HireGemCost = 100;
 
@@ -1169,12 +1169,12 @@ public class TavernScript : MonoBehaviour
         // + 1 + 1 = 6; level 3 gives 1.
         float levelMulti = 1 + (int)heroScript.heroLevel.toDouble() / 4 + (int)heroScript.heroLevel.toDouble() / 7 + (int)heroScript.heroLevel.toDouble() / 10;
 
-        // Gold cost is level cubed times (int)(50 * levelModifier * levelMulti), e.g. a level 2
+        // Gold cost is level cubed times (int)(50 * goldCostModifier * levelMulti), e.g. a level 2
         // Knight gives 50 * 0.4 * 1 = 20, so 2 * 2 * 2 * 20 = 160 gold.
-        heroScript.HireGoldCost = new IdleNumber(heroScript.heroLevel.GetMultipliedBy(heroScript.heroLevel.GetMultipliedBy(heroScript.heroLevel.GetMultipliedBy(new IdleNumber((int)(50 * levelModifier * levelMulti))))));
-        // Minimum prestige is level cubed times (int)(50 * gemModifier), e.g. a level 2 Knight
+        heroScript.HireGoldCost = new IdleNumber(heroScript.heroLevel.GetMultipliedBy(heroScript.heroLevel.GetMultipliedBy(heroScript.heroLevel.GetMultipliedBy(new IdleNumber((int)(50 * goldCostModifier * levelMulti))))));
+        // Minimum prestige is level cubed times (int)(50 * prestigeModifier), e.g. a level 2 Knight
         // gives 8 * 125 = 1000, then doubled below to 2000.
-        heroScript.HireMinimumPrestige = new IdleNumber(heroScript.heroLevel.GetMultipliedBy(heroScript.heroLevel.GetMultipliedBy(heroScript.heroLevel.GetMultipliedBy(new IdleNumber((int)(50 * gemModifier))))));
+        heroScript.HireMinimumPrestige = new IdleNumber(heroScript.heroLevel.GetMultipliedBy(heroScript.heroLevel.GetMultipliedBy(heroScript.heroLevel.GetMultipliedBy(new IdleNumber((int)(50 * prestigeModifier))))));
 
         //cost boosts at higher levels
         if (heroScript.heroLevel.IsGreaterThanOrEqualTo(new IdleNumber(6)))
@@ -1361,17 +1361,17 @@ public class TavernScript : MonoBehaviour
 
             // Root-level quest clones for tavern indexes 1..4 are destroyed too, so quests left
             // without a parent do not pile up.
-            IEnumerable<GameObject> test = Resources.FindObjectsOfTypeAll<GameObject>().Where(obj => obj.name == "QuestPrefab(Clone)");
+            IEnumerable<GameObject> questClones = Resources.FindObjectsOfTypeAll<GameObject>().Where(obj => obj.name == "QuestPrefab(Clone)");
 
             // Count and ElementAt re-run the Where query each pass; the destroy takes effect later
             // in the frame, so indexes stay stable.
-            for (int i = 0; i < test.Count(); i++)
+            for (int i = 0; i < questClones.Count(); i++)
             {
-                if (test.ElementAt(i).transform.parent == null)
+                if (questClones.ElementAt(i).transform.parent == null)
                 {
-                    if (test.ElementAt(i).transform.GetComponent<QuestScript>().tavernIndex > 0 && test.ElementAt(i).transform.GetComponent<QuestScript>().tavernIndex < 5)
+                    if (questClones.ElementAt(i).transform.GetComponent<QuestScript>().tavernIndex > 0 && questClones.ElementAt(i).transform.GetComponent<QuestScript>().tavernIndex < 5)
                     {
-                        Destroy(test.ElementAt(i));
+                        Destroy(questClones.ElementAt(i));
                     }
                 }
             }
@@ -1382,23 +1382,23 @@ public class TavernScript : MonoBehaviour
 
             GameObject questObject1 = (GameObject)Instantiate(Resources.Load("TavernQuestPrefab"));
             questObject1.transform.SetParent(gameObject.transform.FindChild("questPanel1"), false);
-            _tqs1 = questObject1.transform.GetComponent<TavernQuestScript>();
+            questCard1 = questObject1.transform.GetComponent<TavernQuestScript>();
 
             GameObject questObject2 = (GameObject)Instantiate(Resources.Load("TavernQuestPrefab"));
             questObject2.transform.SetParent(gameObject.transform.FindChild("questPanel2"), false);
-            _tqs2 = questObject2.transform.GetComponent<TavernQuestScript>();
+            questCard2 = questObject2.transform.GetComponent<TavernQuestScript>();
 
-            // Slots 3 and 4 are filled only after the gem unlock; otherwise _tqs3 and _tqs4 keep
+            // Slots 3 and 4 are filled only after the gem unlock; otherwise questCard3 and questCard4 keep
             // their earlier values.
             if (Quest3Unlocked)
             {
                 GameObject questObject3 = (GameObject)Instantiate(Resources.Load("TavernQuestPrefab"));
                 questObject3.transform.SetParent(gameObject.transform.FindChild("questPanel3"), false);
-                _tqs3 = questObject3.transform.GetComponent<TavernQuestScript>();
+                questCard3 = questObject3.transform.GetComponent<TavernQuestScript>();
 
                 GameObject questObject4 = (GameObject)Instantiate(Resources.Load("TavernQuestPrefab"));
                 questObject4.transform.SetParent(gameObject.transform.FindChild("questPanel4"), false);
-                _tqs4 = questObject4.transform.GetComponent<TavernQuestScript>();
+                questCard4 = questObject4.transform.GetComponent<TavernQuestScript>();
             }
         }
         else if (tNumber == 2)
@@ -1426,17 +1426,17 @@ public class TavernScript : MonoBehaviour
                 Destroy(child.gameObject);
             }
 
-            IEnumerable<GameObject> test = Resources.FindObjectsOfTypeAll<GameObject>().Where(obj => obj.name == "QuestPrefab(Clone)");
+            IEnumerable<GameObject> questClones = Resources.FindObjectsOfTypeAll<GameObject>().Where(obj => obj.name == "QuestPrefab(Clone)");
 
-            for (int i = 0; i < test.Count(); i++)
+            for (int i = 0; i < questClones.Count(); i++)
             {
-                if (test.ElementAt(i).transform.parent == null)
+                if (questClones.ElementAt(i).transform.parent == null)
                 {
                     // Tavern 2 quests use indexes 5 and 6, so this range leaves tavern 1 quests
                     // alone.
-                    if (test.ElementAt(i).transform.GetComponent<QuestScript>().tavernIndex > 4 && test.ElementAt(i).transform.GetComponent<QuestScript>().tavernIndex < 7)
+                    if (questClones.ElementAt(i).transform.GetComponent<QuestScript>().tavernIndex > 4 && questClones.ElementAt(i).transform.GetComponent<QuestScript>().tavernIndex < 7)
                     {
-                        Destroy(test.ElementAt(i));
+                        Destroy(questClones.ElementAt(i));
                     }
                 }
             }
@@ -1447,11 +1447,11 @@ public class TavernScript : MonoBehaviour
 
             GameObject questObject21 = (GameObject)Instantiate(Resources.Load("TavernQuestPrefab"));
             questObject21.transform.SetParent(gameObject.transform.FindChild("questPanel21"), false);
-            _tqs21 = questObject21.transform.GetComponent<TavernQuestScript>();
+            questCard21 = questObject21.transform.GetComponent<TavernQuestScript>();
 
             GameObject questObject22 = (GameObject)Instantiate(Resources.Load("TavernQuestPrefab"));
             questObject22.transform.SetParent(gameObject.transform.FindChild("questPanel22"), false);
-            _tqs22 = questObject22.transform.GetComponent<TavernQuestScript>();
+            questCard22 = questObject22.transform.GetComponent<TavernQuestScript>();
         }
 
         PlayerData.ShowBigText("New Quests Posted!");
@@ -1591,13 +1591,13 @@ public class TavernScript : MonoBehaviour
     public static HeroObject tavern2_1Hero;
     public static HeroObject tavern2_2Hero;
 
-    private TavernQuestScript _tqs1;
-    private TavernQuestScript _tqs2;
-    private TavernQuestScript _tqs3;
-    private TavernQuestScript _tqs4;
+    private TavernQuestScript questCard1;
+    private TavernQuestScript questCard2;
+    private TavernQuestScript questCard3;
+    private TavernQuestScript questCard4;
 
-    private TavernQuestScript _tqs21;
-    private TavernQuestScript _tqs22;
+    private TavernQuestScript questCard21;
+    private TavernQuestScript questCard22;
 
     static Text heroTimerText;
     static Text questTimerText;
@@ -1643,42 +1643,42 @@ public class TavernScript : MonoBehaviour
                 {
                     tQuestsUpdated = true;
 
-                    if (_tqs1 != null)
+                    if (questCard1 != null)
                     {
-                        tavern1Quest = _tqs1.questScript;
+                        tavern1Quest = questCard1.questScript;
                         tavern1Quest.tavernIndex = 1;
                     }
 
-                    if (_tqs2 != null)
+                    if (questCard2 != null)
                     {
-                        tavern2Quest = _tqs2.questScript;
+                        tavern2Quest = questCard2.questScript;
                         tavern2Quest.tavernIndex = 2;
                     }
 
-                    if (_tqs3 != null)
+                    if (questCard3 != null)
                     {
-                        tavern3Quest = _tqs3.questScript;
+                        tavern3Quest = questCard3.questScript;
                         tavern3Quest.tavernIndex = 3;
                     }
 
-                    if (_tqs4 != null)
+                    if (questCard4 != null)
                     {
-                        tavern4Quest = _tqs4.questScript;
+                        tavern4Quest = questCard4.questScript;
                         tavern4Quest.tavernIndex = 4;
                     }
 
                     // Indexes 5 and 6 mark town II quests; the town2Quest flag is set along with
                     // them.
-                    if (_tqs21 != null)
+                    if (questCard21 != null)
                     {
-                        tavern2_1Quest = _tqs21.questScript;
+                        tavern2_1Quest = questCard21.questScript;
                         tavern2_1Quest.tavernIndex = 5;
                         tavern2_1Quest.town2Quest = true;
                     }
 
-                    if (_tqs22 != null)
+                    if (questCard22 != null)
                     {
-                        tavern2_2Quest = _tqs22.questScript;
+                        tavern2_2Quest = questCard22.questScript;
                         tavern2_2Quest.tavernIndex = 6;
                         tavern2_2Quest.town2Quest = true;
                     }

@@ -287,16 +287,16 @@ public class TavernUpgradeScript : MonoBehaviour {
             gameObject.transform.FindChild("textBuildTime").transform.GetComponent<Text>().color = new Color(0, 0, 0, 0);
             // Any active quest with a bossLevel above 0 blocks all tavern actions until it ends.
             // The panel then only shows the waiting text.
-            bool questInAction = false;
+            bool bossQuestActive = false;
             List<GameObject> questList = QuestScript.QuestList();
             foreach (GameObject q in questList) {
                 QuestScript qs = q.transform.GetComponent<QuestScript>();
                 if (qs.bossLevel > 0) {
-                    questInAction = true;
+                    bossQuestActive = true;
                     break;
                 }
             }
-            if (questInAction==false && PlayerData.TavernLevel < 9) {
+            if (bossQuestActive==false && PlayerData.TavernLevel < 9) {
                 // A tavern level below the next boss number means a boss has been beaten but the
                 // matching upgrade is not yet done. For example, level 3 with 3 bosses beaten
                 // leads here. Otherwise the next boss quest is offered instead.
@@ -392,18 +392,18 @@ public class TavernUpgradeScript : MonoBehaviour {
             gameObject.transform.FindChild("upgradeButton").transform.FindChild("Text").GetComponent<Text>().color = new Color(0, 0, 0, 0);
             gameObject.transform.FindChild("textGoldCost").transform.GetComponent<Text>().color = new Color(0, 0, 0, 0);
             gameObject.transform.FindChild("textBuildTime").transform.GetComponent<Text>().color = new Color(0, 0, 0, 0);
-            bool questInAction = false;
+            bool bossQuestActive = false;
             List<GameObject> questList = QuestScript.QuestList();
             foreach (GameObject q in questList) {
                 QuestScript qs = q.transform.GetComponent<QuestScript>();
                 if (qs.bossLevel > 0) {
-                    questInAction = true;
+                    bossQuestActive = true;
                     break;
                 }
             }
             // The second tavern's actions stop at level 6 and above. The blocking check counts
             // boss quests from either tavern.
-            if (questInAction==false && PlayerData.tavern2Level < 6) {
+            if (bossQuestActive==false && PlayerData.tavern2Level < 6) {
                 if (PlayerData.tavern2Level < TavernScript.BossLevelBeaten2 + 1) {
                     if (rewardReceived == false) {
 					    gameObject.transform.FindChild("upgradeButton").transform.FindChild("Text").GetComponent<Text>().text = "Collect Reward!";
