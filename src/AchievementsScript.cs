@@ -44,8 +44,8 @@ public class AchievementsScript : MonoBehaviour {
     /// </summary>
     public void setItems() {
 
-        AddNQAchievement("Prestige");
-        AddNQAchievement("Skill Gems");
+        AddNonQuestAchievement("Prestige");
+        AddNonQuestAchievement("Skill Gems");
 
         AddAchievement("Paw Patrol");
         AddAchievement("Extermination");
@@ -100,7 +100,7 @@ public class AchievementsScript : MonoBehaviour {
     /// quest rows carry a three-character " II" suffix.
     /// </summary>
     public void ClaimAchievement() {
-        string name = base.gameObject.transform.FindChild("textName").transform.GetComponent<Text>().text;
+        string name = gameObject.transform.FindChild("textName").transform.GetComponent<Text>().text;
         if (name == "Prestige") {
             // Raised before the popup is created, so the chest popup is already marked open when
             // its script starts.
@@ -157,8 +157,8 @@ public class AchievementsScript : MonoBehaviour {
                     // Integer division turns the highest level into a tier. For example, 100 / 20
                     // = 5, 85 / 20 = 4, and 39 / 20 = 1. Tier 5 and above take the top reward;
                     // anything below 40 falls into the final else branch.
-                    int level = (QuestScript.highestLevel(name) / 20);
-                    if (level >= 5) {
+                    int tier = (QuestScript.highestLevel(name) / 20);
+                    if (tier >= 5) {
                         // This branch gives a Golden Artifact about a third of the time. Otherwise
                         // it gives random loot from the 14–17 range.
                         if (PlayerData.Rand.NextDouble()<.33) {
@@ -166,11 +166,11 @@ public class AchievementsScript : MonoBehaviour {
                         } else {
                             popup.transform.GetComponent<TreasureChestScript>().SetLoot(14, 17, 1.0f, string.Empty, false);
                         }
-                    } else if (level == 4) {
+                    } else if (tier == 4) {
                         popup.transform.GetComponent<TreasureChestScript>().SetLoot(11, 13, 1.0f, string.Empty, false);
-                    } else if (level == 3) {
+                    } else if (tier == 3) {
                         popup.transform.GetComponent<TreasureChestScript>().SetLoot(7, 10, 1.0f, string.Empty, false);
-                    } else if (level == 2) {
+                    } else if (tier == 2) {
                         if (PlayerData.Rand.NextDouble()<.33) {
                             popup.transform.GetComponent<TreasureChestScript>().SetStaticItem("Gold Trophy");
                         } else {
@@ -198,22 +198,22 @@ public class AchievementsScript : MonoBehaviour {
                     PlayerData.rewardReady[i] = false;
                     break;
                 }
-                // This strips the " II" suffix added in AddL2Achievement, so that "Paw Patrol II"
-                // matches the taken quest "Paw Patrol".
+                // This strips the " II" suffix added in AddSecondStageAchievement, so that "Paw
+                // Patrol II" matches the taken quest "Paw Patrol".
                 if (name.Substring(0, name.Length - 3) == PlayerData.questsTaken[i]) {
                     TreasureChestScript.POPUP_OPEN = true;
                     GameObject popup = (GameObject)Instantiate(Resources.Load("TreasureChestPopupPrefab"));
                     // Second-stage tiers are 200 levels wide. For example, 1000 / 200 = 5 and 650
                     // / 200 = 3; tier 5 and above take the top reward. Both stages clear the same
                     // rewardReady[i] flag.
-                    int level = (QuestScript.highestLevel(name.Substring(0, name.Length - 3)) / 200);
-                    if (level >= 5) {
+                    int tier = (QuestScript.highestLevel(name.Substring(0, name.Length - 3)) / 200);
+                    if (tier >= 5) {
                         popup.transform.GetComponent<TreasureChestScript>().SetLoot(80, 100, 1.0f, string.Empty, false);
-                    } else if (level == 4) {
+                    } else if (tier == 4) {
                         popup.transform.GetComponent<TreasureChestScript>().SetLoot(50, 60, 1.0f, string.Empty, false);
-                    } else if (level == 3) {
+                    } else if (tier == 3) {
                         popup.transform.GetComponent<TreasureChestScript>().SetStaticItem("Crown");
-                    } else if (level == 2) {
+                    } else if (tier == 2) {
                         popup.transform.GetComponent<TreasureChestScript>().SetStaticItem("Time Charm");
                     } else {
                         popup.transform.GetComponent<TreasureChestScript>().SetStaticItem("Boost Charm");
@@ -226,9 +226,9 @@ public class AchievementsScript : MonoBehaviour {
         }
         // The button is hidden on this row whether or not a match was found above. This prevents a
         // second click on the same row.
-        base.gameObject.transform.FindChild("rewardButton").transform.GetComponent<Button>().enabled = false;
-        base.gameObject.transform.FindChild("rewardButton").transform.GetComponent<Image>().color = new Color(1, 1, 1, 0);
-        base.gameObject.transform.FindChild("rewardButton").FindChild("Text").transform.GetComponent<Text>().text = string.Empty;
+        gameObject.transform.FindChild("rewardButton").transform.GetComponent<Button>().enabled = false;
+        gameObject.transform.FindChild("rewardButton").transform.GetComponent<Image>().color = new Color(1, 1, 1, 0);
+        gameObject.transform.FindChild("rewardButton").FindChild("Text").transform.GetComponent<Text>().text = string.Empty;
 
         // After the claim, scan every pending flag. The notification is removed only when no
         // quest, Prestige or gem reward is still waiting.
@@ -252,7 +252,7 @@ public class AchievementsScript : MonoBehaviour {
     /// first stage is finished (level 100 or more). Otherwise it shows as a hidden "? ? ?" row,
     /// which still adds 5 to rewardMax.
     /// </summary>
-    private void AddL2Achievement(string questName) {
+    private void AddSecondStageAchievement(string questName) {
         GameObject newItem = (GameObject)Instantiate(Resources.Load("AchievementItemPrefab"));
         // highestLevel minus one is treated as the completed level. For example, highestLevel 201
         // gives 200, which earns the first of these five trophies.
@@ -341,11 +341,11 @@ public class AchievementsScript : MonoBehaviour {
         }
         // The row is placed under the scrolling grid. Passing false keeps the prefab's local
         // layout.
-        newItem.transform.SetParent(base.gameObject.transform.FindChild("GridPanel").transform.FindChild("Grid").transform, false);
+        newItem.transform.SetParent(gameObject.transform.FindChild("GridPanel").transform.FindChild("Grid").transform, false);
         rewardMax += 5;
         // Rewritten after every row, so the label ends up showing the sum across all rows once
         // setItems finishes.
-        base.gameObject.transform.FindChild("textRewardTotal").transform.GetComponent<Text>().text = rewardTotal + " / " + rewardMax;
+        gameObject.transform.FindChild("textRewardTotal").transform.GetComponent<Text>().text = rewardTotal + " / " + rewardMax;
     }
 
     /// <summary>
@@ -440,12 +440,12 @@ public class AchievementsScript : MonoBehaviour {
             newItem.transform.FindChild("rewardButton").transform.GetComponent<Image>().color = new Color(1, 1, 1, 0);
             newItem.transform.FindChild("rewardButton").FindChild("Text").transform.GetComponent<Text>().text = string.Empty;
         }
-        newItem.transform.SetParent(base.gameObject.transform.FindChild("GridPanel").transform.FindChild("Grid").transform, false);
+        newItem.transform.SetParent(gameObject.transform.FindChild("GridPanel").transform.FindChild("Grid").transform, false);
         rewardMax += 5;
-        base.gameObject.transform.FindChild("textRewardTotal").transform.GetComponent<Text>().text = rewardTotal+ " / " + rewardMax;
+        gameObject.transform.FindChild("textRewardTotal").transform.GetComponent<Text>().text = rewardTotal+ " / " + rewardMax;
 
-        // l2
-        AddL2Achievement(questName);
+        // The same quest's second-stage row.
+        AddSecondStageAchievement(questName);
 
     }
 
@@ -454,7 +454,7 @@ public class AchievementsScript : MonoBehaviour {
     /// gem count. Any other name leaves the prefab's default content, but still adds 5 to
     /// rewardMax.
     /// </summary>
-    private void AddNQAchievement(string name) {
+    private void AddNonQuestAchievement(string name) {
         GameObject newItem = (GameObject)Instantiate(Resources.Load("AchievementItemPrefab"));
         if (name == "Prestige") {
             newItem.transform.FindChild("levelOne").transform.FindChild("textCount").transform.GetComponent<Text>().text = "5k";
@@ -582,9 +582,9 @@ public class AchievementsScript : MonoBehaviour {
                 newItem.transform.FindChild("rewardButton").FindChild("Text").transform.GetComponent<Text>().text = string.Empty;
             }
         }
-        newItem.transform.SetParent(base.gameObject.transform.FindChild("GridPanel").transform.FindChild("Grid").transform, false);
+        newItem.transform.SetParent(gameObject.transform.FindChild("GridPanel").transform.FindChild("Grid").transform, false);
         rewardMax += 5;
-        base.gameObject.transform.FindChild("textRewardTotal").transform.GetComponent<Text>().text = rewardTotal + " / " + rewardMax;
+        gameObject.transform.FindChild("textRewardTotal").transform.GetComponent<Text>().text = rewardTotal + " / " + rewardMax;
     }
 
     /// <summary>
@@ -607,7 +607,7 @@ public class AchievementsScript : MonoBehaviour {
     /// </summary>
     public void Close() {
         AchievementsScript.isOpen = false;
-        Object.Destroy(base.gameObject);
+        Object.Destroy(gameObject);
     }
     
 }

@@ -6,10 +6,10 @@ public class ApothecaryUpgradeScript : MonoBehaviour {
     int type1;
     int type2;
     int type3;
-    int type1count;
-    int type2count;
-    int type3count;
-    int type4count;
+    int slot1Count;
+    int slot2Count;
+    int slot3Count;
+    int slot4Count;
 
     int apothecaryIndex = 1;
 
@@ -17,7 +17,7 @@ public class ApothecaryUpgradeScript : MonoBehaviour {
 
     /// <summary>
     /// Shop 2 shows ingredients 5-8 in the same four slots as shop 1, so the local counts
-    /// type1count..type4count always refer to the slot, not the ingredient number.
+    /// slot1Count..slot4Count always refer to the slot, not the ingredient number.
     /// </summary>
     public void SetToType2(){
         apothecaryIndex = 2;
@@ -25,10 +25,10 @@ public class ApothecaryUpgradeScript : MonoBehaviour {
         gameObject.transform.FindChild ("textPlant2").transform.GetComponent<Text> ().text = ApothecaryScript.numPlant6.ToString();
         gameObject.transform.FindChild ("textPlant3").transform.GetComponent<Text> ().text = ApothecaryScript.numPlant7.ToString();
         gameObject.transform.FindChild ("textPlant4").transform.GetComponent<Text> ().text = ApothecaryScript.numPlant8.ToString();
-        type1count = ApothecaryScript.numPlant5;
-        type2count = ApothecaryScript.numPlant6;
-        type3count = ApothecaryScript.numPlant7;
-        type4count = ApothecaryScript.numPlant8;
+        slot1Count = ApothecaryScript.numPlant5;
+        slot2Count = ApothecaryScript.numPlant6;
+        slot3Count = ApothecaryScript.numPlant7;
+        slot4Count = ApothecaryScript.numPlant8;
         gameObject.transform.FindChild("Image").GetComponent<Image>().sprite = PlantScript.plantimage(5);
         gameObject.transform.FindChild("Image (1)").GetComponent<Image>().sprite = PlantScript.plantimage(6);
         gameObject.transform.FindChild("Image (2)").GetComponent<Image>().sprite = PlantScript.plantimage(7);
@@ -44,10 +44,10 @@ public class ApothecaryUpgradeScript : MonoBehaviour {
         gameObject.transform.FindChild ("textPlant2").transform.GetComponent<Text> ().text = ApothecaryScript.numPlant2.ToString();
         gameObject.transform.FindChild ("textPlant3").transform.GetComponent<Text> ().text = ApothecaryScript.numPlant3.ToString();
         gameObject.transform.FindChild ("textPlant4").transform.GetComponent<Text> ().text = ApothecaryScript.numPlant4.ToString();
-        type1count = ApothecaryScript.numPlant1;
-        type2count = ApothecaryScript.numPlant2;
-        type3count = ApothecaryScript.numPlant3;
-        type4count = ApothecaryScript.numPlant4;
+        slot1Count = ApothecaryScript.numPlant1;
+        slot2Count = ApothecaryScript.numPlant2;
+        slot3Count = ApothecaryScript.numPlant3;
+        slot4Count = ApothecaryScript.numPlant4;
     }
 
 
@@ -58,13 +58,13 @@ public class ApothecaryUpgradeScript : MonoBehaviour {
 	    // The queue button is hidden below level 3; otherwise its label reflects whether a repeat
 	    // is already queued for this shop.
 	    if (apothecaryIndex == 1 && ApothecaryScript.Level < 3) {
-            transform.transform.FindChild ("queueItemButton").gameObject.SetActive (false);
+            transform.FindChild ("queueItemButton").gameObject.SetActive (false);
         } else if (apothecaryIndex == 1 && ApothecaryScript.queued){
-            transform.transform.FindChild("queueItemButton").transform.FindChild("Text").transform.GetComponent<Text>().text = "Dequeue";
+            transform.FindChild("queueItemButton").transform.FindChild("Text").transform.GetComponent<Text>().text = "Dequeue";
         } else if (apothecaryIndex == 2 && ApothecaryScript.Level2 < 3) {
-            transform.transform.FindChild ("queueItemButton").gameObject.SetActive (false);
+            transform.FindChild ("queueItemButton").gameObject.SetActive (false);
         } else if (apothecaryIndex == 2 && ApothecaryScript.queued2){
-            transform.transform.FindChild("queueItemButton").transform.FindChild("Text").transform.GetComponent<Text>().text = "Dequeue";
+            transform.FindChild("queueItemButton").transform.FindChild("Text").transform.GetComponent<Text>().text = "Dequeue";
         } 
 	}
 
@@ -83,20 +83,20 @@ public class ApothecaryUpgradeScript : MonoBehaviour {
 		if (apothecaryIndex == 1 && ApothecaryScript.lastplant11 > -1) {
 			ApothecaryScript.queued = !ApothecaryScript.queued;
 			if (ApothecaryScript.queued) {
-                transform.transform.FindChild("queueItemButton").transform.FindChild("Text").transform.GetComponent<Text>().text = "Dequeue";
+                transform.FindChild("queueItemButton").transform.FindChild("Text").transform.GetComponent<Text>().text = "Dequeue";
                 MessageScript.ShowMessage ("The last mixed potion will be brewed during this session.", 2.5f);
 				ClickClose ();
 			} else {
-                transform.transform.FindChild("queueItemButton").transform.FindChild("Text").transform.GetComponent<Text>().text = "Queue";
+                transform.FindChild("queueItemButton").transform.FindChild("Text").transform.GetComponent<Text>().text = "Queue";
             }
 		} else if (apothecaryIndex == 2 && ApothecaryScript.lastplant21 > -1) {
 			ApothecaryScript.queued2 = !ApothecaryScript.queued2;
 			if (ApothecaryScript.queued2) {
-                transform.transform.FindChild("queueItemButton").transform.FindChild("Text").transform.GetComponent<Text>().text = "Dequeue";
+                transform.FindChild("queueItemButton").transform.FindChild("Text").transform.GetComponent<Text>().text = "Dequeue";
 				MessageScript.ShowMessage ("The last mixed potion will be brewed during this session.", 2.5f);
 				ClickClose ();
 			} else {
-                transform.transform.FindChild("queueItemButton").transform.FindChild("Text").transform.GetComponent<Text>().text = "Queue";
+                transform.FindChild("queueItemButton").transform.FindChild("Text").transform.GetComponent<Text>().text = "Queue";
             }
 		} else {
 			MessageScript.ShowOKMessage ("You must mix a potion during this session prior to queuing!", -1);
@@ -123,9 +123,8 @@ public class ApothecaryUpgradeScript : MonoBehaviour {
                         if (!MakeRecipeKnown (type1, type2, type3)) {
                             PlayerData.ShowBigText ("New Recipe Discovered!");
                         }
-                        // The level check runs after discovery on purpose of the order shown: a
-                        // player learns a recipe by trying it even when the shop cannot brew it
-                        // yet.
+                        // The level check deliberately runs after discovery: a player learns a
+                        // recipe by trying it even when the shop cannot brew it yet.
                         if (!mixAvailable (type1, type2, type3, ApothecaryScript.Level)) {
                             MessageScript.ShowMessage ("Your Apothecary is not high enough level for that mixture!", 1.5f);
                             return false;
@@ -331,20 +330,20 @@ public class ApothecaryUpgradeScript : MonoBehaviour {
            
             if (type == 1){
                 // A slot with no units left ignores the click.
-                if (type1count < 1) return;
-                else type1count--;
+                if (slot1Count < 1) return;
+                else slot1Count--;
             }
             if (type == 2){
-                if (type2count < 1) return;
-                else type2count--;
+                if (slot2Count < 1) return;
+                else slot2Count--;
             }
             if (type == 3){
-                if (type3count < 1) return;
-                else type3count--;
+                if (slot3Count < 1) return;
+                else slot3Count--;
             }
             if (type == 4){
-                if (type4count < 1) return;
-                else type4count--;
+                if (slot4Count < 1) return;
+                else slot4Count--;
             }
             Sprite sprite = PlantScript.plantimage(type);
             // The first empty selection slot takes the ingredient.
@@ -352,84 +351,84 @@ public class ApothecaryUpgradeScript : MonoBehaviour {
                 type1 = type;
                 // This addition never runs inside the shop-1 branch, so shop 1 always stores 1-4.
                 if (apothecaryIndex == 2) type1 += 4;
-                transform.transform.FindChild("item1").transform.GetComponent<Image>().sprite = sprite;
-                transform.transform.FindChild("item1").transform.GetComponent<Image>().color = new Color(1,1,1,1f);
+                transform.FindChild("item1").transform.GetComponent<Image>().sprite = sprite;
+                transform.FindChild("item1").transform.GetComponent<Image>().color = new Color(1,1,1,1f);
             } else if (type2 == 0){
                 type2 = type;
                 if (apothecaryIndex == 2) type2 += 4;
-                transform.transform.FindChild("item2").transform.GetComponent<Image>().sprite = sprite;
-                transform.transform.FindChild("item2").transform.GetComponent<Image>().color = new Color(1,1,1,1f);
+                transform.FindChild("item2").transform.GetComponent<Image>().sprite = sprite;
+                transform.FindChild("item2").transform.GetComponent<Image>().color = new Color(1,1,1,1f);
             } else if (type3 == 0){
                 type3 = type;
                 if (apothecaryIndex == 2) type3 += 4;
-                transform.transform.FindChild("item3").transform.GetComponent<Image>().sprite = sprite;
-                transform.transform.FindChild("item3").transform.GetComponent<Image>().color = new Color(1,1,1,1f);
+                transform.FindChild("item3").transform.GetComponent<Image>().sprite = sprite;
+                transform.FindChild("item3").transform.GetComponent<Image>().color = new Color(1,1,1,1f);
             } else {
-                type1count = ApothecaryScript.numPlant1;
-                type2count = ApothecaryScript.numPlant2;
-                type3count = ApothecaryScript.numPlant3;
-                type4count = ApothecaryScript.numPlant4;
+                slot1Count = ApothecaryScript.numPlant1;
+                slot2Count = ApothecaryScript.numPlant2;
+                slot3Count = ApothecaryScript.numPlant3;
+                slot4Count = ApothecaryScript.numPlant4;
                 type1 = type2 = type3 = 0;
-                transform.transform.FindChild("item1").transform.GetComponent<Image>().sprite = null;
-                transform.transform.FindChild("item2").transform.GetComponent<Image>().sprite = null;
-                transform.transform.FindChild("item3").transform.GetComponent<Image>().sprite = null;
-                transform.transform.FindChild("item1").transform.GetComponent<Image>().color = new Color(1,1,1,0.3f);
-                transform.transform.FindChild("item2").transform.GetComponent<Image>().color = new Color(1,1,1,0.3f);
-                transform.transform.FindChild("item3").transform.GetComponent<Image>().color = new Color(1,1,1,0.3f);
+                transform.FindChild("item1").transform.GetComponent<Image>().sprite = null;
+                transform.FindChild("item2").transform.GetComponent<Image>().sprite = null;
+                transform.FindChild("item3").transform.GetComponent<Image>().sprite = null;
+                transform.FindChild("item1").transform.GetComponent<Image>().color = new Color(1,1,1,0.3f);
+                transform.FindChild("item2").transform.GetComponent<Image>().color = new Color(1,1,1,0.3f);
+                transform.FindChild("item3").transform.GetComponent<Image>().color = new Color(1,1,1,0.3f);
             }
-            transform.transform.FindChild ("textPlant1").transform.GetComponent<Text> ().text = type1count.ToString();
-            transform.transform.FindChild ("textPlant2").transform.GetComponent<Text> ().text = type2count.ToString();
-            transform.transform.FindChild ("textPlant3").transform.GetComponent<Text> ().text = type3count.ToString();
-            transform.transform.FindChild ("textPlant4").transform.GetComponent<Text> ().text = type4count.ToString();
+            transform.FindChild ("textPlant1").transform.GetComponent<Text> ().text = slot1Count.ToString();
+            transform.FindChild ("textPlant2").transform.GetComponent<Text> ().text = slot2Count.ToString();
+            transform.FindChild ("textPlant3").transform.GetComponent<Text> ().text = slot3Count.ToString();
+            transform.FindChild ("textPlant4").transform.GetComponent<Text> ().text = slot4Count.ToString();
         } else if (apothecaryIndex == 2) {
             // Shifts slot 1-4 to ingredient 5-8 before comparison and storage.
             type += 4;
             if (type == 5){
-                if (type1count < 1) return;
-                else type1count--;
+                if (slot1Count < 1) return;
+                else slot1Count--;
             }
             if (type == 6){
-                if (type2count < 1) return;
-                else type2count--;
+                if (slot2Count < 1) return;
+                else slot2Count--;
             }
             if (type == 7){
-                if (type3count < 1) return;
-                else type3count--;
+                if (slot3Count < 1) return;
+                else slot3Count--;
             }
             if (type == 8){
-                if (type4count < 1) return;
-                else type4count--;
+                if (slot4Count < 1) return;
+                else slot4Count--;
             }
             Sprite sprite = PlantScript.plantimage(type);
             if (type1 == 0){
                 type1 = type;
-                transform.transform.FindChild("item1").transform.GetComponent<Image>().sprite = sprite;
-                transform.transform.FindChild("item1").transform.GetComponent<Image>().color = new Color(1,1,1,1f);
+                transform.FindChild("item1").transform.GetComponent<Image>().sprite = sprite;
+                transform.FindChild("item1").transform.GetComponent<Image>().color = new Color(1,1,1,1f);
             } else if (type2 == 0){
                 type2 = type;
-                transform.transform.FindChild("item2").transform.GetComponent<Image>().sprite = sprite;
-                transform.transform.FindChild("item2").transform.GetComponent<Image>().color = new Color(1,1,1,1f);
+                transform.FindChild("item2").transform.GetComponent<Image>().sprite = sprite;
+                transform.FindChild("item2").transform.GetComponent<Image>().color = new Color(1,1,1,1f);
             } else if (type3 == 0){
                 type3 = type;
-                transform.transform.FindChild("item3").transform.GetComponent<Image>().sprite = sprite;
-                transform.transform.FindChild("item3").transform.GetComponent<Image>().color = new Color(1,1,1,1f);
+                transform.FindChild("item3").transform.GetComponent<Image>().sprite = sprite;
+                transform.FindChild("item3").transform.GetComponent<Image>().color = new Color(1,1,1,1f);
             } else {
-                type1count = ApothecaryScript.numPlant5;
-                type2count = ApothecaryScript.numPlant6;
-                type3count = ApothecaryScript.numPlant7;
-                type4count = ApothecaryScript.numPlant8;
+                slot1Count = ApothecaryScript.numPlant5;
+                slot2Count = ApothecaryScript.numPlant6;
+                slot3Count = ApothecaryScript.numPlant7;
+                slot4Count = ApothecaryScript.numPlant8;
                 type1 = type2 = type3 = 0;
-                transform.transform.FindChild("item1").transform.GetComponent<Image>().sprite = null;
-                transform.transform.FindChild("item2").transform.GetComponent<Image>().sprite = null;
-                transform.transform.FindChild("item3").transform.GetComponent<Image>().sprite = null;
-                transform.transform.FindChild("item1").transform.GetComponent<Image>().color = new Color(1,1,1,0.3f);
-                transform.transform.FindChild("item2").transform.GetComponent<Image>().color = new Color(1,1,1,0.3f);
-                transform.transform.FindChild("item3").transform.GetComponent<Image>().color = new Color(1,1,1,0.3f);
+                transform.FindChild("item1").transform.GetComponent<Image>().sprite = null;
+                transform.FindChild("item2").transform.GetComponent<Image>().sprite = null;
+                transform.FindChild("item3").transform.GetComponent<Image>().sprite = null;
+                transform.FindChild("item1").transform.GetComponent<Image>().color = new Color(1,1,1,0.3f);
+                transform.FindChild("item2").transform.GetComponent<Image>().color = new Color(1,1,1,0.3f);
+                transform.FindChild("item3").transform.GetComponent<Image>().color = new Color(1,1,1,0.3f);
             }
-            transform.transform.FindChild ("textPlant1").transform.GetComponent<Text> ().text = type1count.ToString();
-            transform.transform.FindChild ("textPlant2").transform.GetComponent<Text> ().text = type2count.ToString();
-            transform.transform.FindChild ("textPlant3").transform.GetComponent<Text> ().text = type3count.ToString();
-            transform.transform.FindChild ("textPlant4").transform.GetComponent<Text> ().text = type4count.ToString();
+            transform.FindChild ("textPlant1").transform.GetComponent<Text> ().text = slot1Count.ToString();
+            transform.FindChild ("textPlant2").transform.GetComponent<Text> ().text = slot2Count.ToString();
+            transform.FindChild ("textPlant3").transform.GetComponent<Text> ().text = slot3Count.ToString();
+            transform.FindChild ("textPlant4").transform.GetComponent<Text> ().text = slot4Count.ToString();
         }
 
 	}
@@ -581,21 +580,19 @@ public class ApothecaryUpgradeScript : MonoBehaviour {
         // The branch is chosen only by whether all three are below 5, so the second array is used
         // for any mix that holds at least one ingredient of 5 or more.
         if (t1 < 5 && t2 < 5 && t3 < 5) {
-            // use known setter 1
-            int or = (t1 - 1)*16 + (t2 - 1)*4 + (t3 - 1);
-            if (ApothecaryScript.knownRecipes[or]) {
+            int recipeIndex = (t1 - 1)*16 + (t2 - 1)*4 + (t3 - 1);
+            if (ApothecaryScript.knownRecipes[recipeIndex]) {
                 return true;
             } else {
-                ApothecaryScript.knownRecipes[or] = true;
+                ApothecaryScript.knownRecipes[recipeIndex] = true;
                 return false;
             }
         } else {
-            // use known setter 2
-            int or = (t1 - 5)*16 + (t2 - 5)*4 + (t3 - 5);
-            if (ApothecaryScript.knownRecipes2[or]) {
+            int recipeIndex = (t1 - 5)*16 + (t2 - 5)*4 + (t3 - 5);
+            if (ApothecaryScript.knownRecipes2[recipeIndex]) {
                 return true;
             } else {
-                ApothecaryScript.knownRecipes2[or] = true;
+                ApothecaryScript.knownRecipes2[recipeIndex] = true;
                 return false;
             }
         }
@@ -608,8 +605,6 @@ public class ApothecaryUpgradeScript : MonoBehaviour {
 	public void ClickRecipeButton(){
 		GameObject popup = (GameObject)Instantiate (Resources.Load ("PotionRecipePrefab"));
 		popup.transform.SetParent(GameObject.Find("MainGameCanvas").transform, false);
-		
-		// recipe list needed
 		
 		bool anyRecipes = false;
 

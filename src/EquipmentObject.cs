@@ -21,10 +21,9 @@ public class EquipmentObject{
 
 	public EquipmentObject(string iName){
 		itemName = iName;
-		string s = iName;
 		equipmentLevel = BonusLevel(iName);
-		SetBonuses (s, equipmentLevel);
-		SetEquippableRaces (s);
+		SetBonuses (iName, equipmentLevel);
+		SetEquippableRaces (iName);
 	}
 
 	public static int BonusLevel(string item){
@@ -164,7 +163,7 @@ public class EquipmentObject{
 			strBonus += level*level;
 			damageReduction = 1+level*2/3;
 		}
-		/// And Now Wands
+		// And Now Wands
 		else if(itemName.Contains("Simple Wand")){
 			witBonus = 4;
 			witBonus += level*level;

@@ -34,7 +34,7 @@ public class MarketScript : MonoBehaviour
     /// </summary>
     public static void setBuilding()
     {
-        timerText = (Text)GameObject.Find("marketplaceImage").transform.FindChild("timerText").transform.GetComponent<Text>();
+        timerText = GameObject.Find("marketplaceImage").transform.FindChild("timerText").transform.GetComponent<Text>();
 
         if (PlayerData.TavernLevel < 1)
         {
@@ -46,8 +46,8 @@ public class MarketScript : MonoBehaviour
             if (!UnderConstruction)
             {
                 GameObject button = GameObject.Find("marketplaceImage").transform.FindChild("buttonUpgrade").gameObject;
-                ((Text)button.transform.transform.FindChild("Text").transform.GetComponent<Text>()).text = "Marketplace";
-                ((Text)button.transform.transform.FindChild("Text (1)").transform.GetComponent<Text>()).text = "Cost: 500 Gold";
+                button.transform.FindChild("Text").transform.GetComponent<Text>().text = "Marketplace";
+                button.transform.FindChild("Text (1)").transform.GetComponent<Text>().text = "Cost: 500 Gold";
             }
             else
             {
@@ -235,9 +235,9 @@ public class MarketScript : MonoBehaviour
 
         GameObject marketImage = GameObject.Find("marketplaceImage").gameObject;
 
-        string testName = "Health Potion";
-        string testName2 = "Dagger";
-        string testName3 = "Medium Health Potion";
+        string name1 = "Health Potion";
+        string name2 = "Dagger";
+        string name3 = "Medium Health Potion";
 
         // Each slot rolls independently: a 25% chance of equipment, otherwise a consumable scaled
         // by MarketLevel.
@@ -245,63 +245,63 @@ public class MarketScript : MonoBehaviour
         {
             // Equipment level range: MarketLevel squared, halved with integer division, plus two,
             // exclusive upper bound. Level 3 gives 9/2+2 = 6, so +0 to +5.
-            int testEquipLevel = MarketLevel * MarketLevel / 2 + 2;
-            testEquipLevel = PlayerData.Rand.Next(testEquipLevel);
-            var possible = EquipmentObject.PossibleEquipment(testEquipLevel, false);
-            testName = possible[PlayerData.Rand.Next(possible.Count)];
+            int equipLevel = MarketLevel * MarketLevel / 2 + 2;
+            equipLevel = PlayerData.Rand.Next(equipLevel);
+            var possible = EquipmentObject.PossibleEquipment(equipLevel, false);
+            name1 = possible[PlayerData.Rand.Next(possible.Count)];
             // Level 0 equipment keeps its bare name; higher levels get a "+N " prefix that later
             // lookups receive as part of the item name.
-            if (testEquipLevel > 0)
+            if (equipLevel > 0)
             {
-                testName = "+" + testEquipLevel + " " + testName;
+                name1 = "+" + equipLevel + " " + name1;
             }
         }
         else
         {
             
-            testName = ItemScript.RandomConsumable(MarketLevel);
+            name1 = ItemScript.RandomConsumable(MarketLevel);
         }
 
         if (PlayerData.Rand.NextDouble() < 0.25)
         {
             // Same range as the first slot, written as the bound plus two inside Next: level 2
             // gives 4/2 = 2, then Next(4) yields 0 to 3.
-            int testEquipLevel = MarketLevel * MarketLevel / 2;
-            testEquipLevel = PlayerData.Rand.Next(testEquipLevel + 2);
-            var possible = EquipmentObject.PossibleEquipment(testEquipLevel, false);
-            testName2 = possible[PlayerData.Rand.Next(possible.Count)];
-            if (testEquipLevel > 0)
+            int equipLevel = MarketLevel * MarketLevel / 2;
+            equipLevel = PlayerData.Rand.Next(equipLevel + 2);
+            var possible = EquipmentObject.PossibleEquipment(equipLevel, false);
+            name2 = possible[PlayerData.Rand.Next(possible.Count)];
+            if (equipLevel > 0)
             {
-                testName2 = "+" + testEquipLevel + " " + testName2;
+                name2 = "+" + equipLevel + " " + name2;
             }
         }
         else
         {
             
-            testName2 = ItemScript.RandomConsumable(MarketLevel);
+            name2 = ItemScript.RandomConsumable(MarketLevel);
         }
 
         if (PlayerData.Rand.NextDouble() < 0.25)
         {
-            int testEquipLevel = MarketLevel * MarketLevel / 2;
-            testEquipLevel = PlayerData.Rand.Next(testEquipLevel + 2);
-            var possible = EquipmentObject.PossibleEquipment(testEquipLevel, false);
-            testName3 = possible[PlayerData.Rand.Next(possible.Count)];
-            if (testEquipLevel > 0)
+            int equipLevel = MarketLevel * MarketLevel / 2;
+            equipLevel = PlayerData.Rand.Next(equipLevel + 2);
+            var possible = EquipmentObject.PossibleEquipment(equipLevel, false);
+            name3 = possible[PlayerData.Rand.Next(possible.Count)];
+            if (equipLevel > 0)
             {
-                testName3 = "+" + testEquipLevel + " " + testName3;
+                name3 = "+" + equipLevel + " " + name3;
             }
         }
         else
         {
             
-            testName3 = ItemScript.RandomConsumable(MarketLevel);
+            name3 = ItemScript.RandomConsumable(MarketLevel);
         }
 
-        item1Name = testName;
+        item1Name = name1;
 
         item1 = (GameObject)Instantiate(Resources.Load("ItemPrefab"));
-        item1.transform.GetComponent<ItemScript>().itemName = testName;
+        item1.transform.GetComponent<ItemScript>().itemName = name1;
         item1.transform.GetComponent<ItemScript>().InShop = true;
         item1.transform.GetComponent<ItemScript>().shopIndex = 1;
         SetItemType(item1.transform.GetComponent<ItemScript>());
@@ -309,16 +309,16 @@ public class MarketScript : MonoBehaviour
         {
             item1.transform.GetComponent<ItemScript>().BuildEquipment(item1Name, item1);
         }
-        item1.transform.GetComponent<Image>().sprite = ItemScript.Sprite(testName);
+        item1.transform.GetComponent<Image>().sprite = ItemScript.Sprite(name1);
         item1.transform.SetParent(marketImage.transform.FindChild("itemPanel1").transform, false);
 
         GameObject.Find("marketplaceImage").transform.FindChild("item1CostText").transform.GetComponent<Text>().text = new IdleNumber(item1.transform.GetComponent<ItemScript>().goldValue()).StringVersionC();
         
 
-        item2Name = testName2;
+        item2Name = name2;
 
         item2 = (GameObject)Instantiate(Resources.Load("ItemPrefab"));
-        item2.transform.GetComponent<ItemScript>().itemName = testName2;
+        item2.transform.GetComponent<ItemScript>().itemName = name2;
         item2.transform.GetComponent<ItemScript>().InShop = true;
         item2.transform.GetComponent<ItemScript>().shopIndex = 2;
         SetItemType(item2.transform.GetComponent<ItemScript>());
@@ -326,15 +326,15 @@ public class MarketScript : MonoBehaviour
         {
             item2.transform.GetComponent<ItemScript>().BuildEquipment(item2Name, item2);
         }
-        item2.transform.GetComponent<Image>().sprite = ItemScript.Sprite(testName2);
+        item2.transform.GetComponent<Image>().sprite = ItemScript.Sprite(name2);
         item2.transform.SetParent(marketImage.transform.FindChild("itemPanel2").transform, false);
 
         GameObject.Find("marketplaceImage").transform.FindChild("item2CostText").transform.GetComponent<Text>().text = new IdleNumber(item2.transform.GetComponent<ItemScript>().goldValue()).StringVersionC();
 
-        item3Name = testName3;
+        item3Name = name3;
 
         item3 = (GameObject)Instantiate(Resources.Load("ItemPrefab"));
-        item3.transform.GetComponent<ItemScript>().itemName = testName3;
+        item3.transform.GetComponent<ItemScript>().itemName = name3;
         item3.transform.GetComponent<ItemScript>().InShop = true;
         item3.transform.GetComponent<ItemScript>().shopIndex = 3;
         SetItemType(item3.transform.GetComponent<ItemScript>());
@@ -342,7 +342,7 @@ public class MarketScript : MonoBehaviour
         {
             item3.transform.GetComponent<ItemScript>().BuildEquipment(item3Name, item3);
         }
-        item3.transform.GetComponent<Image>().sprite = ItemScript.Sprite(testName3);
+        item3.transform.GetComponent<Image>().sprite = ItemScript.Sprite(name3);
         item3.transform.SetParent(marketImage.transform.FindChild("itemPanel3").transform, false);
         GameObject.Find("marketplaceImage").transform.FindChild("item3CostText").transform.GetComponent<Text>().text = new IdleNumber(item3.transform.GetComponent<ItemScript>().goldValue()).StringVersionC();
     }
@@ -442,8 +442,7 @@ public class MarketScript : MonoBehaviour
 
     public static void SetSign()
     {
-        int level = MarketLevel;
-        GameObject.Find("marketplaceImage").transform.FindChild("levelPanel").FindChild("levelButton").FindChild("Text").transform.GetComponent<Text>().text = level.ToString();
+        GameObject.Find("marketplaceImage").transform.FindChild("levelPanel").FindChild("levelButton").FindChild("Text").transform.GetComponent<Text>().text = MarketLevel.ToString();
     }
 
     public void HelpClick()
