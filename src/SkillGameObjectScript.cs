@@ -74,7 +74,7 @@ public class SkillGameObjectScript : MonoBehaviour, IPointerEnterHandler
             }
             gameObject.transform.GetComponent<Image>().sprite = gemSprite;
         }
-        else if (sID == 5)
+        else if (sID == SkillScript.SKILL_BOOST)
         {
             if (boostSprite == null)
             {
@@ -82,7 +82,7 @@ public class SkillGameObjectScript : MonoBehaviour, IPointerEnterHandler
             }
             gameObject.transform.GetComponent<Image>().sprite = boostSprite;
         }
-        else if (sID == 1)
+        else if (sID == SkillScript.SKILL_RAGE)
         {
             if (rageSprite == null)
             {
@@ -90,7 +90,7 @@ public class SkillGameObjectScript : MonoBehaviour, IPointerEnterHandler
             }
             gameObject.transform.GetComponent<Image>().sprite = rageSprite;
         }
-        else if (sID == 2)
+        else if (sID == SkillScript.SKILL_REGEN)
         {
             if (regenSprite == null)
             {
@@ -98,7 +98,7 @@ public class SkillGameObjectScript : MonoBehaviour, IPointerEnterHandler
             }
             gameObject.transform.GetComponent<Image>().sprite = regenSprite;
         }
-        else if (sID == 3)
+        else if (sID == SkillScript.SKILL_SHIELDS)
         {
             if (shieldSprite == null)
             {
@@ -106,7 +106,7 @@ public class SkillGameObjectScript : MonoBehaviour, IPointerEnterHandler
             }
             gameObject.transform.GetComponent<Image>().sprite = shieldSprite;
         }
-        else if (sID == 4)
+        else if (sID == SkillScript.SKILL_TREASURE)
         {
             if (treasureSprite == null)
             {
@@ -114,7 +114,7 @@ public class SkillGameObjectScript : MonoBehaviour, IPointerEnterHandler
             }
             gameObject.transform.GetComponent<Image>().sprite = treasureSprite;
         }
-        else if (sID == 6)
+        else if (sID == SkillScript.SKILL_CAT)
         {
             if (catSprite == null)
             {
@@ -122,7 +122,7 @@ public class SkillGameObjectScript : MonoBehaviour, IPointerEnterHandler
             }
             gameObject.transform.GetComponent<Image>().sprite = catSprite;
         }
-        else if (sID == 7)
+        else if (sID == SkillScript.SKILL_SMOKE)
         {
             if (smokeSprite == null)
             {
@@ -231,7 +231,7 @@ public class SkillGameObjectScript : MonoBehaviour, IPointerEnterHandler
                 // it.
                 PlayerData.ShowBigText("Daily Gems Collected: " + PlayerData.gemsCollectedToday + " / " + 10);
             }
-            else if (sID == 5)
+            else if (sID == SkillScript.SKILL_BOOST)
             {
                 // Each stacking source adds one more skillStrength: base, hero level 20 or above,
                 // and big click. At most that is 3 x strength before the clamp.
@@ -250,7 +250,7 @@ public class SkillGameObjectScript : MonoBehaviour, IPointerEnterHandler
                     PlayerData.QuestBoostAmount = PlayerData.MaxBoost();
                 }
             }
-            else if (sID == 2)
+            else if (sID == SkillScript.SKILL_REGEN)
             {
                 var list = GuildHallScript.HeroList();
                 foreach (var t in list)
@@ -261,18 +261,18 @@ public class SkillGameObjectScript : MonoBehaviour, IPointerEnterHandler
                         // instead of adding a second effect.
                         if (!bigClick)
                         {
-                            t.AddEffect(2, 30, (int) skillStrength);
+                            t.AddEffect(SkillScript.SKILL_REGEN, 30, (int) skillStrength);
                         }
                         if (bigClick)
                         {
                             // The cast applies before the multiply, so the fractional part of
                             // skillStrength is dropped before doubling.
-                            t.AddEffect(2, 30, (int) skillStrength*2);
+                            t.AddEffect(SkillScript.SKILL_REGEN, 30, (int) skillStrength*2);
                         }
                     }
                 }
             }
-            else if (sID == 1)
+            else if (sID == SkillScript.SKILL_RAGE)
             {
                 // skillOwner is dereferenced without a null check in the rage, gold, shield, cat
                 // and smoke branches, so SetData must receive a hero for those skills.
@@ -280,19 +280,19 @@ public class SkillGameObjectScript : MonoBehaviour, IPointerEnterHandler
                 {
                     // Each AddEffect call with type 1 and duration 45 is applied separately, once
                     // per qualifying bonus.
-                    skillOwner.AddEffect(1, 45, (int) skillStrength);
+                    skillOwner.AddEffect(SkillScript.SKILL_RAGE, 45, (int) skillStrength);
                     if (skillOwner.heroLevel.IsGreaterThanOrEqualTo(20))
                     {
-                        skillOwner.AddEffect(1, 45, (int) skillStrength);
+                        skillOwner.AddEffect(SkillScript.SKILL_RAGE, 45, (int) skillStrength);
                     }
                     if (bigClick)
                     {
-                        skillOwner.AddEffect(1, 45, (int) skillStrength);
+                        skillOwner.AddEffect(SkillScript.SKILL_RAGE, 45, (int) skillStrength);
                     }
                     skillOwner.SetEffectIcon();
                 }
             }
-            else if (sID == 4)
+            else if (sID == SkillScript.SKILL_TREASURE)
             {
                 PlayerData.AddGold(new IdleNumber((int) skillStrength));
                 if (skillOwner.heroLevel.IsGreaterThanOrEqualTo(20))
@@ -306,29 +306,29 @@ public class SkillGameObjectScript : MonoBehaviour, IPointerEnterHandler
                     PlayerData.AddGold(new IdleNumber((int) skillStrength));
                 }
             }
-            else if (sID == 3)
+            else if (sID == SkillScript.SKILL_SHIELDS)
             {
                 var list = GuildHallScript.HeroList();
                 foreach (var t in list)
                 {
                     if (t.IsAlive())
                     {
-                        t.AddEffect(3, 30, (int) skillStrength);
+                        t.AddEffect(SkillScript.SKILL_SHIELDS, 30, (int) skillStrength);
                         if (skillOwner.heroLevel.IsGreaterThanOrEqualTo(20))
                         {
                             // The cast comes first, so a strength of 5 gives 5 / 2 = 2 with
                             // integer division.
-                            t.AddEffect(3, 30, (int) skillStrength/2);
+                            t.AddEffect(SkillScript.SKILL_SHIELDS, 30, (int) skillStrength/2);
                         }
                         if (bigClick)
                         {
-                            t.AddEffect(3, 30, (int) skillStrength);
+                            t.AddEffect(SkillScript.SKILL_SHIELDS, 30, (int) skillStrength);
                         }
                         t.SetEffectIcon();
                     }
                 }
             }
-            else if (sID == 6)
+            else if (sID == SkillScript.SKILL_CAT)
             {
                 // The owner must be alive and on a quest, and only the owner's own quest gains
                 // time.
@@ -345,7 +345,7 @@ public class SkillGameObjectScript : MonoBehaviour, IPointerEnterHandler
                     }
                 }
             }
-            else if (sID == 7)
+            else if (sID == SkillScript.SKILL_SMOKE)
             {
                 if(skillOwner.IsAlive())
                 {

@@ -27,7 +27,7 @@ public class SkillScript : MonoBehaviour
 	/// </summary>
 	public static List<SkillScript> activeSkills;
 
-	private int addMonkNode = 0;
+	private int extraMonkNodes = 0;
 	private Text timeText;
 
 	/// <summary>
@@ -125,31 +125,31 @@ public class SkillScript : MonoBehaviour
 		}
 		else if (skillID == SKILL_REGEN)
 		{
-			maxCooldownTime = 300f;; // five minutes
+			maxCooldownTime = 300f; // five minutes
 		}
 		else if (skillID == SKILL_SHIELDS)
 		{
-			maxCooldownTime = 300f;; // five minutes
+			maxCooldownTime = 300f; // five minutes
 		}
 		else if (skillID == SKILL_BOOST)
 		{
-			maxCooldownTime = 300f;; // five minutes
+			maxCooldownTime = 300f; // five minutes
 		}
 		else if (skillID == SKILL_TREASURE)
 		{
-			maxCooldownTime = 300f;; // five minutes
+			maxCooldownTime = 300f; // five minutes
 		}
 		else if (skillID == SKILL_CAT)
 		{
-			maxCooldownTime = 300f;; // five minutes
+			maxCooldownTime = 300f; // five minutes
 		}
 		else if (skillID == SKILL_SMOKE)
 		{
-			maxCooldownTime = 300f;; // five minutes
+			maxCooldownTime = 300f; // five minutes
 		}
 		else if (skillID == SKILL_DRAIN)
 		{
-			maxCooldownTime = 120f;; // 2 minutes
+			maxCooldownTime = 120f; // 2 minutes
 		}
 		timeToCooldown = 0f;
 	}
@@ -286,21 +286,21 @@ public class SkillScript : MonoBehaviour
                             // Heals every living hero by (Tier^4 + questLevel) x efficiency. For
                             // example, tier 3 at quest level 10 gives 81 + 10 = 91, doubled to 182
                             // at level 10.
-                            h.HealHero(new IdleNumber((double)((Mathf.Pow(q.Tier, 4) + q.questLevel) * efficiency)));
+                            h.HealHero(new IdleNumber((Mathf.Pow(q.Tier, 4) + q.questLevel) * efficiency));
                             if (skillOwner.heroLevel.IsGreaterThanOrEqualTo(20))
                             {
                                 if (h.location.Contains("Quest") && h.currentQuest != null)
                                 {
-                                    QuestScript h2 = h.currentQuest.GetComponent<QuestScript>();
+                                    QuestScript heroQuest = h.currentQuest.GetComponent<QuestScript>();
                                     // The owner's own quest already got its time above, so it is
                                     // skipped here to avoid adding it twice.
                                     if (h != skillOwner)
                                     {
-                                        if (h2.travelRemoved || h2.qSegmentIndex > 0)
+                                        if (heroQuest.travelRemoved || heroQuest.qSegmentIndex > 0)
                                         {
-                                            if (h2.currentSegment.dpsMax.IsGreaterThanOrEqualTo(1))
+                                            if (heroQuest.currentSegment.dpsMax.IsGreaterThanOrEqualTo(1))
                                             {
-                                                h2.AddTime(Mathf.Min(15f * efficiency, h2.currentSegment.modifiedTimeToComplete - h2.timeSinceSegmentChange));
+                                                heroQuest.AddTime(Mathf.Min(15f * efficiency, heroQuest.currentSegment.modifiedTimeToComplete - heroQuest.timeSinceSegmentChange));
                                             }
                                         }
                                     }
@@ -384,20 +384,20 @@ public class SkillScript : MonoBehaviour
 				}
 			    if (timeSinceGameAdd >= timePerAdd)
 			    {
-			        addMonkNode = 0;
+			        extraMonkNodes = 0;
                     foreach (HeroObject h in GuildHallScript.HeroList())
                     {
                         // Each level-20 Monk has a 50% chance to add one extra node to this spawn
                         // wave.
                         if (h.Class == "Monk" && h.heroLevel.IsGreaterThanOrEqualTo(20) && PlayerData.Rand.NextDouble() < 0.5)
                         {
-                            addMonkNode++;
+                            extraMonkNodes++;
                         }
                     }
 
                     // At least one node per wave. After each wave the next interval is re-rolled
                     // between 0.2 and 1.45 seconds.
-                    for (int i = 0; i < 1 + addMonkNode; i++)
+                    for (int i = 0; i < 1 + extraMonkNodes; i++)
 					{
 						float xNodePos = skillGameRectTransform.sizeDelta.x;
 						float size = (float)(PlayerData.Rand.NextDouble() * 0.5);
@@ -405,20 +405,20 @@ public class SkillScript : MonoBehaviour
 						float yNodePos = 0;
 						float backwards = 1;
 						GameObject gob = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("skillGameButton"));
-						float sogv1 = 1;
-						// sogv1 is the value passed to each node as its strength. Where
+						float nodeStrength = 1;
+						// nodeStrength is the value passed to each node as its strength. Where
 						// spawnFromTop is false, nodes enter from the side at a random height, and
 						// backwards = -1 mirrors both the start position and the speed.
 						if (skillID == SKILL_RAGE)
 						{
-                            sogv1 = 10 + Mathf.Sqrt((float)(skillOwner.Strength().toDouble())) / 2;
+                            nodeStrength = 10 + Mathf.Sqrt((float)(skillOwner.Strength().toDouble())) / 2;
 						}
                         else if (skillID == SKILL_REGEN)
                         {
-                            sogv1 = (float)(skillOwner.Intelligence().toDouble() / 100);
-                            if (sogv1 < 1)
+                            nodeStrength = (float)(skillOwner.Intelligence().toDouble() / 100);
+                            if (nodeStrength < 1)
                             {
-                                sogv1 = 1;
+                                nodeStrength = 1;
                             }
                             spawnFromTop = true;
                             yNodePos = -160 - PlayerData.Rand.Next(90);
@@ -428,27 +428,27 @@ public class SkillScript : MonoBehaviour
                         {
                             // Scales with level cubed or more. For example, level 10 gives 100,
                             // then 1000, then 1000 x 10 x 0.5 = 5000.
-                            sogv1 = (float)(skillOwner.heroLevel.toDouble() * skillOwner.heroLevel.toDouble());
+                            nodeStrength = (float)(skillOwner.heroLevel.toDouble() * skillOwner.heroLevel.toDouble());
                             if (skillOwner.heroLevel.IsGreaterThanOrEqualTo(5))
                             {
-                                sogv1 = (float)(sogv1 * skillOwner.heroLevel.toDouble());
+                                nodeStrength = (float)(nodeStrength * skillOwner.heroLevel.toDouble());
                             }
                             if (skillOwner.heroLevel.IsGreaterThanOrEqualTo(10))
                             {
-                                sogv1 = (float)(sogv1 * skillOwner.heroLevel.toDouble() * 0.5);
+                                nodeStrength = (float)(nodeStrength * skillOwner.heroLevel.toDouble() * 0.5);
                             }
                             if (skillOwner.heroLevel.IsGreaterThanOrEqualTo(15))
                             {
-                                sogv1 = (float)(sogv1 * skillOwner.heroLevel.toDouble() * 0.5);
+                                nodeStrength = (float)(nodeStrength * skillOwner.heroLevel.toDouble() * 0.5);
                             }
                             backwards = -1;
                         }
                         else if (skillID == SKILL_SHIELDS)
                         {
-                            sogv1 = Mathf.Sqrt((float)(skillOwner.Strength().toDouble() * 0.66));
-                            if (sogv1 < 1)
+                            nodeStrength = Mathf.Sqrt((float)(skillOwner.Strength().toDouble() * 0.66));
+                            if (nodeStrength < 1)
                             {
-                                sogv1 = 1;
+                                nodeStrength = 1;
                             }
                             spawnFromTop = true;
                             yNodePos = -140 - PlayerData.Rand.Next(90);
@@ -459,17 +459,17 @@ public class SkillScript : MonoBehaviour
                         }
                         else if (skillID == SKILL_CAT)
                         {
-                            sogv1 = Mathf.Max((float)(skillOwner.Speed().toDouble() / 40), 2);
+                            nodeStrength = Mathf.Max((float)(skillOwner.Speed().toDouble() / 40), 2);
                             backwards = -1;
                         }
                         else if (skillID == SKILL_SMOKE)
                         {
-                            sogv1 = 1;
+                            nodeStrength = 1;
                             backwards = -1;
                         }
                         else if (skillID == SKILL_BOOST)
 						{
-                            sogv1 = 0.1f + (Mathf.Sqrt((float)(skillOwner.Intelligence().toDouble())) / 100);
+                            nodeStrength = 0.1f + (Mathf.Sqrt((float)(skillOwner.Intelligence().toDouble())) / 100);
                             spawnFromTop = true;
                             yNodePos = -140 - PlayerData.Rand.Next(90);
                             backwards = -1;
@@ -477,11 +477,11 @@ public class SkillScript : MonoBehaviour
 						}
                         if (spawnFromTop)
 						{
-							gob.transform.GetComponent<SkillGameObjectScript>().SetData(new Vector2(xNodePos, 285), new Vector2(0.55f + size, 0.6f + size), Color.white, 12f, (-140 - PlayerData.Rand.Next(90)) * backwards, yNodePos, 0, 0, skillID, sogv1, skillOwner);
+							gob.transform.GetComponent<SkillGameObjectScript>().SetData(new Vector2(xNodePos, 285), new Vector2(0.55f + size, 0.6f + size), Color.white, 12f, (-140 - PlayerData.Rand.Next(90)) * backwards, yNodePos, 0, 0, skillID, nodeStrength, skillOwner);
 						}
 						else
 						{
-							gob.transform.GetComponent<SkillGameObjectScript>().SetData(new Vector2(xNodePos * backwards, -260 + PlayerData.Rand.Next(520)), new Vector2(0.55f + size, 0.6f + size), Color.white, 12f, (-140 - PlayerData.Rand.Next(90)) * backwards, yNodePos, 0, 0, skillID, sogv1, skillOwner);
+							gob.transform.GetComponent<SkillGameObjectScript>().SetData(new Vector2(xNodePos * backwards, -260 + PlayerData.Rand.Next(520)), new Vector2(0.55f + size, 0.6f + size), Color.white, 12f, (-140 - PlayerData.Rand.Next(90)) * backwards, yNodePos, 0, 0, skillID, nodeStrength, skillOwner);
 						}
 						timeSinceGameAdd = 0;
 						timePerAdd = (float)(PlayerData.Rand.NextDouble() * 1.25 + 0.2);
@@ -497,52 +497,52 @@ public class SkillScript : MonoBehaviour
 				{
 					Destroy(skillGamePrefab);
 					skillGamePrefab = null;
-					string messageposttext = "Skill Summary\n";
+					string summaryText = "Skill Summary\n";
 					// Index slots here do not match skill ids. Slot 0 is boost (id 5), and after
 					// that each slot tracks one id so it is reported only once.
 					int[] addedSkills = { 0, 0, 0, 0, 0, 0, 0 };
 					foreach (skillGameRecord r in skillRecords)
 					{
-						if (r.sgskillID == 5 && addedSkills[0] == 0)
+						if (r.sgskillID == SKILL_BOOST && addedSkills[0] == 0)
 						{
-							messageposttext += "\nBoost: " + r.nodesClicked + " Collected, +" + r.totalBenefit + "X Boost.";
+							summaryText += "\nBoost: " + r.nodesClicked + " Collected, +" + r.totalBenefit + "X Boost.";
 							addedSkills[0] = 1;
 						}
-						else if (r.sgskillID == 1 && addedSkills[1] == 0)
+						else if (r.sgskillID == SKILL_RAGE && addedSkills[1] == 0)
 						{
 							// Rage benefit is shown divided by 100 and truncated to three
 							// decimals. For example, 123.45 becomes 12345 / 1000 = 12.345.
-							messageposttext += "\nRage: " + r.nodesClicked + " Collected, +" + (int)(r.totalBenefit * 10f) / 1000f + "X Self Boost.";
+							summaryText += "\nRage: " + r.nodesClicked + " Collected, +" + (int)(r.totalBenefit * 10f) / 1000f + "X Self Boost.";
 							addedSkills[1] = 1;
 						}
-						else if (r.sgskillID == 2 && addedSkills[2] == 0)
+						else if (r.sgskillID == SKILL_REGEN && addedSkills[2] == 0)
 						{
-							messageposttext += "\nRegeneration: " + r.nodesClicked + " Collected, +" + r.totalBenefit + " Health Regen Granted.";
+							summaryText += "\nRegeneration: " + r.nodesClicked + " Collected, +" + r.totalBenefit + " Health Regen Granted.";
 							addedSkills[2] = 1;
 						}
-						else if (r.sgskillID == 4 && addedSkills[3] == 0)
+						else if (r.sgskillID == SKILL_TREASURE && addedSkills[3] == 0)
 						{
-							messageposttext += "\nTreasure: " + r.nodesClicked + " Collected, +" + r.totalBenefit + " Gold.";
+							summaryText += "\nTreasure: " + r.nodesClicked + " Collected, +" + r.totalBenefit + " Gold.";
 							addedSkills[3] = 1;
 						}
-						else if (r.sgskillID == 3 && addedSkills[4] == 0)
+						else if (r.sgskillID == SKILL_SHIELDS && addedSkills[4] == 0)
 						{
-							messageposttext += "\nShields: " + r.nodesClicked + " Collected, +" + r.totalBenefit + " Armour.";
+							summaryText += "\nShields: " + r.nodesClicked + " Collected, +" + r.totalBenefit + " Armour.";
 							addedSkills[4] = 1;
 						}
-						else if (r.sgskillID == 6 && addedSkills[5] == 0)
+						else if (r.sgskillID == SKILL_CAT && addedSkills[5] == 0)
 						{
-							messageposttext += "\nClaws: " + r.nodesClicked + " Collected, +" + r.totalBenefit + " Quest Seconds.";
+							summaryText += "\nClaws: " + r.nodesClicked + " Collected, +" + r.totalBenefit + " Quest Seconds.";
 							addedSkills[5] = 1;
 						}
-						else if (r.sgskillID == 7 && addedSkills[6] == 0)
+						else if (r.sgskillID == SKILL_SMOKE && addedSkills[6] == 0)
 						{
-							messageposttext += "\nSmoke: " + r.nodesClicked + " Collected, +" + r.totalBenefit + " Quests Skipped.";
+							summaryText += "\nSmoke: " + r.nodesClicked + " Collected, +" + r.totalBenefit + " Quests Skipped.";
 							addedSkills[6] = 1;
 						}
 					}
 					SoundEffects.PlayChime();
-					MessageScript.ShowOKMessage(messageposttext, -1);
+					MessageScript.ShowOKMessage(summaryText, -1);
 				}
 				activeSkills.Remove(this);
 			}
