@@ -11,7 +11,7 @@ public class BirdScript : MonoBehaviour {
 	private IdleNumber goldValue;
 	private int gemValue = 0;
 	private Image fallingBirdImage;
-	private float fallingalpha = 1f;
+	private float fallingAlpha = 1f;
 	private float fallingAlphaRate = 1f;
 
 	private int bottomY = 350;
@@ -109,19 +109,19 @@ public class BirdScript : MonoBehaviour {
 			// Gold grows as a power of level, and the exponent rises at set thresholds: level^3 up
 			// to level 2, and level^7 from level 8; for example, level 3 gives 3^4=81.
 			goldValue =new IdleNumber(level);
-			goldValue.MultiplyBy((float)level);
-			goldValue.MultiplyBy ((float)level);
+			goldValue.MultiplyBy(level);
+			goldValue.MultiplyBy (level);
 			if(level > 2){
-				goldValue.MultiplyBy((float)level);
+				goldValue.MultiplyBy(level);
 			}
 			if(level > 4){
-				goldValue.MultiplyBy((float)level);
+				goldValue.MultiplyBy(level);
 			}
 			if(level > 6){
-				goldValue.MultiplyBy((float)level);
+				goldValue.MultiplyBy(level);
 			}
 			if(level > 7){
-				goldValue.MultiplyBy ((float)level);
+				goldValue.MultiplyBy (level);
 			}
 		}
 	}
@@ -137,8 +137,8 @@ public class BirdScript : MonoBehaviour {
 				Destroy(gameObject);
 			}
 		} else {
-			fallingalpha -= fallingAlphaRate*Time.deltaTime;
-			fallingBirdImage.color = new Color(1,1,1,fallingalpha);
+			fallingAlpha -= fallingAlphaRate*Time.deltaTime;
+			fallingBirdImage.color = new Color(1,1,1,fallingAlpha);
 			Vector3 pos = gameObject.transform.localPosition;
 			gameObject.transform.localPosition = new Vector3(pos.x + (moveSpeed*.66f)*Time.deltaTime*moveDirection,pos.y-fallSpeed*Time.deltaTime, pos.z);
 			// Calling Destroy again on each frame while falling only schedules removal; the first

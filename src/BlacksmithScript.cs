@@ -122,8 +122,7 @@ public class BlacksmithScript : MonoBehaviour {
     }
 
     public static void SetSign() {
-        int level = Level;
-        GameObject.Find("blacksmithImage").transform.FindChild("levelPanel").transform.FindChild("levelButton").transform.FindChild("Text").transform.GetComponent<Text>().text = level + "";
+        GameObject.Find("blacksmithImage").transform.FindChild("levelPanel").transform.FindChild("levelButton").transform.FindChild("Text").transform.GetComponent<Text>().text = Level + "";
     }
 
     /// <summary>
@@ -224,9 +223,9 @@ public class BlacksmithScript : MonoBehaviour {
             }
         }
 
-        GameObject AddButton = GameObject.Find("blacksmithImage").transform.FindChild("buttonAddItem").gameObject;
-        AddButton.transform.GetComponent<Image>().color = new Color(1, 1, 1, 0);
-        AddButton.transform.GetComponent<Button>().enabled = false;
+        GameObject addButton = GameObject.Find("blacksmithImage").transform.FindChild("buttonAddItem").gameObject;
+        addButton.transform.GetComponent<Image>().color = new Color(1, 1, 1, 0);
+        addButton.transform.GetComponent<Button>().enabled = false;
 
         GameObject itemPanel = GameObject.Find("blacksmithImage").transform.FindChild("itemPanel1").gameObject;
         itemPanel.transform.GetComponent<Image>().color = new Color(1, 1, 1, 1);
@@ -255,9 +254,9 @@ public class BlacksmithScript : MonoBehaviour {
                 }
             }
 
-            GameObject AddButton = GameObject.Find("blacksmithImage").transform.FindChild("buttonAddItem").gameObject;
-            AddButton.transform.GetComponent<Image>().color = new Color(1, 1, 1, 0);
-            AddButton.transform.GetComponent<Button>().enabled = false;
+            GameObject addButton = GameObject.Find("blacksmithImage").transform.FindChild("buttonAddItem").gameObject;
+            addButton.transform.GetComponent<Image>().color = new Color(1, 1, 1, 0);
+            addButton.transform.GetComponent<Button>().enabled = false;
 
             GameObject itemPanel = GameObject.Find("blacksmithImage").transform.FindChild("itemPanel1").gameObject;
             itemPanel.transform.GetComponent<Image>().color = new Color(1, 1, 1, 1);
@@ -282,7 +281,7 @@ public class BlacksmithScript : MonoBehaviour {
         if(itemName != string.Empty) {
             if(secondsToFinishUpgrade <= 0f) {
                 TreasureChestScript.POPUP_OPEN = true;
-                GameObject popupObject = (GameObject)Instantiate(Resources.Load("TreasureChestPopupPrefab"));
+                GameObject chestPopup = (GameObject)Instantiate(Resources.Load("TreasureChestPopupPrefab"));
                 // A name already starting with '+' has its number raised: "+2 Dagger" becomes "+3
                 // Dagger" if BonusLevel reads 2. Split with a limit of 2 keeps any spaces in the
                 // rest of the name.
@@ -294,16 +293,16 @@ public class BlacksmithScript : MonoBehaviour {
                     itemName = "+1 " + itemName;
                 }
 
-                popupObject.transform.GetComponent<TreasureChestScript>().SetStaticItem(itemName);
-                popupObject.transform.GetComponent<TreasureChestScript>().DisableSellButton();
-                popupObject.transform.SetParent(GameObject.Find("MainGameCanvas").transform, false);
+                chestPopup.transform.GetComponent<TreasureChestScript>().SetStaticItem(itemName);
+                chestPopup.transform.GetComponent<TreasureChestScript>().DisableSellButton();
+                chestPopup.transform.SetParent(GameObject.Find("MainGameCanvas").transform, false);
                 // Cleared only after the popup has the name, so the forge slot opens again for the
                 // next item.
                 itemName = string.Empty;
 
-                GameObject AddButton = GameObject.Find("blacksmithImage").transform.FindChild("buttonAddItem").gameObject;
-                AddButton.transform.GetComponent<Image>().color = new Color(1, 1, 1, 1);
-                AddButton.transform.GetComponent<Button>().enabled = true;
+                GameObject addButton = GameObject.Find("blacksmithImage").transform.FindChild("buttonAddItem").gameObject;
+                addButton.transform.GetComponent<Image>().color = new Color(1, 1, 1, 1);
+                addButton.transform.GetComponent<Button>().enabled = true;
 
                 GameObject itemPanel = GameObject.Find("blacksmithImage").transform.FindChild("itemPanel1").gameObject;
                 itemPanel.transform.GetComponent<Image>().color = new Color(1, 1, 1, 0);

@@ -17,11 +17,11 @@ public class BuildersScript : MonoBehaviour {
     /// </summary>
     public void ClickUpgradeButton() {
             IdleNumber gold = goldCost(PlayerData.builderLevel);
-            float s = buildTime(PlayerData.builderLevel);
+            float seconds = buildTime(PlayerData.builderLevel);
             if(PlayerData.TESTING) {
-                s = 30f;
+                seconds = 30f;
             }
-            YesNoScript.GetConstructionYesNo("builders", "Builders", gold, s);
+            YesNoScript.GetConstructionYesNo("builders", "Builders", gold, seconds);
             PopupOpen = false;
             Destroy(this.gameObject);
     }
@@ -34,8 +34,7 @@ public class BuildersScript : MonoBehaviour {
     }
 
     public static void SetSign() {
-        int level = PlayerData.builderLevel;
-        GameObject.Find("buildersImage").transform.FindChild("levelPanel").transform.FindChild("buildersLevelButton").FindChild("Text").transform.GetComponent<Text>().text = level + "";
+        GameObject.Find("buildersImage").transform.FindChild("levelPanel").transform.FindChild("buildersLevelButton").FindChild("Text").transform.GetComponent<Text>().text = PlayerData.builderLevel + "";
     }
 
     public void ClickLevelButton() {

@@ -218,25 +218,25 @@ public class ForestScript : MonoBehaviour {
     /// </summary>
     public static void SetBuilding() {
         if (Level > 0) {
-            GameObject forestButton = GameObject.Find("forestImage").gameObject;
-            if (forestButton.transform.FindChild("buttonUpgrade") != null) {
-                forestButton.transform.FindChild("buttonUpgrade").gameObject.SetActive(false);
+            GameObject forestBuilding = GameObject.Find("forestImage").gameObject;
+            if (forestBuilding.transform.FindChild("buttonUpgrade") != null) {
+                forestBuilding.transform.FindChild("buttonUpgrade").gameObject.SetActive(false);
             }
 
             if (!ForestScript.UnderConstruction) {
-                forestButton.transform.FindChild("levelPanel").transform.FindChild("levelButton").transform.GetComponent<Image>().color = new Color(1, 1, 1, 1);
-                forestButton.transform.FindChild("levelPanel").transform.FindChild("levelButton").transform.FindChild("Text").transform.GetComponent<Text>().text = Level.ToString();
+                forestBuilding.transform.FindChild("levelPanel").transform.FindChild("levelButton").transform.GetComponent<Image>().color = new Color(1, 1, 1, 1);
+                forestBuilding.transform.FindChild("levelPanel").transform.FindChild("levelButton").transform.FindChild("Text").transform.GetComponent<Text>().text = Level.ToString();
                 if (assignedHero == null) {
-                    forestButton.transform.FindChild("addHeroButton").gameObject.SetActive(true);
+                    forestBuilding.transform.FindChild("addHeroButton").gameObject.SetActive(true);
                 }
                 else {
-                    forestButton.transform.FindChild("addHeroButton").gameObject.SetActive(false);
+                    forestBuilding.transform.FindChild("addHeroButton").gameObject.SetActive(false);
                 }
             }
             else {
-                forestButton.transform.FindChild("addHeroButton").gameObject.SetActive(false);
+                forestBuilding.transform.FindChild("addHeroButton").gameObject.SetActive(false);
                 // Alpha 0 hides the level button while construction is in progress.
-                forestButton.transform.FindChild("levelPanel").transform.FindChild("levelButton").transform.GetComponent<Image>().color = new Color(1, 1, 1, 0);
+                forestBuilding.transform.FindChild("levelPanel").transform.FindChild("levelButton").transform.GetComponent<Image>().color = new Color(1, 1, 1, 0);
             }
         }
 
@@ -257,8 +257,8 @@ public class ForestScript : MonoBehaviour {
     public static IdleNumber goldCost(int toLevel) {
         // toLevel / 4 is integer division, so the multiplier steps up only every fourth level: 1
         // for levels 1-3, 2 for levels 4-7. Level 4 costs 16 * 100000 * 2 = 3,200,000 gold.
-        double voxBonus = 1 + (toLevel / 4);
-        return new IdleNumber(toLevel * toLevel * 100000 * voxBonus);
+        double multiplier = 1 + (toLevel / 4);
+        return new IdleNumber(toLevel * toLevel * 100000 * multiplier);
     }
 
     public void ClickUpgrade() {
@@ -346,10 +346,10 @@ public class ForestScript : MonoBehaviour {
         Food.AddNumber(count);
 
         GameObject go = (GameObject)Instantiate(Resources.Load("ResourceAnimation"));
-        RectTransform newText = go.GetComponent<RectTransform>();
+        RectTransform rect = go.GetComponent<RectTransform>();
         go.transform.SetParent(forestObject.transform, false);
         // Random horizontal spread from -600 to 99 so several popups don't overlap.
-        newText.transform.localPosition = new Vector2(-600 + PlayerData.Rand.Next(700), 160);
+        rect.transform.localPosition = new Vector2(-600 + PlayerData.Rand.Next(700), 160);
         go.transform.FindChild("Text").transform.GetComponent<Text>().text = "+" + count;
 
         // The food sprite is loaded once and cached in a static field.

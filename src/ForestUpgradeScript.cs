@@ -11,8 +11,8 @@ public class ForestUpgradeScript : MonoBehaviour {
     /// Set by ForestScript when the popup is created; every button here forwards to it, so it must
     /// be set first.
     /// </summary>
-    public void SetForestScript(ForestScript ms) {
-        forestScript = ms;
+    public void SetForestScript(ForestScript forest) {
+        forestScript = forest;
     }
 
     public void ClickActivate(int index) {

@@ -22,11 +22,7 @@ public class GemScript : MonoBehaviour {
 
 	public static bool AdReady()
 	{
-		if (timeToNextAd <= 0) {
-			return true;
-		} else {
-			return false;
-		}
+		return timeToNextAd <= 0;
 	}
 
 	public static void UpdateAdTimer()
@@ -34,14 +30,14 @@ public class GemScript : MonoBehaviour {
 		timeToNextAd -= Time.deltaTime;
 	}
 
-	static Image AdAnimation;
+	static Image adImage;
 
 	public static void ShowAdAnimation()
 	{
-		if (AdAnimation == null) {
-			AdAnimation = GameObject.Find ("GemsPanel").transform.FindChild ("AdImage").transform.GetComponent<Image> ();
+		if (adImage == null) {
+			adImage = GameObject.Find ("GemsPanel").transform.FindChild ("AdImage").transform.GetComponent<Image> ();
 		}
-		AdAnimation.color = new Color (1f, 1f, 1f, 1f);
+		adImage.color = new Color (1f, 1f, 1f, 1f);
 	}
 
 	public void ClickUseGems()
@@ -103,11 +99,11 @@ public class GemScript : MonoBehaviour {
 			// The cooldown restarts when the video is shown, whatever HandleShowResult later
 			// receives.
 			timeToNextAd = secondsPerAd;
-			if (AdAnimation == null)
+			if (adImage == null)
 			{
-				AdAnimation = GameObject.Find("GemsPanel").transform.FindChild("AdImage").transform.GetComponent<Image>();
+				adImage = GameObject.Find("GemsPanel").transform.FindChild("AdImage").transform.GetComponent<Image>();
 			}
-			AdAnimation.color = new Color(1f, 1f, 1f, 0f);
+			adImage.color = new Color(1f, 1f, 1f, 0f);
 			ClickNo();
 		} else {
 			MessageScript.ShowMessage ("Your ad is not yet ready.  Please try again in a moment.", 3f);
@@ -197,7 +193,7 @@ public class GemScript : MonoBehaviour {
 				if (BlacksmithScript.secondsToFinishUpgrade > 5) {// only show if at least 5 seconds left on the forge
 					// One gem per 1200 seconds, at least 3. For example, 6000 seconds gives 5 gems
 					// and 2400 seconds gives 3.
-					gemsNeeded = Mathf.Max(gemsNeeded = (int)(BlacksmithScript.secondsToFinishUpgrade / 1200), 3);
+					gemsNeeded = Mathf.Max((int)(BlacksmithScript.secondsToFinishUpgrade / 1200), 3);
 					text = "Complete this item upgrade for " + gemsNeeded + " gems?";
 				} else {
 					return;

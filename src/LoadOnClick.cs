@@ -10,12 +10,12 @@ public class LoadOnClick : MonoBehaviour
     public void LoadScene(int sceneIndex)
     {
         loadingImage.SetActive(true);
-        string scoreFilePath = Application.persistentDataPath;
+        string dataPath = Application.persistentDataPath;
 
 
         // Without a save file the intro scene (index 2) is shown once per process, in place of the
         // requested scene; a later click, or any click once a save exists, loads sceneIndex.
-        if (!System.IO.File.Exists(scoreFilePath + "/Saves/save.binary"))
+        if (!System.IO.File.Exists(dataPath + "/Saves/save.binary"))
         {
 
             if (introShown == false)

@@ -163,16 +163,16 @@ public class MineScript : MonoBehaviour {
 	/// </summary>
 	static IdleNumber AbilityGoldCost(int index) {
 		if (index == 3) {
-			IdleNumber arse = new IdleNumber (50);
-			arse.MultiplyBy (Level);
-			arse.MultiplyBy (Level);
-			return arse;
+			IdleNumber cost = new IdleNumber (50);
+			cost.MultiplyBy (Level);
+			cost.MultiplyBy (Level);
+			return cost;
 		}
 		if (index == 4) {
-			IdleNumber arse = new IdleNumber (43);
-			arse.MultiplyBy (Level);
-			arse.MultiplyBy (Level);
-			return arse;
+			IdleNumber cost = new IdleNumber (43);
+			cost.MultiplyBy (Level);
+			cost.MultiplyBy (Level);
+			return cost;
 		}
 
 		return new IdleNumber (0);
@@ -180,46 +180,46 @@ public class MineScript : MonoBehaviour {
 
 	static IdleNumber AbilitySilverCost(int index) {
 		if (index == 1) {
-			IdleNumber arse = new IdleNumber (10);
-			arse.MultiplyBy (Level);
-			arse.MultiplyBy (Level);
-			return arse;
+			IdleNumber cost = new IdleNumber (10);
+			cost.MultiplyBy (Level);
+			cost.MultiplyBy (Level);
+			return cost;
 		}
 		if (index == 4) {
-			IdleNumber arse = new IdleNumber (100);
-			arse.MultiplyBy (Level);
-			arse.MultiplyBy (Level);
-			return arse;
+			IdleNumber cost = new IdleNumber (100);
+			cost.MultiplyBy (Level);
+			cost.MultiplyBy (Level);
+			return cost;
 		}
 		return new IdleNumber (0);
 	}
 	static IdleNumber AbilityIronCost(int index) {
 		if (index == 1) {
-			IdleNumber arse = new IdleNumber (100);
-			arse.MultiplyBy (Level);
-			arse.MultiplyBy (Level);
-			return arse;
+			IdleNumber cost = new IdleNumber (100);
+			cost.MultiplyBy (Level);
+			cost.MultiplyBy (Level);
+			return cost;
 		}
 		if (index == 2) {
-			IdleNumber arse = new IdleNumber (250);
-			arse.MultiplyBy (Level);
-			arse.MultiplyBy (Level);
-			return arse;
+			IdleNumber cost = new IdleNumber (250);
+			cost.MultiplyBy (Level);
+			cost.MultiplyBy (Level);
+			return cost;
 		}
 		return new IdleNumber (0);
 	}
 	static IdleNumber AbilityCopperCost(int index) {
 		if (index == 1) {
-			IdleNumber arse = new IdleNumber (500);
-			arse.MultiplyBy (Level);
-			arse.MultiplyBy (Level);
-			return arse;
+			IdleNumber cost = new IdleNumber (500);
+			cost.MultiplyBy (Level);
+			cost.MultiplyBy (Level);
+			return cost;
 		}
 		if (index == 2) {
-			IdleNumber arse = new IdleNumber (375);
-			arse.MultiplyBy (Level);
-			arse.MultiplyBy (Level);
-			return arse;
+			IdleNumber cost = new IdleNumber (375);
+			cost.MultiplyBy (Level);
+			cost.MultiplyBy (Level);
+			return cost;
 		}
 		return new IdleNumber (0);
 	}
@@ -316,9 +316,9 @@ public class MineScript : MonoBehaviour {
 	/// Two hours plus two hours per target level. Level 3 takes 3*7200 + 7200 = 28800 seconds.
 	/// </summary>
 	public static float buildTime(int toLevel) {
-		float arse = toLevel * 1800f * 4f;
-		arse += 2f * 3600f;
-		return arse;
+		float seconds = toLevel * 1800f * 4f;
+		seconds += 2f * 3600f;
+		return seconds;
 	}
 
 	/// <summary>
@@ -328,8 +328,7 @@ public class MineScript : MonoBehaviour {
 	public static IdleNumber goldCost(int toLevel) {
 		double modifier = 1;
 		modifier+= toLevel / 4;
-		double backup = toLevel * toLevel * 100000 * modifier;
-		return new IdleNumber(backup);
+		return new IdleNumber(toLevel * toLevel * 100000 * modifier);
 	}
 
 	/// <summary>
@@ -467,21 +466,21 @@ public class MineScript : MonoBehaviour {
 		//Level coefficient for iron
 		float levelCoeff = 0.04f;
 		//max chance is 45%.
-		return Mathf.Min (0.2500f + (levelCoeff * (float)Level), 0.45f);
+		return Mathf.Min (0.2500f + (levelCoeff * Level), 0.45f);
 	}
 
 	public static float SilverChance() {
 		//Level coefficient for silver
 		float levelCoeff = 0.04f;
 		//max chance is 25%.
-		return Mathf.Min (0.01f + (levelCoeff * (float)Level), 0.25f);
+		return Mathf.Min (0.01f + (levelCoeff * Level), 0.25f);
 	}
 
 	public static float GoldChance() {
 		//Level coefficient for gold
 		float levelCoeff = 0.02f;
 		//max chance is 25%.
-		return Mathf.Min (0.005000f + (levelCoeff * (float)Level), 0.25f);
+		return Mathf.Min (0.005000f + (levelCoeff * Level), 0.25f);
 	}
 
 	/// <summary>
@@ -549,12 +548,10 @@ public class MineScript : MonoBehaviour {
 
 	}
 	public static int statBonus() {
-		int val = 5 + Level * Level * 5;
-		return val;
+		return 5 + Level * Level * 5;
 	}
 	public static int armourBonus() {
-		int val = Level * Level * 2;
-		return val;
+		return Level * Level * 2;
 	}
 	/// <summary>
 	/// Level/2 is integer division, so the factor stays 1 until Level 4. Level 3 gives 1+3+3 = 7,

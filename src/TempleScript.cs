@@ -120,18 +120,18 @@ public class TempleScript : MonoBehaviour
 	{
 		if (index == 1) {
 			IdleNumber n = new IdleNumber (120);
-			n.MultiplyBy ((float)Level);
-			n.MultiplyBy ((float)Level);
+			n.MultiplyBy (Level);
+			n.MultiplyBy (Level);
 			return n;
 		} else if (index == 2) {
 			IdleNumber n = new IdleNumber (100);
-			n.MultiplyBy ((float)Level);
-			n.MultiplyBy ((float)Level);
+			n.MultiplyBy (Level);
+			n.MultiplyBy (Level);
 			return n;
 		} else if (index == 3) {
 			IdleNumber n = new IdleNumber (90);
-			n.MultiplyBy ((float)Level);
-			n.MultiplyBy ((float)Level);
+			n.MultiplyBy (Level);
+			n.MultiplyBy (Level);
 			return n;
 		}
 		return new IdleNumber (0);
@@ -366,9 +366,9 @@ public class TempleScript : MonoBehaviour
 	{
 		if (assignedHero != null) {
 			if (tapping == false) {
-				return (int)Mathf.Max (((float)assignedHero.Intelligence ().toDouble () / 20f) * (float)Level + 10f, 10f);
+				return (int)Mathf.Max (((float)assignedHero.Intelligence ().toDouble () / 20f) * Level + 10f, 10f);
 			} else {
-				return (int)Mathf.Max (((float)assignedHero.Intelligence ().toDouble () / 250f) * (float)Level, 1f);
+				return (int)Mathf.Max (((float)assignedHero.Intelligence ().toDouble () / 250f) * Level, 1f);
 			}
 		} else {
 			return 0f;
@@ -388,12 +388,12 @@ public class TempleScript : MonoBehaviour
 	/// </summary>
 	public static float boostBonus()
 	{
-		return ((float)Level / 20f) + 0.05f;
+		return (Level / 20f) + 0.05f;
 	}
 
 	public static float pietyBoost()
 	{
-		return ((float)Level / 10f);
+		return (Level / 10f);
 	}
 
 	// Use this for initialization

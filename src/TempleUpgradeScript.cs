@@ -9,9 +9,9 @@ public class TempleUpgradeScript : MonoBehaviour
 {
 	public TempleScript tScript;
 
-	public void SetTempleScript(TempleScript ms)
+	public void SetTempleScript(TempleScript temple)
 	{
-		tScript = ms;
+		tScript = temple;
 	}
 
 	public void ClickActivate(int index)

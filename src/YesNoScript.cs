@@ -24,7 +24,7 @@ public class YesNoScript : MonoBehaviour {
 	/// </summary>
 	public void ClickYes() {
 		choice = YES;
-		Debug.Log(buildingname.ToString());
+		Debug.Log(buildingname);
 		if (buildingname != "") {
 			// Gold is only subtracted after AddConstruction returns true, so a refused
 			// construction costs nothing.
@@ -177,13 +177,13 @@ public class YesNoScript : MonoBehaviour {
     /// Example call: building "mines" with cost 500 shows "Start &lt;friendlyBuilding&gt;
     /// construction for &lt;cost&gt; Gold?" and stores the building, time and cost for ClickYes.
     /// </summary>
-    public static GameObject GetConstructionYesNo(string building, string friendlyBuilding, IdleNumber cst, float btime) {
+    public static GameObject GetConstructionYesNo(string building, string friendlyBuilding, IdleNumber cost, float buildTime) {
         CloseAllYesNo();
-		GameObject g = (GameObject)Instantiate ((GameObject)Resources.Load("YesNoDialog"));
-		g.transform.FindChild ("messageText").transform.GetComponent<Text> ().text = "Start " + friendlyBuilding + " construction for " + cst.StringVersionC() + " Gold?";
+		GameObject g = Instantiate ((GameObject)Resources.Load("YesNoDialog"));
+		g.transform.FindChild ("messageText").transform.GetComponent<Text> ().text = "Start " + friendlyBuilding + " construction for " + cost.StringVersionC() + " Gold?";
 		g.transform.GetComponent<YesNoScript> ().buildingname = building;
-		g.transform.GetComponent<YesNoScript> ().buildtime = btime;
-		g.transform.GetComponent<YesNoScript> ().cost = cst;
+		g.transform.GetComponent<YesNoScript> ().buildtime = buildTime;
+		g.transform.GetComponent<YesNoScript> ().cost = cost;
 		// Passing false keeps the prefab's local layout rather than its world position when it is
 		// parented to the canvas.
 		g.transform.SetParent (GameObject.Find ("MainGameCanvas").transform, false);
@@ -195,7 +195,7 @@ public class YesNoScript : MonoBehaviour {
 	/// </summary>
 	public static GameObject GetYesNo(string text) {
         CloseAllYesNo();
-        GameObject g = (GameObject)Instantiate ((GameObject)Resources.Load("YesNoDialog"));
+        GameObject g = Instantiate ((GameObject)Resources.Load("YesNoDialog"));
 		g.transform.FindChild ("messageText").transform.GetComponent<Text> ().text = text;
 		g.transform.SetParent (GameObject.Find ("MainGameCanvas").transform, false);
 		return g;
